@@ -1,0 +1,191 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Interop.Excel;
+using UnknownProcessor.Logging;
+
+namespace UnknownProcessor.LineupExport
+{
+
+    public partial class ExcelCopySheets
+    {
+        private readonly string _template;
+        private readonly string _filename;
+        private static readonly string SheetName = "Peaks";
+
+        public ExcelCopySheets(string template, string filename)
+        {
+            _template = template;
+            _filename = filename;
+        }
+
+        public void Execute()
+        {
+            // The Excel copy work can overwrite the clipboard, so the user's clipboard is saved
+            // here and restored afterwards.
+            System.Windows.Forms.IDataObject ido = null;
+            try
+            {
+                ido = System.Windows.Forms.Clipboard.GetDataObject();
+            }
+            catch (Exception ex)
+            {
+                Logging.Logging.Exception(ex, nameof(Execute));
+            }
+
+            try
+            {
+                Execute2();
+            }
+            finally
+            {
+                // If reading the clipboard failed or it was empty, it is cleared instead of being
+                // restored.
+                if (ido == null)
+                    System.Windows.Forms.Clipboard.Clear();
+                else
+                    System.Windows.Forms.Clipboard.SetDataObject(ido);
+            }
+
+            // Collecting twice and waiting for finalizers releases lingering COM wrappers, so the
+            // Excel process can exit.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
+        private void Execute2()
+        {
+            var excelApp = new Microsoft.Office.Interop.Excel.Application
+            {
+                // Don't display any dialog boxes (such as confirmation to save changes when closing the Excel file). Don't update the screen, that saves time and looks flickering  
+                EnableEvents = false,
+                DisplayAlerts = false,
+                ScreenUpdating = false
+            };
+
+            // UpdateLinks 2 opens the workbook without updating external links. Despite the
+            // variable names, this template workbook receives the sheets and is saved as the
+            // output.
+            var sourceWorkbook = excelApp.Workbooks.Open(_template, UpdateLinks: 2, ReadOnly: true);
+            Worksheet sourceWorkbookActiveSheet = sourceWorkbook.ActiveSheet;
+            var targetWorkbook = excelApp.Workbooks.Open(_filename, UpdateLinks: 2);
+
+            var targetWorksheets = sourceWorkbook.Worksheets;
+            // Clears the contents of the template's "Peaks" sheet so that no stale rows remain.
+            foreach (Worksheet targetWorksheet in targetWorksheets)
+            {
+                if (string.Equals(SheetName, targetWorksheet.Name, StringComparison.OrdinalIgnoreCase))
+                {
+                    targetWorksheet.Unprotect();
+                    ClearCells(targetWorksheet);
+                }
+
+                Marshal.FinalReleaseComObject(targetWorksheet);
+            }
+
+            Marshal.FinalReleaseComObject(targetWorksheets);
+
+            var sourceWorksheets = targetWorkbook.Worksheets;
+            foreach (Worksheet sourceWorksheet in sourceWorksheets)
+            {
+                var name = sourceWorksheet.Name;
+                // Each sheet of the filled file is copied onto a hidden sheet with the same name
+                // in the template, which is created if it does not exist.
+                var targetWorksheet = FindOrCreateWorksheet(sourceWorkbook, name);
+                targetWorksheet.Unprotect();
+                targetWorksheet.Visible = XlSheetVisibility.xlSheetHidden;
+                CopySheetCellsValueAndFormat(sourceWorksheet, targetWorksheet);
+
+                // Named ranges with the Sample., Lineup., Peak. or Peaks names are deleted first,
+                // then re-added from the filled file, so they point at the copied data.
+                var targetNames = sourceWorkbook.Names;
+                foreach (Name targetName in targetNames)
+                {
+                    if (targetName.Name.StartsWith("Sample.") || targetName.Name.StartsWith("Lineup.") ||
+                        targetName.Name.StartsWith("Peak.") || string.Equals(targetName.Name, SheetName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        targetName.Delete();
+                    }
+
+                    Marshal.FinalReleaseComObject(targetName);
+                }
+
+                var sourceNames = targetWorkbook.Names;
+                foreach (Name sourceName in sourceNames)
+                {
+                    if (sourceName.Name.StartsWith("Sample.") || sourceName.Name.StartsWith("Lineup.") ||
+                        sourceName.Name.StartsWith("Peak.") || string.Equals(sourceName.Name, SheetName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        sourceWorkbook.Names.Add(Name: sourceName.Name, RefersTo: sourceName.RefersTo, Visible: sourceName.Visible, MacroType: sourceName.MacroType,
+                            NameLocal: sourceName.NameLocal, Category: sourceName.RefersToLocal, RefersToLocal: sourceName.RefersToR1C1, RefersToR1C1Local: sourceName.RefersToR1C1Local);
+                    }
+                    Marshal.FinalReleaseComObject(sourceName);
+                }
+
+                try
+                {
+                    // Restores the sheet that was active when the template was opened; any failure
+                    // is ignored.
+                    sourceWorkbookActiveSheet.Activate();
+                }
+                catch { }
+
+                Marshal.FinalReleaseComObject(targetWorksheet);
+                Marshal.FinalReleaseComObject(sourceNames);
+                Marshal.FinalReleaseComObject(targetNames);
+                Marshal.FinalReleaseComObject(sourceWorksheet);
+            }
+
+            targetWorkbook.Close(false);
+            // Saved under the output name with the template's extension; ExcelReporter opens this
+            // same path for the macros.
+            sourceWorkbook.SaveAs(Path.ChangeExtension(_filename, Path.GetExtension(_template)), ConflictResolution: XlSaveAsAccessMode.xlNoChange);
+            sourceWorkbook.Close(false);
+            excelApp.Quit();
+
+            System.Windows.Forms.Application.DoEvents();
+            Marshal.FinalReleaseComObject(sourceWorkbookActiveSheet);
+            Marshal.FinalReleaseComObject(sourceWorksheets);
+            Marshal.FinalReleaseComObject(targetWorkbook);
+            Marshal.FinalReleaseComObject(sourceWorkbook);
+            Marshal.FinalReleaseComObject(excelApp);
+        }
+
+        private void ClearCells(Worksheet ws)
+        {
+            Range cells = ws.Cells;
+            try
+            {
+                cells.ClearContents();
+            }
+            finally
+            {
+                Marshal.FinalReleaseComObject(cells);
+            }
+        }
+
+        private Worksheet FindOrCreateWorksheet(Workbook wb, string name)
+        {
+            Sheets sheets = wb.Worksheets;
+            try
+            {
+                // The indexer throws when no sheet has that name, which is how a missing sheet is
+                // detected.
+                var ws = (Worksheet)sheets[name];
+                return ws;
+            }
+            catch
+            {
+                var ws = (Worksheet)sheets.Add();
+                ws.Name = name;
+                return ws;
+            }
+            finally
+            {
+                Marshal.FinalReleaseComObject(sheets);
+            }
+        }
+    }
+}
