@@ -4,10 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Analyzer;
-using DataObjects;
 using MoreLinq;
-using ProcessorUtils.Chrom;
 using UnknownProcessor.ChromTools;
 using UnknownProcessor.Extensions;
 using UnknownProcessor.Utils;
@@ -490,7 +487,7 @@ namespace UnknownProcessor
                     {
                         p.ActiveTool = p.SpectrumTool;
                         // Spectrum lines are only added on panes of type Signal.
-                        if (p.Chromatogram.ChromatogramType == ChromatogramType.Signal)
+                        if (p.Chromatogram.ChromatogramType == ChromatogramType.TotalIonChromatogram)
                             p.AddSpectrumLines();
                     });
                     FormSpectrum.ShowInstance(_batch, false, false);
@@ -835,7 +832,7 @@ namespace UnknownProcessor
             form.Maximum = peakList.Count + 1;
             form.Value = 1;
             form.Description = "Searching libraries";
-            Analyzer.Analyzer.SearchPeaksAsync(form, peakList.ToArray());
+            Analyzer.SearchPeaksAsync(form, peakList.ToArray());
             form.ShowDialog(FindForm());
             // Lineups flagged RequireLineup are dissolved, and a new lineup is made for each
             // distinct peak they held.

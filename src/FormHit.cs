@@ -34,7 +34,7 @@ namespace UnknownProcessor
 
             var wb = WindowButtons.SetParent( panelButtons, batch );
 
-            grid.SetupColumns<Hit>( plot: true );
+            grid.SetupColumns<Hit>( initGridSize: true );
             wb.HideExport();
 
             grid.MergeContextMenu( contextMenu );

@@ -1,4 +1,3 @@
-using AppSettings;
 using AppSettingsCore;
 using System;
 using System.IO;

@@ -14,7 +14,6 @@ using UnknownProcessor.Grid;
 using UnknownProcessor.Logging;
 using UnknownProcessor.Report;
 using UnknownProcessor.Utils;
-using UnknownProcessor.Service;
 
 namespace UnknownProcessor
 {
@@ -113,7 +112,7 @@ namespace UnknownProcessor
                 case Hit.RiMatchField:
                     // Ri-derived columns are also blanked for FID peaks. A column can be blanked
                     // here or by the LibRi check below; either one is enough to clear it.
-                    if (peak.ChromatogramType == ChromatogramType.Fid || peak.Ri < 1.1 || peak.Ri > 50000)
+                    if (peak.ChromatogramType == ChromatogramType.FlameIonizationDetector || peak.Ri < 1.1 || peak.Ri > 50000)
                     {
                         e.Text = null;
                     }
@@ -128,7 +127,7 @@ namespace UnknownProcessor
                 case Hit.RiMatchField:
                     // The delta and match columns need both the peak Ri and the library Ri in
                     // range, so they are checked again against LibRi.
-                    if (peak.ChromatogramType == ChromatogramType.Fid || peak.LibRi < 1.1 || peak.LibRi > 50000)
+                    if (peak.ChromatogramType == ChromatogramType.FlameIonizationDetector || peak.LibRi < 1.1 || peak.LibRi > 50000)
                     {
                         e.Text = null;
                     }
@@ -298,7 +297,7 @@ namespace UnknownProcessor
                     points[2].X = e.Bounds.X + e.Bounds.Width*3/4;
                 }
 
-                using (var pen = new Pen(peak.ChromatogramType == ChromatogramType.Fid ? Color.CornflowerBlue : Color.DimGray, 3))
+                using (var pen = new Pen(peak.ChromatogramType == ChromatogramType.FlameIonizationDetector ? Color.CornflowerBlue : Color.DimGray, 3))
                 {
                     e.Graphics.DrawLines(pen, points);
                 }
@@ -445,7 +444,7 @@ namespace UnknownProcessor
         private void tsmiAppendTentativeToSelectedLibrary_Click(object sender, EventArgs e)
         {
             // Tentative-to-library takes peaks strictly above Tentative, and unknown-to-library
-            // takes only Discovered peaks; both also require a spectrum.
+            // takes only Unknown peaks; both also require a spectrum.
             var peaks = _batch.PeakList.Selection.Where(p => p.HasSpectrum && p.ReviewStatus > ReviewStatus.Tentative).ToArray();
 
             if (!(sender is ToolStripMenuItem menuItem)) return;
@@ -461,7 +460,7 @@ namespace UnknownProcessor
 
         private void tsmiAppendUnknownToSelectedLibrary_Click(object sender, EventArgs e)
         {
-            var peaks = _batch.PeakList.Selection.Where(p => p.HasSpectrum && p.ReviewStatus == ReviewStatus.Discovered).ToArray();
+            var peaks = _batch.PeakList.Selection.Where(p => p.HasSpectrum && p.ReviewStatus == ReviewStatus.Unknown).ToArray();
 
             if (!(sender is ToolStripMenuItem menuItem)) return;
             if (!(menuItem.Tag is LibraryDefinition libraryDefinition)) return;
@@ -643,7 +642,7 @@ namespace UnknownProcessor
                 // count and starts at 1, so the bar shows progress before the first result. The
                 // search is started without waiting; the dialog is shown only if the search has
                 // not already closed it.
-                var peaks = grid.GetSelectedItems<Peak>().Where(p => p.Chromatogram.ChromatogramType == ChromatogramType.Tic).ToArray();
+                var peaks = grid.GetSelectedItems<Peak>().Where(p => p.Chromatogram.ChromatogramType == ChromatogramType.TotalIonChromatogram).ToArray();
                 var form = new FormProgress();
                 if (peaks.Length > 0)
                 {
@@ -795,7 +794,7 @@ namespace UnknownProcessor
 
         private void tsmiStatusUnknown_Click(object sender, EventArgs e)
         {
-            _batch.PeakList.Selection.ForEach(p => p.ReviewStatus = ReviewStatus.Discovered);
+            _batch.PeakList.Selection.ForEach(p => p.ReviewStatus = ReviewStatus.Unknown);
         }
 
         private void tsmiStatusTentative_Click(object sender, EventArgs e)
@@ -810,7 +809,7 @@ namespace UnknownProcessor
 
         private void tsmiStatusNone_Click(object sender, EventArgs e)
         {
-            _batch.PeakList.Selection.ForEach(p => p.ReviewStatus = ReviewStatus.Unknown);
+            _batch.PeakList.Selection.ForEach(p => p.ReviewStatus = ReviewStatus.None);
         }
 
         private void tsmiStatusFullyApproved_Click(object sender, EventArgs e)
@@ -1042,7 +1041,7 @@ namespace UnknownProcessor
         private async Task CalculateSignalNoiseAsync(FormProgress progress, bool doChromatogram, bool doPeak, bool doDeconvolute)
         {
             // Only TIC peaks from the selection are included.
-            var peaks = grid.GetSelectedItems<Peak>().Where(p => p.Chromatogram.ChromatogramType == ChromatogramType.Tic).ToList();
+            var peaks = grid.GetSelectedItems<Peak>().Where(p => p.Chromatogram.ChromatogramType == ChromatogramType.TotalIonChromatogram).ToList();
             await Analyzer.CalculateNoiseForChromatogramAsync(progress, peaks, doChromatogram, doPeak, doDeconvolute);
             progress.Close();
             grid.Invalidate(true);

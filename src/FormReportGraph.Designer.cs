@@ -1,5 +1,5 @@
 namespace UnknownProcessor {
-    partial class FormReportGraph {
+    partial class FormReport {
         private System.ComponentModel.IContainer components = null;
 
         protected override void Dispose(bool disposing) {

@@ -1,18 +1,17 @@
 using System;
 using System.Windows.Forms;
-using AppSettings;
 using AppSettingsCore;
 using UnknownProcessor.Extensions;
 using UnknownProcessor.Report;
 using UnknownProcessor.Utils;
 
 namespace UnknownProcessor {
-    public partial class FormReportGraph : FormWithSettings {
+    public partial class FormReport : FormWithSettings {
         /// <summary>
         /// Single shared instance. A modal call disposes it afterwards, so the next call builds a
         /// new form for the batch it is given.
         /// </summary>
-        private static FormReportGraph _instance;
+        private static FormReport _instance;
         private readonly Batch _batch;
         /// <summary>
         /// Guards SaveSettings so empty controls never overwrite stored settings before
@@ -20,14 +19,14 @@ namespace UnknownProcessor {
         /// </summary>
         private bool _settingsLoaded;
 
-        public FormReportGraph(Batch batch) {
+        public FormReport(Batch batch) {
             _batch = batch;
             InitializeComponent();
         }
 
         public static void ShowInstance(Batch batch, bool dialog = false) {
             if (_instance == null || _instance.IsDisposed) {
-                _instance = new FormReportGraph(batch);
+                _instance = new FormReport(batch);
             }
             if (dialog) {
                 _instance.ShowDialog();

@@ -134,7 +134,7 @@ namespace UnknownProcessor
         {
             plot.GraphPane.CurveList.Clear();
 
-            var msType = ChromatogramType.TIC;
+            var msType = ChromatogramType.TotalIonChromatogram;
             var lineItemMs = new LineItem($"{msType}");
             lineItemMs.Line.Color = Color.Black;
             lineItemMs.Symbol = new Symbol(SymbolType.Circle, Color.Black);
@@ -152,7 +152,7 @@ namespace UnknownProcessor
             }
             plot.GraphPane.CurveList.Add(lineItemMs);
 
-            var fidType = ChromatogramType.FID;
+            var fidType = ChromatogramType.FlameIonizationDetector;
             var lineItemFid = new LineItem($"{fidType}");
             lineItemFid.Line.Color = Color.Blue;
             lineItemFid.Symbol = new Symbol(SymbolType.Circle, Color.Blue);
@@ -181,7 +181,7 @@ namespace UnknownProcessor
             bounds.X2 += 1;
             // The padded bounds also serve as scale limits for this pane.
             plot.ScaleLimits[plot.GraphPane] = bounds;
-            plot.SetScaleRect(bounds, AxisSelection.Xy);
+            plot.SetScaleRect(bounds, AxisSelection.Both);
             plot.AxisChange();
             plot.Invalidate();
         }
@@ -313,7 +313,7 @@ namespace UnknownProcessor
 
             foreach (var calRow in _riCal)
             {
-                foreach (var type in new[] {ChromatogramType.TIC, ChromatogramType.FID})
+                foreach (var type in new[] {ChromatogramType.TotalIonChromatogram, ChromatogramType.FlameIonizationDetector})
                 {
                     var rt = calRow.GetRt(type);
                     // Zero or negative times mark a detector with no reference time; they are left

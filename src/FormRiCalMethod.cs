@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using AppSettings;
 using AppSettingsCore;
 using UnknownProcessor.Extensions;
 using UnknownProcessor.MassHunter;

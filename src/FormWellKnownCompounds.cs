@@ -8,7 +8,6 @@ using TenTec.Windows.iGridLib;
 
 using UnknownProcessor.Extensions;
 using UnknownProcessor.Grid;
-using UnknownProcessor.Grid.Extensions;
 using UnknownProcessor.Utils;
 
 namespace UnknownProcessor

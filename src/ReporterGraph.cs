@@ -243,9 +243,9 @@ namespace UnknownProcessor
                 peaks.AddRange(_sample.Tic.Peaks);
             }
 
-            // Peaks at or below Content in the ReportPeakCalculation order are left out of the
+            // Excluded peaks are left out of the
             // report.
-            peaks.RemoveAll(p => p.ReportCalculation <= ReportPeakCalculation.Content);
+            peaks.RemoveAll(p => p.ReportCalculation <= ReportCalculation.Exclude);
             // Sorted by retention index where it is set (above 1), otherwise by retention time.
             peaks = peaks.OrderBy(p => p.Ri > 1 ? p.Ri : p.Rt).ToList();
 
