@@ -20,7 +20,7 @@ namespace UnknownProcessor
         {
             // Alerts are off so that SaveAs overwrites the existing results file without a prompt.
             // Events and screen updates are off to keep the automation quiet and quick.
-            dynamic app = Activator.CreateInstance(Type.GetTypeFromProgID("Excel.Application"));
+            dynamic app = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
             app.EnableEvents = false;
             app.DisplayAlerts = false;
             app.ScreenUpdating = false;
@@ -118,7 +118,7 @@ namespace UnknownProcessor
                         // Adding a worksheet can change the active sheet. Reactivating the
                         // original one makes the saved file open on it.
                         wsT.Activate();
-                        Marshal.FinalReleaseComObject(wsT);
+                        if (Marshal.IsComObject(wsT)) Marshal.FinalReleaseComObject(wsT);
                     }
                 }
                 finally
@@ -133,7 +133,7 @@ namespace UnknownProcessor
             finally
             {
                 app.Quit();
-                Marshal.FinalReleaseComObject(app);
+                if (Marshal.IsComObject(app)) Marshal.FinalReleaseComObject(app);
             }
         }
 

@@ -887,6 +887,7 @@ namespace UnknownProcessor
         private async void timerStartup_Tick(object sender, EventArgs e)
         {
             timerStartup.Stop();
+            UpdateTitle();
             if (AppSettings.Instance.Common.ComputingSettings.PreloadLibraries)
                 await PreLoadLibraries();
             if (AppSettings.Instance.Common.UserInterfaceSettings.ShowSelectBatchDialogAtLaunch)
@@ -998,6 +999,31 @@ namespace UnknownProcessor
                 Liner.Reset(this, _batch);
                 Liner.Execute(this, _batch);
             }
+        }
+
+        /// <summary>
+        /// Searches the libraries again for the selected samples' peaks, then re-lines them. The
+        /// search works on the MS peaks, so only the TIC peaks are re-lined. With no selection
+        /// there is nothing to wait for and the progress dialog is closed at once.
+        /// </summary>
+        private async Task LibrarySearchAsync(FormAnalyzeProgress progress, ChromatogramType chromatogramType)
+        {
+            var samples = _batch.SampleList.Selection;
+            if (samples.Count == 0)
+            {
+                progress.Close();
+                return;
+            }
+            samples.ForEach(progress.AddAnalyzer);
+            SpectrumSearch.ReloadLibrariesIfNeeded();
+            var actions = progress.Analyzers.Select(a => new Action(a.SearchLibraries)).ToArray();
+            await Task.Run(() => actions.ForEach(a => a.Invoke()));
+            UpdateBatch(samples.Where(s => s.Tic != null).SelectMany(s => s.Tic.Peaks).ToList());
+            progress.Close();
+            Analyzer.ReduceDuplicateLibEntries(_batch);
+            Liner.Execute(this, _batch);
+            grid.Invalidate(true);
+            _batch.RecalculateLineupColor();
         }
 
         /// <summary>

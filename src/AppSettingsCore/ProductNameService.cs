@@ -1,0 +1,7 @@
+namespace AppSettingsCore
+{
+    public static class ProductNameService
+    {
+        public static string ProductName => "UnknownProcessor";
+    }
+}

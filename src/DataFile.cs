@@ -1,0 +1,21 @@
+using System.IO;
+
+namespace UnknownProcessor
+{
+    /// <summary>
+    /// A .D data folder of one GC-MS run.
+    /// </summary>
+    public class DataFile
+    {
+        public DataFile(string fullDotDFileName)
+        {
+            FullDotDFileName = fullDotDFileName;
+        }
+
+        public string FullDotDFileName { get; }
+
+        public string FullPath => FullDotDFileName;
+
+        public string FileName => Path.GetFileName(FullDotDFileName);
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using Microsoft.Office.Interop.Excel;
+
+namespace UnknownProcessor.LineupExport
+{
+    public partial class ExcelCopySheets
+    {
+        /// <summary>
+        /// Copies every cell of the filled sheet, values and formats, onto the template's sheet of
+        /// the same name.
+        /// </summary>
+        private void CopySheetCellsValueAndFormat(Worksheet source, Worksheet target) =>
+            throw new NotImplementedException("Lineups: peaks lined up across samples, the lineup table and its parameters");
+    }
+}

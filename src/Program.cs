@@ -1,0 +1,22 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace UnknownProcessor
+{
+    public static class Program
+    {
+        /// <summary>
+        /// Major.minor.build of the assembly, shown in the main window title.
+        /// </summary>
+        public static string Version => Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
+
+        [STAThread]
+        public static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new FormSample());
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace UnknownProcessor
+{
+    /// <summary>
+    /// The retention-index calibration plot: retention time against retention index.
+    /// </summary>
+    public class RiCalPlot : PlotBase
+    {
+    }
+}
