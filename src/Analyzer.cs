@@ -10,7 +10,7 @@ namespace UnknownProcessor
     /// Runs the analysis of the samples: the static members work on several samples or peaks, an
     /// instance works on one sample.
     /// </summary>
-    public class Analyzer
+    public partial class Analyzer
     {
         private const string AddSamples = "Add samples: data files are found, imported and shown as samples";
         private const string Analysis = "Analysis: integration of TIC and FID, deconvolution, signal to noise, integrator parameters";

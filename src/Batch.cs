@@ -11,7 +11,7 @@ namespace UnknownProcessor
     /// collected as flags and handed to the windows by the main window's timer
     /// (InvokeChangeHandlers, InvokeSelectionHandlers).
     /// </summary>
-    public class Batch
+    public partial class Batch
     {
         private const string QuantBatchImport = "Methods, settings, logbook, about, licence and the quant batch import";
 

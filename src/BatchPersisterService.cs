@@ -6,7 +6,7 @@ namespace UnknownProcessor
     /// <summary>
     /// Reads and writes batch files (see <see cref="BatchInfo"/> for where they lie).
     /// </summary>
-    public static class BatchPersisterService
+    public static partial class BatchPersisterService
     {
         private const string NotYet = "Batch files: open, save, save as, merge, recent batches, batch log, undo and the sample table's own jobs";
 

@@ -7,7 +7,7 @@ namespace UnknownProcessor
     /// Snapshots of the batch taken after changes; the newest is the batch as it is now, so an
     /// undo goes back to the one before it.
     /// </summary>
-    public static class BatchUndoService
+    public static partial class BatchUndoService
     {
         private const string NotYet = "Batch files: open, save, save as, merge, recent batches, batch log, undo and the sample table's own jobs";
         private static readonly object UndoLock = new object();

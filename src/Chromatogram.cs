@@ -8,7 +8,7 @@ namespace UnknownProcessor
     /// <summary>
     /// One detector signal of a sample (TIC or FID) with its peaks.
     /// </summary>
-    public class Chromatogram : Item
+    public partial class Chromatogram : Item
     {
         private static int _pointCacheGeneration;
         private ChromatogramPoints _points;

@@ -6,7 +6,7 @@ namespace UnknownProcessor
     /// <summary>
     /// The peaks of one compound in one sample: its TIC peak(s) and its FID peak(s).
     /// </summary>
-    public class Correlate
+    public partial class Correlate
     {
         public Correlate(IEnumerable<Peak> peaks)
         {

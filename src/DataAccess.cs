@@ -5,7 +5,7 @@ namespace UnknownProcessor
     /// <summary>
     /// Reads the scans of a data file.
     /// </summary>
-    public class DataAccess
+    public partial class DataAccess
     {
         private const string NotYet = "Add samples: data files are found, imported and shown as samples";
 

@@ -5,7 +5,7 @@ namespace UnknownProcessor
     /// <summary>
     /// A .D data folder of one GC-MS run.
     /// </summary>
-    public class DataFile
+    public partial class DataFile
     {
         public DataFile(string fullDotDFileName)
         {

@@ -6,7 +6,7 @@ namespace UnknownProcessor
     /// <summary>
     /// A data file offered for adding to the batch.
     /// </summary>
-    public class DataFileInfo
+    public partial class DataFileInfo
     {
         public DataFileInfo(string fullDotDFileName, bool inBatch)
         {

@@ -8,7 +8,7 @@ namespace UnknownProcessor
     /// <summary>
     /// A library entry found for a peak's spectrum, with its match.
     /// </summary>
-    public class Hit : Item
+    public partial class Hit : Item
     {
         public const string RiField = "Ri";
         public const string RiDeltaField = nameof(RiDelta);

@@ -8,7 +8,7 @@ namespace UnknownProcessor
     /// <summary>
     /// One compound across the samples of the batch: a row of the lineup table.
     /// </summary>
-    public class Lineup : Item
+    public partial class Lineup : Item
     {
         /// <summary>
         /// Drawn by FormLineup as bars of the samples' areas.

@@ -12,7 +12,7 @@ namespace UnknownProcessor
     /// A peak of a chromatogram, with its library hits, its correlate (the TIC and FID peaks of
     /// one compound) and its lineup (the same compound across the samples).
     /// </summary>
-    public class Peak : Item
+    public partial class Peak : Item
     {
         public const string CorrelationRelationField = nameof(CorrelationRelation);
         public const string RowNumberField = nameof(RowNumber);

@@ -12,7 +12,7 @@ namespace UnknownProcessor
     /// times on the MS (TIC) and the FID. Kept as a tab-separated text file, in the method and
     /// as RiCal.txt in a sample's .D folder.
     /// </summary>
-    public class RiCal : List<RiCalRow>
+    public partial class RiCal : List<RiCalRow>
     {
         public const string DataFileName = "RiCal.txt";
 

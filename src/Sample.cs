@@ -9,7 +9,7 @@ namespace UnknownProcessor
     /// <summary>
     /// One GC-MS run of the batch (a .D data folder) with its chromatograms and correlates.
     /// </summary>
-    public class Sample : Item
+    public partial class Sample : Item
     {
         /// <summary>
         /// Windows within which a TIC and an FID peak are taken for the same compound.

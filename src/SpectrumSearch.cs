@@ -8,7 +8,7 @@ namespace UnknownProcessor
     /// Searches a spectrum in the libraries of the library list, which are loaded once and kept
     /// until the list changes or they are unloaded.
     /// </summary>
-    public class SpectrumSearch
+    public partial class SpectrumSearch
     {
         private const string NotYet = "Library search, hits and the hit review window";
         private static readonly object LibrariesLock = new object();
