@@ -10,8 +10,6 @@ namespace UnknownProcessor
     /// </summary>
     public class AddCommentDialog : Form
     {
-        private const string BatchFiles = "Batch files: open, save, save as, merge, recent batches, batch log, undo and the sample table's own jobs";
-
         private readonly Batch _batch;
 
         private SplitContainer split;
@@ -26,14 +24,18 @@ namespace UnknownProcessor
             _batch = batch;
             InitializeComponent();
             Text = "Batch log - " + batch.Name;
+            tbLog.Text = string.Join(Environment.NewLine, batch.Comments);
             ActiveControl = tbComment;
         }
 
         /// <summary>
-        /// The log needs a member of Batch that holds the comments and is kept in the batch file;
-        /// Batch has none yet.
+        /// The comment is kept in the batch file, so the batch counts as changed.
         /// </summary>
-        private void AddToBatchLog(string entry) => throw new NotImplementedException(BatchFiles);
+        private void AddToBatchLog(string entry)
+        {
+            _batch.Comments.Add(entry);
+            _batch.SetModified();
+        }
 
         private void btOk_Click(object sender, EventArgs e)
         {

@@ -8,8 +8,8 @@ using System.Windows.Forms;
 namespace UnknownProcessor
 {
     /// <summary>
-    /// Lists the .D data folders in the data folder, marks those already in the batch and those
-    /// with a stored result, and lets the user tick the ones to add.
+    /// Lists the .D data folders in the data folder with their sample information, marks those
+    /// already in the batch and those with a stored result, and lets the user tick the ones to add.
     /// </summary>
     public class AddSamplesDialog : Form
     {
@@ -33,7 +33,17 @@ namespace UnknownProcessor
                                      .Select(d => new DataFileInfo(d, inBatch.Contains(Path.GetFullPath(d))));
             foreach (var dataFile in dataFiles)
             {
-                var item = new ListViewItem(new[] { dataFile.FileNameWithoutExtension, dataFile.InBatch ? "yes" : "", dataFile.HasResult ? "yes" : "" })
+                dataFile.ImportSampleInfo();
+                var info = dataFile.SampleInfo;
+                var item = new ListViewItem(new[]
+                                            {
+                                                dataFile.FileNameWithoutExtension,
+                                                info?.SampleName ?? "unreadable: " + dataFile.ImportError,
+                                                info == null || info.AcqDateTime == default ? "" : info.AcqDateTime.ToString("yyyy-MM-dd HH:mm"),
+                                                info?.Instrument ?? "",
+                                                dataFile.InBatch ? "yes" : "",
+                                                dataFile.HasResult ? "yes" : ""
+                                            })
                            {
                                Tag = dataFile,
                                ForeColor = dataFile.InBatch ? SystemColors.GrayText : SystemColors.WindowText
@@ -70,7 +80,10 @@ namespace UnknownProcessor
             // lvFiles
             //
             lvFiles.CheckBoxes = true;
-            lvFiles.Columns.Add("Data file", 260);
+            lvFiles.Columns.Add("Data file", 160);
+            lvFiles.Columns.Add("Sample", 160);
+            lvFiles.Columns.Add("Acquired", 110);
+            lvFiles.Columns.Add("Instrument", 110);
             lvFiles.Columns.Add("In batch", 70);
             lvFiles.Columns.Add("Result", 70);
             lvFiles.Dock = DockStyle.Fill;
@@ -120,7 +133,7 @@ namespace UnknownProcessor
             CancelButton = btCancel;
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(440, 400);
+            ClientSize = new Size(700, 300);
             Controls.Add(lvFiles);
             Controls.Add(pnButtons);
             MinimizeBox = false;

@@ -48,11 +48,17 @@ namespace UnknownProcessor
         }
 
         /// <summary>
+        /// Raised when the current method's files may have changed, so cached copies are read again.
+        /// </summary>
+        public static event Action MethodLoaded;
+
+        /// <summary>
         /// Reads the current method's settings again, e.g. after a stored method was copied over them.
         /// </summary>
         public void LoadMethod()
         {
             CurrentMethod = Read<CurrentMethodSettings>(AppPaths.CurrentMethodFileName);
+            MethodLoaded?.Invoke();
         }
 
         private static T Read<T>(string fileName) where T : new()

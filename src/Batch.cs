@@ -13,13 +13,6 @@ namespace UnknownProcessor
     /// </summary>
     public partial class Batch
     {
-        private const string QuantBatchImport = "Methods, settings, logbook, about, licence and the quant batch import";
-
-        /// <summary>
-        /// Results that MassHunter Quant leaves in the batch folder.
-        /// </summary>
-        private const string QuantResultsPattern = "*.quant.txt";
-
         private static readonly Color[] LineupColors =
         {
             Color.Red, Color.Green, Color.Blue, Color.Orange, Color.Purple, Color.Teal, Color.Brown, Color.Magenta, Color.Olive, Color.SteelBlue
@@ -263,27 +256,6 @@ namespace UnknownProcessor
         {
             XRange = range;
             CurrentXRangeChanged?.Invoke();
-        }
-
-        public void QuantBatchImportMostRecent()
-        {
-            if (!HasQuantResults())
-                return;
-            throw new NotImplementedException(QuantBatchImport);
-        }
-
-        public void QuantBatchForceReload()
-        {
-            if (!HasQuantResults())
-                return;
-            throw new NotImplementedException(QuantBatchImport);
-        }
-
-        private bool HasQuantResults()
-        {
-            if (string.IsNullOrWhiteSpace(BatchPath) || !Directory.Exists(BatchPath))
-                return false;
-            return Directory.EnumerateFiles(BatchPath, QuantResultsPattern).Any();
         }
 
         private void RenumberLineups()

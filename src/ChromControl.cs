@@ -62,6 +62,7 @@ namespace UnknownProcessor
             _batch.PeakList.OnListModified += UpdatePeaks;
             _batch.SampleList.OnCurrentChanged += SampleCurrentChanged;
             _batch.SampleList.OnListModified += UpdateVisiblePanes;
+            _batch.QuantResultsChanged += UpdatePeaks;
         }
 
         protected override void Dispose(bool disposing)
@@ -73,6 +74,7 @@ namespace UnknownProcessor
                 _batch.PeakList.OnListModified -= UpdatePeaks;
                 _batch.SampleList.OnCurrentChanged -= SampleCurrentChanged;
                 _batch.SampleList.OnListModified -= UpdateVisiblePanes;
+                _batch.QuantResultsChanged -= UpdatePeaks;
             }
             base.Dispose(disposing);
         }

@@ -138,7 +138,7 @@ namespace UnknownProcessor
         /// </summary>
         public void UpdatePeaks()
         {
-            GraphObjList.RemoveAll(o => o.Tag is Peak);
+            GraphObjList.RemoveAll(o => o.Tag is Peak || o.Tag is QuantCompound);
             var user = AppSettings.Instance.User;
             var peakList = Chromatogram.Sample.Batch.PeakList;
             foreach (var peak in Chromatogram.Peaks)
@@ -163,6 +163,24 @@ namespace UnknownProcessor
                 label.FontSpec.IsBold = peak == peakList.Current;
                 label.FontSpec.Border.IsVisible = false;
                 label.FontSpec.Fill = peak.Lineup == null ? new Fill { IsVisible = false } : new Fill(peak.Color);
+                GraphObjList.Add(label);
+            }
+            // Quant's retention times are MS times, so its names go on the TIC only.
+            if (!user.ChromatogramQuantNotFoundPeaks || Chromatogram.ChromatogramType != ChromatogramType.TotalIonChromatogram)
+                return;
+            foreach (var compound in Chromatogram.Sample.Batch.QuantCompoundsOf(Chromatogram.Sample))
+            {
+                var label = new TextObj(compound.Name, compound.Rt, ApexY(compound.Rt), CoordType.AxisXYScale, AlignH.Left, AlignV.Center)
+                {
+                    Tag = compound,
+                    IsClippedToChartRect = true
+                };
+                label.FontSpec.Angle = 90;
+                label.FontSpec.Size = 8;
+                label.FontSpec.IsItalic = true;
+                label.FontSpec.FontColor = Color.DarkGreen;
+                label.FontSpec.Border.IsVisible = false;
+                label.FontSpec.Fill.IsVisible = false;
                 GraphObjList.Add(label);
             }
         }

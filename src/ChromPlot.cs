@@ -229,7 +229,11 @@ namespace UnknownProcessor
         /// </summary>
         private bool IsSelectionMode => ActiveTool == null || ActiveTool is XYBoxXLineXYLine;
 
-        private static double YTop(ChromPane pane) => Math.Max(pane.MaxY(pane.GetScaleRect().XRange), 1) * 1.1;
+        private static double YTop(ChromPane pane) => Math.Max(pane.MaxY(pane.GetScaleRect().XRange), ZoomRange(pane).MinimumY) * 1.1;
+
+        private static ZoomRangeSettings ZoomRange(ChromPane pane) => pane.Chromatogram.ChromatogramType == ChromatogramType.FlameIonizationDetector
+                                                                          ? AppSettings.Instance.Common.ZoomSettings.FidZoomRange
+                                                                          : AppSettings.Instance.Common.ZoomSettings.TicZoomRange;
 
         protected override void OnMouseDown(MouseEventArgs e)
         {

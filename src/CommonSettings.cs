@@ -45,6 +45,9 @@ namespace UnknownProcessor
         [Description("Load the spectral libraries when the program starts.")]
         public bool PreloadLibraries { get; set; }
 
+        [Description("The NIST MS Search program (nistms$.exe) that the hit review's NIST Search button hands the peak's spectrum to; empty when there is none.")]
+        public string NistSearchProgram { get; set; } = "";
+
         [TypeConverter(typeof(ExpandableObjectConverter))]
         public ParallelSettings ParallelOptions { get; set; } = new ParallelSettings();
     }
@@ -97,10 +100,19 @@ namespace UnknownProcessor
 
     public class ZoomRangeSettings
     {
+        [Description("The smallest top of the intensity axis when it is fitted to the signal, so the noise of a flat stretch is not blown up to full height.")]
+        public double MinimumY { get; set; } = 1;
+
+        public override string ToString() => $"Minimum Y {MinimumY}";
     }
 
     public class SampleSettings
     {
+        [Description("Retention-index distance within which a TIC and an FID peak of a sample are taken for one compound, when both signals are calibrated.")]
+        public double CorrelateRiWindow { get; set; } = 10;
+
+        [Description("Retention-time distance in minutes within which a TIC and an FID peak of a sample are taken for one compound, without calibration.")]
+        public double CorrelateRtWindow { get; set; } = 0.1;
     }
 
     public class UrlTemplateSettings

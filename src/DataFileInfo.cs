@@ -21,10 +21,5 @@ namespace UnknownProcessor
         public string FileNameWithoutExtension => Path.GetFileNameWithoutExtension(DataFile.FullDotDFileName);
 
         public bool HasResult => File.Exists(BatchInfo.GetFullBatchFileName(DataFile.FullDotDFileName, BatchInfo.SampleBatchName));
-
-        public void ImportSampleInfo()
-        {
-            throw new NotImplementedException("Add samples: data files are found, imported and shown as samples");
-        }
     }
 }

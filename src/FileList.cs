@@ -36,6 +36,17 @@ namespace UnknownProcessor
         private static TList _cache;
         private bool _modified;
 
+        static FileList()
+        {
+            AppSettings.MethodLoaded += () =>
+            {
+                lock (CacheLock)
+                {
+                    _cache = null;
+                }
+            };
+        }
+
         public event EventHandler OnModified;
 
         public bool Modified

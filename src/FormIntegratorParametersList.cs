@@ -232,6 +232,7 @@ namespace UnknownProcessor
         private void btSelectedIntegrateSelectedSamples_Click(object sender, EventArgs e)
         {
             var progress = new FormAnalyzeProgress();
+            _batch.SampleList.Selection.ForEach(progress.AddAnalyzer);
             // The task is not awaited, so the progress dialog can open modally while integration
             // runs; if the form is already disposed when the call returns, no dialog is shown.
             _ = SelectedIntegrateChromatogramAsync(progress);
@@ -264,6 +265,8 @@ namespace UnknownProcessor
                 progress.Analyzers.ForEach(a => a.IntegrateFid(intDefs));
                 progress.Analyzers.ForEach(a => a.IntegrateTic(intDefs));
             });
+            progress.Close();
+            UpdateBatch(samples.SelectMany(s => s.Chromatograms.Values).SelectMany(c => c.Peaks).ToList());
         }
 
         public void UpdateBatch(List<Peak> peaks)

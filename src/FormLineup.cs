@@ -1174,7 +1174,7 @@ namespace UnknownProcessor
         /// </summary>
         public Peak GetPeak(iGCell cell)
         {
-            if (cell.Value is Peak p)
+            if (cell.Value is Peak p && !p.Deleted)
             {
                 return p;
             }

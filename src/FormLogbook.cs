@@ -41,8 +41,10 @@ namespace UnknownProcessor
 
         private void UpdateEntries()
         {
-            tbEntries.Lines = Logging.Logging.Entries.ToArray();
-            tbEntries.SelectionStart = tbEntries.TextLength;
+            var entries = Logging.Logging.Entries.ToArray();
+            tbEntries.Lines = entries;
+            // The caret goes to the start of the newest entry, so the view shows its time, not its end.
+            tbEntries.SelectionStart = Math.Max(0, tbEntries.TextLength - (entries.LastOrDefault()?.Length ?? 0));
             tbEntries.ScrollToCaret();
         }
 

@@ -351,7 +351,7 @@ namespace UnknownProcessor
             var reportPath = Path.Combine(_batch.BatchPath, _batch.Name) + "_" + _batch.SampleList.Current.FileNameWithoutExtension + "_Peaks_" + DateTime.Now.ToNumbers() + ".xlsx";
             workbook.Save(reportPath);
 
-            Process.Start(_batch.BatchPath);
+            Explorer.OpenFolder(_batch.BatchPath);
         }
 
         private void SampleItemModified()

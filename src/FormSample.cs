@@ -627,6 +627,7 @@ namespace UnknownProcessor
             if (dialog.ShowDialog(this) != DialogResult.OK)
                 return;
             _batch.Name = dialog.BatchName;
+            _batch.BatchPath = dialog.DataPath;
             AppSettings.Instance.User.DataPath = dialog.DataPath;
             AppSettings.Instance.User.BatchName = dialog.BatchName;
             AppSettings.Instance.Save();
@@ -900,6 +901,7 @@ namespace UnknownProcessor
             tsslModified.Text = @"Preloading libraries";
             await Task.Run(SpectrumSearch.PreloadLibraries);
             tsslModified.Text = $@"Preloaded libraries {sw.ElapsedMilliseconds}ms";
+            tsslModified.Tag = null;
         }
 
         private void tsmiRemoveSamples_Click(object sender, EventArgs e)
@@ -932,7 +934,7 @@ namespace UnknownProcessor
         {
             if (_batch.SampleList.Current == null)
                 return;
-            Process.Start(_batch.SampleList.Current.DataFile.FullPath);
+            Explorer.OpenFolder(_batch.SampleList.Current.DataFile.FullPath);
         }
 
         private void OpenMethodEditor()
@@ -1477,7 +1479,7 @@ namespace UnknownProcessor
 
         private void tsmiExploreMethodFolder_Click(object sender, EventArgs e)
         {
-            Process.Start(AppPaths.MethodPath);
+            Explorer.OpenFolder(AppPaths.MethodPath);
         }
 
         private void tsmiSaveMethod_Click(object sender, EventArgs e)
@@ -1546,6 +1548,7 @@ namespace UnknownProcessor
                 File.Copy(fileName, settingsFile, true);
             }
             CopyToDefault(AppSettings.Instance.Common.LoadMethodItems.GeneralParameters, AppPaths.CurrentMethodFileName);
+            CopyToDefault(AppSettings.Instance.Common.LoadMethodItems.RiCalibration, AppPaths.RiCalFileName);
             CopyToDefault(AppSettings.Instance.Common.LoadMethodItems.IntegrationParameters, AppPaths.IntegratorParameterListFileName);
             CopyToDefault(AppSettings.Instance.Common.LoadMethodItems.Librarylist, AppPaths.LibraryListFileName);
             CopyToDefault(AppSettings.Instance.Common.LoadMethodItems.LineupParameters, AppPaths.LineupParametersListFileName);

@@ -78,9 +78,10 @@ namespace UnknownProcessor
         public SpectrumPoints SpectrumPoints => LibEntry?.SpectrumPoints;
 
         /// <summary>
-        /// Orders by library priority (a lower number first), then by match.
+        /// Orders by library priority (a lower number first), then by the match lowered by the
+        /// retention index difference.
         /// </summary>
-        public int PriorityAndMatch => -(LibEntry?.LibraryPriority ?? 0) * 10000 + Match;
+        public int PriorityAndMatch => -(LibEntry?.LibraryPriority ?? 0) * 10000 + RiMatch;
 
         /// <summary>
         /// The match less one point per retention index unit of difference; the match itself

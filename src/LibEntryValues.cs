@@ -57,6 +57,8 @@ namespace UnknownProcessor
 
         public string SpectrumBase64 => _libEntry.SpectrumBase64;
 
+        public LibEntry LibEntry => _libEntry;
+
         /// <summary>
         /// Takes the scan's retention time and index, from which the RI columns follow.
         /// </summary>

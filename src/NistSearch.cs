@@ -1,16 +1,36 @@
-using System;
+using System.Diagnostics;
+using System.IO;
+using AppSettingsCore;
 
 namespace UnknownProcessor
 {
     /// <summary>
-    /// Hands a peak's spectrum to the NIST MS Search program.
+    /// Hands a peak's spectrum to the NIST MS Search program named in the settings
+    /// (Computing > NistSearchProgram): the spectrum is written as an MSP file whose name is the
+    /// program's argument; the program shows its result itself.
     /// </summary>
     public class NistSearch
     {
-        private const string NotYet = "Library search, hits and the hit review window";
+        private static string Program => AppSettings.Instance.Common.ComputingSettings.NistSearchProgram;
 
-        public bool IsValid => throw new NotImplementedException(NotYet);
+        public bool IsValid
+        {
+            get
+            {
+                if (!string.IsNullOrWhiteSpace(Program) && File.Exists(Program))
+                    return true;
+                Logging.Logging.Error($"NIST MS Search program not found: '{Program}' (Tools > Settings, NistSearchProgram)", nameof(NistSearch));
+                return false;
+            }
+        }
 
-        public void Search(Peak peak) => throw new NotImplementedException(NotYet);
+        public static string SpectrumFileName => Path.Combine(AppPaths.DataPath, "NistSearch.msp");
+
+        public void Search(Peak peak)
+        {
+            File.Delete(SpectrumFileName);
+            AppendLibrary.Append(SpectrumFileName, new[] { peak });
+            Process.Start(new ProcessStartInfo(Program, $"\"{SpectrumFileName}\"") { UseShellExecute = false });
+        }
     }
 }

@@ -121,6 +121,7 @@ namespace UnknownProcessor
             set
             {
                 _group = value;
+                ProposeGroupInLineup();
                 SetModified();
             }
         }

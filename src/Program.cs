@@ -16,6 +16,8 @@ namespace UnknownProcessor
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // An error in a window's handler goes to the logbook, which the main window then opens.
+            Application.ThreadException += (sender, e) => Logging.Logging.Exception(e.Exception, "Program");
             Application.Run(new FormSample());
         }
     }

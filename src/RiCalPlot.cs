@@ -5,5 +5,9 @@ namespace UnknownProcessor
     /// </summary>
     public class RiCalPlot : PlotBase
     {
+        public RiCalPlot()
+        {
+            GraphPane.Title.IsVisible = false;
+        }
     }
 }

@@ -11,12 +11,6 @@ namespace UnknownProcessor
     /// </summary>
     public partial class Sample : Item
     {
-        /// <summary>
-        /// Windows within which a TIC and an FID peak are taken for the same compound.
-        /// </summary>
-        private const double CorrelateRiWindow = 10;
-        private const double CorrelateRtWindow = 0.1;
-
         private bool _display = true;
 
         [GridColumn("Show"), GridToolTip("Shown in the lineup table and the chromatogram view")]
@@ -169,7 +163,8 @@ namespace UnknownProcessor
             var tic = Tic?.Peaks.Where(p => !taken.Contains(p)).ToList() ?? new List<Peak>();
             var fid = Fid?.Peaks.Where(p => !taken.Contains(p)).ToList() ?? new List<Peak>();
             var byRi = TicRiCalValid && FidRiCalValid;
-            var window = byRi ? CorrelateRiWindow : CorrelateRtWindow;
+            var sampleSettings = AppSettings.Instance.Common.SampleSettings;
+            var window = byRi ? sampleSettings.CorrelateRiWindow : sampleSettings.CorrelateRtWindow;
             var pairs = (from t in tic
                          from f in fid
                          let d = byRi ? Math.Abs(t.Ri - f.Ri) : Math.Abs(t.Rt - f.Rt)

@@ -10,7 +10,6 @@ namespace UnknownProcessor
     /// </summary>
     public partial class SpectrumSearch
     {
-        private const string NotYet = "Library search, hits and the hit review window";
         private static readonly object LibrariesLock = new object();
         private static readonly Dictionary<string, List<LibEntry>> Libraries = new Dictionary<string, List<LibEntry>>();
 
@@ -30,19 +29,19 @@ namespace UnknownProcessor
         /// </summary>
         public static void ReloadLibrariesIfNeeded()
         {
-            var fileNames = LibraryDefinitionList.FromCache().Select(d => d.FileName).ToList();
+            var definitions = LibraryDefinitionList.FromCache().Where(d => !string.IsNullOrWhiteSpace(d.FileName)).ToList();
+            var fileNames = definitions.Select(d => d.FileName).ToList();
             lock (LibrariesLock)
             {
-                foreach (var fileName in Libraries.Keys.Except(fileNames).ToList())
+                // A library whose file was written since it was loaded (e.g. by AppendLibrary) is
+                // loaded again.
+                foreach (var fileName in Libraries.Keys.Where(f => !fileNames.Contains(f) || IsChanged(f)).ToList())
                     Libraries.Remove(fileName);
                 foreach (var fileName in fileNames.Where(f => !Libraries.ContainsKey(f)))
                     Libraries[fileName] = LoadLibrary(fileName);
+                foreach (var definition in definitions)
+                    Libraries[definition.FileName].ForEach(e => e.LibraryPriority = definition.Priority);
             }
         }
-
-        private static List<LibEntry> LoadLibrary(string fileName) => throw new NotImplementedException(NotYet);
-
-        public List<LibEntryValues> DoSearch(string columnPhase, SpectrumPoints spectrum, double ri) =>
-            throw new NotImplementedException(NotYet);
     }
 }

@@ -31,6 +31,8 @@ namespace UnknownProcessor.Licensing
                 var company = string.IsNullOrWhiteSpace(checker.LicensedCompany) ? "none (DEMO)" : checker.LicensedCompany;
                 form.tbInfo.Text = (string.IsNullOrWhiteSpace(message) ? "" : message + "\r\n\r\n")
                                    + "Licensed company: " + company + "\r\n"
+                                   + "Licensed instruments: none\r\n"
+                                   + (MissingLicense ? "Missing license: the batch holds recent data of an instrument without a license.\r\n" : "")
                                    + $"DEMO days left: {checker.DemoDaysLeft} of {LicenseChecker.TrialDays}\r\n"
                                    + "First use: " + settings.Common.FirstUseDate.ToShortDateString() + "\r\n"
                                    + "Licence folder: " + settings.Common.LicenseFolder + "\r\n\r\n"

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace UnknownProcessor.Tests
@@ -40,6 +42,30 @@ namespace UnknownProcessor.Tests
                 System.Threading.Thread.Sleep(10);
             }
             return true;
+        }
+    
+        /// <summary>
+        /// Runs a form's private event handler as a click would, answering each modal dialog it opens:
+        /// answer gets the dialog and returns the result to close it with, or null to leave it open.
+        /// </summary>
+        public static void Click(Form form, string handler, Func<Form, DialogResult?> answer)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, args) =>
+                          {
+                              foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                                  if (answer(dialog) is DialogResult result)
+                                      dialog.DialogResult = result;
+                          };
+            timer.Start();
+            try
+            {
+                form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+            }
+            finally
+            {
+                timer.Dispose();
+            }
         }
     }
 }
