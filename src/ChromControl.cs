@@ -219,9 +219,32 @@ namespace UnknownProcessor
             UpdatePeaks();
         }
 
-        public void Deconvolute() => throw new NotImplementedException("Chromatogram view: deconvolute the selected range");
+        /// <summary>
+        /// Deconvolutes the TIC peaks inside the selection box of each sample that shows one.
+        /// </summary>
+        public void Deconvolute() => InSelectedRanges(ChromatogramType.TotalIonChromatogram, (c, range) => new Analyzer(c.Sample).DeconvoluteRange(range));
 
-        public void Integrate() => throw new NotImplementedException("Chromatogram view: integrate the selected range");
+        /// <summary>
+        /// Integrates again the range of the selection box in each pane that shows one.
+        /// </summary>
+        public void Integrate() => InSelectedRanges(null, (c, range) => new Analyzer(c.Sample).IntegrateRange(c, range));
+
+        private void InSelectedRanges(ChromatogramType? type, Action<Chromatogram, DataRange> job)
+        {
+            var panes = Plot.Panes.Where(p => p.SelectionTool.IsVisible && (type == null || p.Chromatogram.ChromatogramType == type)).ToList();
+            if (panes.Count == 0)
+                return;
+            using (new Utils.HourGlass())
+            {
+                foreach (var pane in panes)
+                {
+                    var rect = pane.SelectionTool.DataRect;
+                    job(pane.Chromatogram, new DataRange(pane.ToRt(rect.X1), pane.ToRt(rect.X2)));
+                }
+            }
+            _batch.PeakList.SetListModified();
+            UpdatePeaks();
+        }
 
         public void MergeSelectedPeaks()
         {

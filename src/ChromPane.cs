@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using UnknownProcessor.ChromTools;
@@ -13,9 +14,12 @@ namespace UnknownProcessor
     public class ChromPane : GraphPane
     {
         private const string ReferenceTag = "Reference";
+        private const string NoiseTag = "Noise";
         private readonly double[] _x;
         private readonly double[] _y;
         private readonly LineItem _trace;
+        private readonly RiCalPoints _toAxis;
+        private readonly RiCalPoints _toRt;
 
         public ChromPane(Chromatogram chromatogram)
         {
@@ -46,10 +50,17 @@ namespace UnknownProcessor
             BackgroundSpectrumTool = new BackgroundSpectrumObj();
             GraphObjList.AddRange(new[] { SelectionTool, SpectrumSelectedTool, ManualIntegrationTool, SpectrumTool, PeakSpectrumTool, BackgroundSpectrumTool });
 
+            // FID alignment: FID times are drawn at the MS times of the sample's RI calibration rows.
+            if (chromatogram.ChromatogramType == ChromatogramType.FlameIonizationDetector && AppSettings.Instance.User.ChromatogramDisplayFidAlign)
+            {
+                var rows = chromatogram.Sample.RiCal.Where(r => r.RtFid > 0 && r.RtMs > 0).ToList();
+                _toAxis = new RiCalPoints(rows.Select(r => (r.RtFid, r.RtMs)));
+                _toRt = new RiCalPoints(rows.Select(r => (r.RtMs, r.RtFid)));
+            }
             var points = chromatogram.ChromatogramPoints.DataPoints.ToList();
             _x = points.Select(p => p.X).ToArray();
             _y = points.Select(p => p.Y).ToArray();
-            _trace = AddCurve(null, _x, _y, chromatogram.Color, SymbolType.None);
+            _trace = AddCurve(null, _x.Select(ToX).ToArray(), _y, chromatogram.Color, SymbolType.None);
             _trace.Symbol.Size = 4;
 
             OverlayReferenceSampleSignal();
@@ -73,7 +84,53 @@ namespace UnknownProcessor
         /// <summary>
         /// The first and last retention time of the trace.
         /// </summary>
-        internal DataRange DataXRange => _x.Length == 0 ? new DataRange(0, 1) : new DataRange(_x[0], _x[_x.Length - 1]);
+        internal DataRange DataXRange => _x.Length == 0 ? new DataRange(0, 1) : new DataRange(ToX(_x[0]), ToX(_x[_x.Length - 1]));
+
+        /// <summary>
+        /// The X axis position of a retention time of the chromatogram (they differ only for an
+        /// aligned FID).
+        /// </summary>
+        public double ToX(double rt) => _toAxis?.IsValid == true ? _toAxis.GetRiFromRt(rt) : rt;
+
+        public double ToRt(double x) => _toRt?.IsValid == true ? _toRt.GetRiFromRt(x) : x;
+
+        /// <summary>
+        /// A peak over the baseline from start to end (X axis positions and intensities), not yet
+        /// added; its area (intensity × seconds, as the integrator's) is the signal above that line.
+        /// Null when the signal nowhere rises above it.
+        /// </summary>
+        public Peak ManualPeak(DataPoint start, DataPoint end)
+        {
+            if (start.X > end.X)
+                (start, end) = (end, start);
+            double x1 = ToRt(start.X), x2 = ToRt(end.X);
+            double Baseline(double t) => x2 > x1 ? start.Y + (end.Y - start.Y) * (t - x1) / (x2 - x1) : start.Y;
+            var inside = Enumerable.Range(0, _x.Length).Where(i => _x[i] >= x1 && _x[i] <= x2).ToList();
+            if (inside.Count < 2)
+                return null;
+            var area = 0.0;
+            for (var k = 0; k + 1 < inside.Count; k++)
+            {
+                int i = inside[k], j = inside[k + 1];
+                area += ((_y[i] - Baseline(_x[i])) + (_y[j] - Baseline(_x[j]))) / 2 * (_x[j] - _x[i]) * 60;
+            }
+            var apex = inside.OrderByDescending(i => _y[i] - Baseline(_x[i])).First();
+            var height = _y[apex] - Baseline(_x[apex]);
+            if (height <= 0 || area <= 0)
+                return null;
+            return new Peak(Chromatogram)
+                   {
+                       Rt = Analyzer.RefineApex(_x, _y, apex),
+                       Height = height,
+                       Response = area,
+                       StartX = x1,
+                       EndX = x2,
+                       StartY = ApexY(x1),
+                       EndY = ApexY(x2),
+                       StartBl = start.Y,
+                       EndBl = end.Y
+                   };
+        }
 
         /// <summary>
         /// The highest intensity of the trace between min and max retention time.
@@ -83,7 +140,7 @@ namespace UnknownProcessor
             var max = 0.0;
             for (var i = 0; i < _x.Length; i++)
             {
-                if (xRange.Contains(_x[i]))
+                if (xRange.Contains(ToX(_x[i])))
                     max = Math.Max(max, _y[i]);
             }
             return max;
@@ -138,20 +195,25 @@ namespace UnknownProcessor
         /// </summary>
         public void UpdatePeaks()
         {
-            GraphObjList.RemoveAll(o => o.Tag is Peak || o.Tag is QuantCompound);
+            GraphObjList.RemoveAll(o => o.Tag is Peak || o.Tag is QuantCompound || NoiseTag.Equals(o.Tag));
             var user = AppSettings.Instance.User;
             var peakList = Chromatogram.Sample.Batch.PeakList;
             foreach (var peak in Chromatogram.Peaks)
             {
                 var color = peakList.Selection.Contains(peak) ? Color.Red : Chromatogram.Color;
-                GraphObjList.Add(new LineObj(color, peak.StartX, peak.StartY, peak.EndX, peak.EndY)
-                {
-                    Tag = peak,
-                    IsClippedToChartRect = true
-                });
+                // The baseline under the peak with a drop line at each end up to the signal.
+                var corners = new[] { (peak.StartX, peak.StartY), (peak.StartX, peak.StartBl), (peak.EndX, peak.EndBl), (peak.EndX, peak.EndY) };
+                for (var k = 0; k < 3; k++)
+                    GraphObjList.Add(new LineObj(color, ToX(corners[k].Item1), corners[k].Item2, ToX(corners[k + 1].Item1), corners[k + 1].Item2)
+                    {
+                        Tag = peak,
+                        IsClippedToChartRect = true
+                    });
 
-                var text = user.PeakLabelName && !string.IsNullOrWhiteSpace(peak.Name) ? peak.Name : $"{peak.Rt:F3}";
-                var label = new TextObj(text, peak.Rt, ApexY(peak.Rt), CoordType.AxisXYScale,
+                var text = LabelText(peak, user);
+                if (text.Length == 0)
+                    continue;
+                var label = new TextObj(text, ToX(peak.Rt), ApexY(peak.Rt), CoordType.AxisXYScale,
                     user.PeakLabelRotation == 0 ? AlignH.Center : AlignH.Left, AlignV.Bottom)
                 {
                     Tag = peak,
@@ -159,12 +221,15 @@ namespace UnknownProcessor
                 };
                 label.FontSpec.Angle = user.PeakLabelRotation;
                 label.FontSpec.Size = 8;
-                label.FontSpec.FontColor = color;
+                label.FontSpec.FontColor = peak.ReportCalculation == ReportCalculation.Exclude ? Color.Gray : color;
                 label.FontSpec.IsBold = peak == peakList.Current;
+                label.FontSpec.IsUnderline = peak.ReportCalculation == ReportCalculation.Highlight;
                 label.FontSpec.Border.IsVisible = false;
                 label.FontSpec.Fill = peak.Lineup == null ? new Fill { IsVisible = false } : new Fill(peak.Color);
                 GraphObjList.Add(label);
             }
+            if (user.ChromatogramShowNoiseRegions)
+                AddNoiseRegions(peakList.Selection.Where(p => p?.Chromatogram == Chromatogram));
             // Quant's retention times are MS times, so its names go on the TIC only.
             if (!user.ChromatogramQuantNotFoundPeaks || Chromatogram.ChromatogramType != ChromatogramType.TotalIonChromatogram)
                 return;
@@ -182,6 +247,56 @@ namespace UnknownProcessor
                 label.FontSpec.Border.IsVisible = false;
                 label.FontSpec.Fill.IsVisible = false;
                 GraphObjList.Add(label);
+            }
+        }
+
+        /// <summary>
+        /// The chosen value of the peak, its name instead when names are asked for and known, and
+        /// with review marks its review status (? unknown, T tentative, A approved, AA fully).
+        /// </summary>
+        internal static string LabelText(Peak peak, UserSettings user)
+        {
+            string value;
+            switch (user.PeakLabel)
+            {
+                case PeakLabels.Rt: value = $"{peak.Rt:F3}"; break;
+                case PeakLabels.Ri: value = $"{peak.Ri:F0}"; break;
+                case PeakLabels.Area: value = $"{peak.Response:G4}"; break;
+                case PeakLabels.Height: value = $"{peak.Height:G4}"; break;
+                case PeakLabels.Amount: value = peak.Amount.HasValue ? $"{peak.Amount:G4}" : ""; break;
+                case PeakLabels.Match: value = peak.Match > 0 ? $"{peak.Match}" : ""; break;
+                default: value = ""; break;
+            }
+            var text = user.PeakLabelName && !string.IsNullOrWhiteSpace(peak.Name) ? peak.Name : value;
+            if (!user.ChromatogramReviewState)
+                return text;
+            var mark = peak.ReviewStatus == ReviewStatus.Unknown ? "?"
+                       : peak.ReviewStatus == ReviewStatus.Tentative ? "T"
+                       : peak.ReviewStatus == ReviewStatus.Approved ? "A"
+                       : peak.ReviewStatus == ReviewStatus.FullyApproved ? "AA" : "";
+            return mark.Length == 0 ? text : $"{text} [{mark}]".TrimStart();
+        }
+
+        /// <summary>
+        /// The stretches the peak noise is taken from: five peak widths before and after the peak.
+        /// </summary>
+        private void AddNoiseRegions(IEnumerable<Peak> peaks)
+        {
+            foreach (var peak in peaks)
+            {
+                var width = Math.Max(peak.EndX - peak.StartX, 0.01);
+                foreach (var (from, to) in new[] { (peak.StartX - 5 * width, peak.StartX), (peak.EndX, peak.EndX + 5 * width) })
+                {
+                    var box = new BoxObj(ToX(from), 0, ToX(to) - ToX(from), 1, Color.Empty, Color.FromArgb(40, Color.Goldenrod))
+                    {
+                        Tag = NoiseTag,
+                        IsClippedToChartRect = true,
+                        ZOrder = ZOrder.F_BehindGrid
+                    };
+                    box.Location.CoordinateFrame = CoordType.XScaleYChartFraction;
+                    box.Border.IsVisible = false;
+                    GraphObjList.Add(box);
+                }
             }
         }
 

@@ -105,6 +105,7 @@ namespace UnknownProcessor
             _currentPane = null;
             if (xRange.HasValue)
                 SetXRange(xRange.Value.X1, xRange.Value.X2);
+            ZoomOutY();
             ScrollToPane(_firstPane);
         }
 
@@ -235,11 +236,36 @@ namespace UnknownProcessor
                                                                           ? AppSettings.Instance.Common.ZoomSettings.FidZoomRange
                                                                           : AppSettings.Instance.Common.ZoomSettings.TicZoomRange;
 
+        /// <summary>
+        /// The arrow and paging keys (also with Alt, Shift or Ctrl) are the window's shortcuts
+        /// (KeyPreview), not focus moves to the next control.
+        /// </summary>
+        protected override bool IsInputKey(Keys keyData)
+        {
+            switch (keyData & Keys.KeyCode)
+            {
+                case Keys.Left:
+                case Keys.Right:
+                case Keys.Up:
+                case Keys.Down:
+                case Keys.PageUp:
+                case Keys.PageDown:
+                case Keys.Home:
+                case Keys.End:
+                    return true;
+            }
+            return base.IsInputKey(keyData);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            Focus();
             _currentPane = MasterPane.FindChartRect(e.Location) as ChromPane;
             if (e.Button == MouseButtons.Left && _currentPane != null)
                 _dragStart = e.Location;
+            // The context menu's jobs work at the clicked time.
+            if (e.Button == MouseButtons.Right && _currentPane != null)
+                ClickAt(_currentPane, e.Location);
             base.OnMouseDown(e);
         }
 
@@ -267,13 +293,61 @@ namespace UnknownProcessor
             if (_dragStart == null || _currentPane == null)
                 return;
             var dragged = Math.Abs(e.X - _dragStart.Value.X) >= 3;
+            _currentPane.ReverseTransform(_dragStart.Value, out var x1, out var y1);
+            _currentPane.ReverseTransform(e.Location, out var x2, out var y2);
             _dragStart = null;
             if (!dragged)
                 ClickAt(_currentPane, e.Location);
             else if (IsSelectionMode)
                 SelectPeaksInDrag();
             else
-                throw new NotImplementedException($"Chromatogram view: the {ActiveTool.GetType().Name} tool");
+                ApplyTool(_currentPane, ActiveTool, new DataPoint(x1, y1), new DataPoint(x2, y2));
+        }
+
+        /// <summary>
+        /// What a drag with a tool does in a pane, from start to end (axis positions, intensities):
+        /// manual integration adds the peak over the dragged baseline; the spectrum tool shows the
+        /// scans of the range in the spectrum view; the peak spectrum tool gives the peak in the
+        /// range the mean spectrum of the range; the background tool subtracts the mean spectrum of
+        /// the range from the current peak's.
+        /// </summary>
+        public void ApplyTool(ChromPane pane, ChromTool tool, DataPoint start, DataPoint end)
+        {
+            var range = new DataRange(pane.ToRt(Math.Min(start.X, end.X)), pane.ToRt(Math.Max(start.X, end.X)));
+            var chromatogram = pane.Chromatogram;
+            var analyzer = new Analyzer(chromatogram.Sample);
+            var hasScans = chromatogram.ChromatogramType == ChromatogramType.TotalIonChromatogram && chromatogram.Sample.DataFile != null;
+            Peak changed = null;
+            switch (tool)
+            {
+                case ManualIntegrationObj _:
+                    changed = pane.ManualPeak(start, end);
+                    if (changed != null)
+                        analyzer.AddManualPeak(changed);
+                    break;
+                case SpectrumObj _:
+                    _batch.SampleList.Current = chromatogram.Sample;
+                    _batch.SetCurrentXRange(range);
+                    FormSpectrum.ShowInstance(_batch, false, false);
+                    return;
+                case PeakSpectrumObj _ when hasScans:
+                    changed = chromatogram.Peaks.Where(p => range.Contains(p.Rt)).OrderByDescending(p => p.Height).FirstOrDefault();
+                    if (changed != null)
+                        changed.Spectrum = new PeakSpectrum(analyzer.MeanSpectrum(range), $"{chromatogram.Sample.FileNameWithoutExtension} {range.Min:F3}-{range.Max:F3}");
+                    break;
+                case BackgroundSpectrumObj _ when hasScans:
+                    changed = _batch.PeakList.Current?.Chromatogram == chromatogram ? _batch.PeakList.Current : chromatogram.Peaks.FirstOrDefault(_batch.PeakList.Selection.Contains);
+                    if (changed?.HasSpectrum == true)
+                        changed.Spectrum = new PeakSpectrum(Analyzer.SubtractSpectrum(changed.Spectrum.SpectrumPoints, analyzer.MeanSpectrum(range)), changed.Spectrum.Title + " - background");
+                    break;
+            }
+            if (changed == null)
+                return;
+            _batch.PeakList.SetSelection(new[] { changed });
+            _batch.PeakList.Current = changed;
+            _batch.PeakList.SetItemModified();
+            Panes.ForEach(p => p.UpdatePeaks());
+            Invalidate();
         }
 
         /// <summary>
@@ -282,7 +356,8 @@ namespace UnknownProcessor
         /// </summary>
         private void ClickAt(ChromPane pane, Point location)
         {
-            pane.ReverseTransform(location, out var rt, out _);
+            pane.ReverseTransform(location, out var x, out _);
+            var rt = pane.ToRt(x);
             if (IsSelectionMode)
             {
                 foreach (var p in Panes)
@@ -293,19 +368,19 @@ namespace UnknownProcessor
                 }
             }
             var peak = pane.Chromatogram.Peaks.FirstOrDefault(p => p.StartX <= rt && rt <= p.EndX);
-            if (peak != null)
-            {
-                _batch.PeakList.SetSelection(new[] { peak });
-                _batch.PeakList.Current = peak;
-            }
+            _batch.SampleList.Current = pane.Chromatogram.Sample;
+            _batch.PeakList.SetSelection(peak == null ? new Peak[0] : new[] { peak });
+            _batch.PeakList.Current = peak;
             _batch.SetCurrentRt(this, rt);
+            // The spectrum view follows: the clicked peak's spectrum, else the scan at the time.
+            _batch.SetCurrentXRange(new DataRange(rt, rt));
             Invalidate();
         }
 
         private void SelectPeaksInDrag()
         {
             var panes = AppSettings.Instance.User.ChromatogramSelectionBoxForAll ? Panes : new List<ChromPane> { _currentPane };
-            var peaks = panes.SelectMany(p => p.Chromatogram.Peaks).Where(p => _dragRect.X1 <= p.Rt && p.Rt <= _dragRect.X2).ToList();
+            var peaks = panes.SelectMany(pane => pane.Chromatogram.Peaks.Where(p => _dragRect.X1 <= pane.ToX(p.Rt) && pane.ToX(p.Rt) <= _dragRect.X2)).ToList();
             _batch.PeakList.SetSelection(peaks);
             _batch.PeakList.Current = peaks.FirstOrDefault();
         }

@@ -45,9 +45,24 @@ namespace UnknownProcessor
 
         private void SetCompound()
         {
-            if (!(lbCompounds.SelectedItem is WellKnownCompound))
+            if (!(lbCompounds.SelectedItem is WellKnownCompound compound))
                 return;
-            throw new NotImplementedException("Chromatogram view: set a well-known compound at the clicked retention time");
+            var rt = _batch.CurrentRt;
+            bool Holds(Peak p) => p != null && p.StartX <= rt && rt <= p.EndX;
+            var peak = Holds(_batch.PeakList.Current)
+                           ? _batch.PeakList.Current
+                           : _batch.SampleList.Current?.Chromatograms.Values.Where(c => c != null).SelectMany(c => c.Peaks).FirstOrDefault(Holds);
+            if (peak == null)
+            {
+                MessageBox.Show(this, $"No peak of the current sample at RT {rt:F3}.", Text);
+                return;
+            }
+            peak.Name = compound.Name;
+            peak.Cas = compound.Cas;
+            peak.LibRi = compound.Ri;
+            peak.SetModified();
+            _batch.PeakList.SetItemModified();
+            Close();
         }
     }
 }

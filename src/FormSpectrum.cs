@@ -141,13 +141,21 @@ namespace UnknownProcessor
             else
             {
                 // https://stackoverflow.com/a/28270329
-                if (_instance.WindowState == FormWindowState.Minimized)
+                try
                 {
-                    ShowWindow(_instance.Handle, SW_RESTORE);
+                    if (_instance.WindowState == FormWindowState.Minimized)
+                    {
+                        ShowWindow(_instance.Handle, SW_RESTORE);
+                    }
+                    else if (!_instance.Visible)
+                    {
+                        ShowWindow(_instance.Handle, SW_SHOWNOACTIVATE);
+                    }
                 }
-                else if (!_instance.Visible)
+                catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
                 {
-                    ShowWindow(_instance.Handle, SW_SHOWNOACTIVATE);
+                    // No user32 (Mono on Linux): shown the plain way.
+                    _instance.Show();
                 }
             }
         }

@@ -216,20 +216,13 @@ namespace UnknownProcessor.Tests
                 BatchPersisterService.WriteToFile(NewBatch(dataPath), dataPath, "b1");
                 BatchPersisterService.ReadFromFile(batch, dataPath, "b1");
                 Private<Grid.Grid>(form, "grid").SetItems(batch.SampleList);
-                // The export then shows the folder: with xdg-open that is $BROWSER, here a command that does nothing.
-                var browser = Environment.GetEnvironmentVariable("BROWSER");
-                Environment.SetEnvironmentVariable("BROWSER", "true");
                 try
                 {
                     Private<object>(form, "Export");
                 }
                 catch (TargetInvocationException e) when (e.InnerException is System.ComponentModel.Win32Exception)
                 {
-                    // No xdg-open on this machine.
-                }
-                finally
-                {
-                    Environment.SetEnvironmentVariable("BROWSER", browser);
+                    // The export then shows the folder, which fails where xdg-open is missing.
                 }
             }
 

@@ -24,7 +24,7 @@ namespace UnknownProcessor.Tests
         public void LoadingOnlyTheIntegrationItemRestoresThatFileOnly()
         {
             var settings = AppSettings.Instance;
-            var form = FormSample.Instance ?? new FormSample();
+            var form = new FormSample();
             DialogResult? Answer(Form dialog)
             {
                 if (dialog is FormSelectMethod select)
@@ -53,6 +53,7 @@ namespace UnknownProcessor.Tests
             Assert.Equal(1, IntegratorDefinitionList.FromCache().Single().Threshold);
             Assert.Equal("kept.xlsx", settings.CurrentMethod.ReportTemplateFileName);
             Assert.Equal("m1", settings.CurrentMethod.MethodName);
+            form.Dispose();
         }
 
         [Fact]

@@ -17,6 +17,8 @@ namespace UnknownProcessor.Tests
         {
             Directory.CreateDirectory(DataPath);
             Environment.SetEnvironmentVariable("UNKNOWNPROCESSOR_DATA", DataPath);
+            // Folders the program opens for the user go to xdg-open, which starts no browser with this.
+            Environment.SetEnvironmentVariable("BROWSER", "true");
         }
 
         public static void Init()
