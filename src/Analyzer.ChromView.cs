@@ -27,13 +27,15 @@ namespace UnknownProcessor
 
         /// <summary>
         /// Integrates the range of the chromatogram again with the method's definition: the peaks
-        /// with their apex in the range give way to those found there.
+        /// with their apex in the range give way to those found there. The whole signal is
+        /// integrated, so that its noise and highest point set the limits as in the first integration.
         /// </summary>
         public void IntegrateRange(Chromatogram chromatogram, DataRange range)
         {
             var definition = MethodDefinition(IntegratorDefinitionList.FromFile(), chromatogram.ChromatogramType);
-            var points = chromatogram.ChromatogramPoints.DataPoints.Where(p => range.Contains(p.X)).ToList();
-            var found = FindPeaks(chromatogram, points.Select(p => p.X).ToArray(), points.Select(p => p.Y).ToArray(), definition);
+            var points = chromatogram.ChromatogramPoints.DataPoints;
+            var found = FindPeaks(chromatogram, points.Select(p => p.X).ToArray(), points.Select(p => p.Y).ToArray(), definition)
+                        .Where(p => range.Contains(p.Rt)).ToList();
             chromatogram.Peaks.Where(p => range.Contains(p.Rt)).ToList().ForEach(p => p.Delete());
             foreach (var peak in found)
                 AddManualPeak(peak);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -234,6 +235,7 @@ namespace UnknownProcessor
             var panes = Plot.Panes.Where(p => p.SelectionTool.IsVisible && (type == null || p.Chromatogram.ChromatogramType == type)).ToList();
             if (panes.Count == 0)
                 return;
+            var before = _batch.PeakList.ToList();
             using (new Utils.HourGlass())
             {
                 foreach (var pane in panes)
@@ -242,8 +244,29 @@ namespace UnknownProcessor
                     job(pane.Chromatogram, new DataRange(pane.ToRt(rect.X1), pane.ToRt(rect.X2)));
                 }
             }
+            AfterNewPeaks(_batch.PeakList.Except(before).ToList());
             _batch.PeakList.SetListModified();
             UpdatePeaks();
+        }
+
+        /// <summary>
+        /// Peaks made in the view are searched and lined up as the method's automatic steps say.
+        /// </summary>
+        internal void AfterNewPeaks(List<Peak> peaks)
+        {
+            var extraction = AppSettings.Instance.CurrentMethod.SpectrumExtraction;
+            var searchable = peaks.Where(p => p.HasSpectrum).ToArray();
+            if (extraction.AutomaticLibrarySearch && searchable.Length > 0)
+            {
+                var form = new FormProgress { Maximum = searchable.Length + 1, Value = 1, Description = "Searching libraries" };
+                Analyzer.SearchPeaksAsync(form, searchable);
+                form.ShowDialog(FindForm());
+            }
+            if (extraction.AutomaticLineup && peaks.Count > 0)
+            {
+                Liner.Execute(FindForm(), _batch);
+                _batch.RecalculateLineupColor();
+            }
         }
 
         public void MergeSelectedPeaks()

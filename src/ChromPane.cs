@@ -221,11 +221,17 @@ namespace UnknownProcessor
                 };
                 label.FontSpec.Angle = user.PeakLabelRotation;
                 label.FontSpec.Size = 8;
-                label.FontSpec.FontColor = peak.ReportCalculation == ReportCalculation.Exclude ? Color.Gray : color;
+                // On the lineup's colour the text is black or white for contrast, and a red frame
+                // marks the selection.
+                var lineColor = peak.Lineup == null ? (Color?)null : peak.Color;
+                label.FontSpec.FontColor = peak.ReportCalculation == ReportCalculation.Exclude ? Color.Gray
+                                           : lineColor == null ? color
+                                           : lineColor.Value.GetBrightness() < 0.45 ? Color.White : Color.Black;
                 label.FontSpec.IsBold = peak == peakList.Current;
                 label.FontSpec.IsUnderline = peak.ReportCalculation == ReportCalculation.Highlight;
-                label.FontSpec.Border.IsVisible = false;
-                label.FontSpec.Fill = peak.Lineup == null ? new Fill { IsVisible = false } : new Fill(peak.Color);
+                label.FontSpec.Border.IsVisible = lineColor != null && color == Color.Red;
+                label.FontSpec.Border.Color = Color.Red;
+                label.FontSpec.Fill = lineColor == null ? new Fill { IsVisible = false } : new Fill(lineColor.Value);
                 GraphObjList.Add(label);
             }
             if (user.ChromatogramShowNoiseRegions)
@@ -254,15 +260,15 @@ namespace UnknownProcessor
         /// The chosen value of the peak, its name instead when names are asked for and known, and
         /// with review marks its review status (? unknown, T tentative, A approved, AA fully).
         /// </summary>
-        internal static string LabelText(Peak peak, UserSettings user)
+        public static string LabelText(Peak peak, UserSettings user)
         {
             string value;
             switch (user.PeakLabel)
             {
                 case PeakLabels.Rt: value = $"{peak.Rt:F3}"; break;
                 case PeakLabels.Ri: value = $"{peak.Ri:F0}"; break;
-                case PeakLabels.Area: value = $"{peak.Response:G4}"; break;
-                case PeakLabels.Height: value = $"{peak.Height:G4}"; break;
+                case PeakLabels.Area: value = $"{peak.Response:F0}"; break;
+                case PeakLabels.Height: value = $"{peak.Height:F0}"; break;
                 case PeakLabels.Amount: value = peak.Amount.HasValue ? $"{peak.Amount:G4}" : ""; break;
                 case PeakLabels.Match: value = peak.Match > 0 ? $"{peak.Match}" : ""; break;
                 default: value = ""; break;

@@ -322,8 +322,10 @@ namespace UnknownProcessor
             {
                 case ManualIntegrationObj _:
                     changed = pane.ManualPeak(start, end);
-                    if (changed != null)
-                        analyzer.AddManualPeak(changed);
+                    if (changed == null)
+                        return;
+                    analyzer.AddManualPeak(changed);
+                    (Parent as ChromControl)?.AfterNewPeaks(new List<Peak> { changed });
                     break;
                 case SpectrumObj _:
                     _batch.SampleList.Current = chromatogram.Sample;

@@ -75,7 +75,7 @@ namespace UnknownProcessor
                             }
 
                             // Copy defined names of interest
-                            var namesToCopy = new[] { "Batch.", "Sample.", "Peak." };
+                            var namesToCopy = new[] { "Batch.", "Sample.", "RefSample.", "Peak." };
                             // Remove the template's names with these prefixes first, so a name
                             // that the results file lacks does not survive into the saved output.
                             foreach (dynamic name in ((System.Collections.IEnumerable)wbT.Names))

@@ -1,6 +1,12 @@
 using System;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Infragistics.Documents.Excel;
+using UnknownProcessor.Excel;
+using UnknownProcessor.Grid;
+using UnknownProcessor.Utils;
 
 namespace UnknownProcessor
 {
@@ -10,6 +16,8 @@ namespace UnknownProcessor
     /// </summary>
     public class FormLineupExport : Form
     {
+        private const string SheetName = "Peaks";
+
         private readonly Batch _batch;
 
         private TableLayoutPanel layout;
@@ -27,8 +35,57 @@ namespace UnknownProcessor
             InitializeComponent();
         }
 
-        private void Export(string fileName, string template) =>
-            throw new NotImplementedException("Lineups: peaks lined up across samples, the lineup table and its parameters");
+        /// <summary>
+        /// Writes the lineups and samples the lineup table shows to the sheet "Peaks": a row per
+        /// lineup, its columns named "Lineup.&lt;column&gt;" over their data, then a column per sample
+        /// with the peak's amount, or its area when it has no amount.
+        /// </summary>
+        private void Export(string fileName, string template)
+        {
+            var samples = _batch.SampleList.Where(s => s.Display || s.IsSelected).OrderBy(s => s.DisplayOrder).ToList();
+            var lineups = _batch.LineupList.Where(l => l.Peaks.Any(p => samples.Contains(p.Chromatogram.Sample))).ToList();
+            if (!AppSettings.Instance.CurrentMethod.LineupParameters.ShowUnidentified)
+                lineups.RemoveAll(l => string.IsNullOrWhiteSpace(l.Name));
+
+            var workbook = new Workbook(WorkbookFormat.Excel2007);
+            var ws = workbook.Worksheets.Add(SheetName);
+            var properties = typeof(Lineup).GetProperties()
+                                           .Where(p => p.Name != nameof(Lineup.CurveOfArea) && p.GetCustomAttribute<GridColumnAttribute>() != null)
+                                           .ToList();
+            var c = 0;
+            foreach (var property in properties)
+            {
+                ExcelHelper.SetExcelHeaderAndFormat(ws.Rows[0].Cells[c], property);
+                for (var r = 0; r < lineups.Count; r++)
+                    ExcelHelper.SetExcelValueAndFormat(ws.Rows[r + 1].Cells[c], property, lineups[r]);
+                var column = (c + 1).GetExcelColumnName();
+                workbook.NamedReferences.Add("Lineup." + property.Name, $"={SheetName}!${column}$2:${column}${Math.Max(lineups.Count + 1, 2)}", CellReferenceMode.A1);
+                c++;
+            }
+            foreach (var sample in samples)
+            {
+                ExcelHelper.SetExcelValueAndFormat(ws.Rows[0].Cells[c], sample.FileNameWithoutExtension);
+                for (var r = 0; r < lineups.Count; r++)
+                {
+                    var peak = lineups[r].Peaks.Where(p => p.Chromatogram.Sample == sample)
+                                         .OrderByDescending(p => p.ChromatogramType)
+                                         .ThenByDescending(p => p.MultipliedArea)
+                                         .FirstOrDefault();
+                    if (peak == null)
+                        continue;
+                    var cell = ws.Rows[r + 1].Cells[c];
+                    ExcelHelper.SetExcelValueAndFormat(cell, peak.Amount ?? peak.MultipliedArea);
+                    cell.CellFormat.FormatString = peak.Amount.HasValue ? "0.000" : "0";
+                }
+                c++;
+            }
+            workbook.NamedReferences.Add(SheetName, $"={SheetName}!$A$1:${Math.Max(c, 1).GetExcelColumnName()}${lineups.Count + 1}", CellReferenceMode.A1);
+            workbook.Save(fileName);
+
+            if (!string.IsNullOrWhiteSpace(template))
+                new LineupExport.ExcelCopySheets(template, fileName).Execute();
+            Logging.Logging.Info($"Exported {lineups.Count} lineups of {samples.Count} samples to {fileName}", nameof(FormLineupExport));
+        }
 
         private void btBrowseFile_Click(object sender, EventArgs e)
         {
@@ -52,7 +109,17 @@ namespace UnknownProcessor
         {
             if (string.IsNullOrWhiteSpace(tbFileName.Text))
                 return;
-            Export(tbFileName.Text.Trim(), tbTemplate.Text.Trim());
+            try
+            {
+                using (new HourGlass())
+                    Export(tbFileName.Text.Trim(), tbTemplate.Text.Trim());
+            }
+            catch (Exception ex)
+            {
+                Logging.Logging.Exception(ex, nameof(FormLineupExport));
+                MessageBoxEx.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             DialogResult = DialogResult.OK;
         }
 

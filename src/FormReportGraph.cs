@@ -114,7 +114,7 @@ namespace UnknownProcessor {
                 return;
             }
 
-            System.Diagnostics.Process.Start(path);
+            Explorer.OpenFolder(path);
         }
 
         private void btReport_Click(object sender, EventArgs e) {
@@ -150,13 +150,13 @@ namespace UnknownProcessor {
                 });
             }
 
-            System.Diagnostics.Process.Start(dir);
+            Explorer.OpenFolder(dir);
         }
 
         private void btExploreReportFolder_Click(object sender, EventArgs e) {
             var dir = System.IO.Path.Combine(_batch.BatchPath, ProductNameService.ProductName + " Reports");
             System.IO.Directory.CreateDirectory(dir);
-            System.Diagnostics.Process.Start(dir);
+            Explorer.OpenFolder(dir);
         }
     }
 }

@@ -168,9 +168,9 @@ namespace UnknownProcessor
             }
             plot.GraphPane.CurveList.Add(lineItemFid);
 
-            // Keeps the axis span at least 100 wide in X and 0.5 in Y, which stops a single point
-            // or identical values from giving a zero-width scale.
-            plot.MinDataSize = new DataSize(100, 0.5);
+            // Keeps the axis span at least 0.5 minutes wide in X and 100 RI units in Y, which stops a
+            // single point or identical values from giving a zero-width scale.
+            plot.MinDataSize = new DataSize(0.5, 100);
 
             var bounds = plot.GetDataMinMax(plot.GraphPane, DataRange.Full, DataRange.ZeroAndEmpty);
             // Pads the data range by 50 RI units and 1 minute on each side, so points at the edge

@@ -233,7 +233,7 @@ namespace UnknownProcessor
             }
             var fileName = Path.Combine(_batch.BatchPath, _batch.Name) + "_Samples_" + DateTime.Now.ToNumbers() + ".xlsx";
             workbook.Save(fileName);
-            Process.Start(_batch.BatchPath);
+            Explorer.OpenFolder(_batch.BatchPath);
         }
 
         private void OnBatchChanged()
@@ -1444,7 +1444,7 @@ namespace UnknownProcessor
 
         private void tsmiExploreBatch_Click(object sender, EventArgs e)
         {
-            Process.Start(AppSettings.Instance.User.DataPath);
+            Explorer.OpenFolder(AppSettings.Instance.User.DataPath);
         }
 
         private void tsmiSetAsReferenceSample_Click(object sender, EventArgs e)

@@ -52,7 +52,7 @@ namespace UnknownProcessor
 
         public bool PeakDetailShowLibrarySpectrum { get; set; } = true;
 
-        public int PeakDetailLibraryResultPanelWidth { get; set; } = 675;
+        public int PeakDetailLibraryResultPanelWidth { get; set; } = 330;
 
         public int PeakDetailVisiblePaneCount { get; set; } = 3;
 

@@ -1,4 +1,3 @@
-using System;
 using Microsoft.Office.Interop.Excel;
 
 namespace UnknownProcessor.LineupExport
@@ -9,7 +8,10 @@ namespace UnknownProcessor.LineupExport
         /// Copies every cell of the filled sheet, values and formats, onto the template's sheet of
         /// the same name.
         /// </summary>
-        private void CopySheetCellsValueAndFormat(Worksheet source, Worksheet target) =>
-            throw new NotImplementedException("Lineups: peaks lined up across samples, the lineup table and its parameters");
+        private void CopySheetCellsValueAndFormat(Worksheet source, Worksheet target)
+        {
+            source.UsedRange.Copy();
+            target.Range[source.UsedRange.AddressLocal].PasteSpecial(XlPasteType.xlPasteAll);
+        }
     }
 }

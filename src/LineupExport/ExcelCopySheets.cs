@@ -82,10 +82,10 @@ namespace UnknownProcessor.LineupExport
                     ClearCells(targetWorksheet);
                 }
 
-                Marshal.FinalReleaseComObject(targetWorksheet);
+                if (Marshal.IsComObject(targetWorksheet)) Marshal.FinalReleaseComObject(targetWorksheet);
             }
 
-            Marshal.FinalReleaseComObject(targetWorksheets);
+            if (Marshal.IsComObject(targetWorksheets)) Marshal.FinalReleaseComObject(targetWorksheets);
 
             var sourceWorksheets = targetWorkbook.Worksheets;
             foreach (Worksheet sourceWorksheet in sourceWorksheets)
@@ -109,7 +109,7 @@ namespace UnknownProcessor.LineupExport
                         targetName.Delete();
                     }
 
-                    Marshal.FinalReleaseComObject(targetName);
+                    if (Marshal.IsComObject(targetName)) Marshal.FinalReleaseComObject(targetName);
                 }
 
                 var sourceNames = targetWorkbook.Names;
@@ -121,7 +121,7 @@ namespace UnknownProcessor.LineupExport
                         sourceWorkbook.Names.Add(Name: sourceName.Name, RefersTo: sourceName.RefersTo, Visible: sourceName.Visible, MacroType: sourceName.MacroType,
                             NameLocal: sourceName.NameLocal, Category: sourceName.RefersToLocal, RefersToLocal: sourceName.RefersToR1C1, RefersToR1C1Local: sourceName.RefersToR1C1Local);
                     }
-                    Marshal.FinalReleaseComObject(sourceName);
+                    if (Marshal.IsComObject(sourceName)) Marshal.FinalReleaseComObject(sourceName);
                 }
 
                 try
@@ -132,10 +132,10 @@ namespace UnknownProcessor.LineupExport
                 }
                 catch { }
 
-                Marshal.FinalReleaseComObject(targetWorksheet);
-                Marshal.FinalReleaseComObject(sourceNames);
-                Marshal.FinalReleaseComObject(targetNames);
-                Marshal.FinalReleaseComObject(sourceWorksheet);
+                if (Marshal.IsComObject(targetWorksheet)) Marshal.FinalReleaseComObject(targetWorksheet);
+                if (Marshal.IsComObject(sourceNames)) Marshal.FinalReleaseComObject(sourceNames);
+                if (Marshal.IsComObject(targetNames)) Marshal.FinalReleaseComObject(targetNames);
+                if (Marshal.IsComObject(sourceWorksheet)) Marshal.FinalReleaseComObject(sourceWorksheet);
             }
 
             targetWorkbook.Close(false);
@@ -146,11 +146,11 @@ namespace UnknownProcessor.LineupExport
             excelApp.Quit();
 
             System.Windows.Forms.Application.DoEvents();
-            Marshal.FinalReleaseComObject(sourceWorkbookActiveSheet);
-            Marshal.FinalReleaseComObject(sourceWorksheets);
-            Marshal.FinalReleaseComObject(targetWorkbook);
-            Marshal.FinalReleaseComObject(sourceWorkbook);
-            Marshal.FinalReleaseComObject(excelApp);
+            if (Marshal.IsComObject(sourceWorkbookActiveSheet)) Marshal.FinalReleaseComObject(sourceWorkbookActiveSheet);
+            if (Marshal.IsComObject(sourceWorksheets)) Marshal.FinalReleaseComObject(sourceWorksheets);
+            if (Marshal.IsComObject(targetWorkbook)) Marshal.FinalReleaseComObject(targetWorkbook);
+            if (Marshal.IsComObject(sourceWorkbook)) Marshal.FinalReleaseComObject(sourceWorkbook);
+            if (Marshal.IsComObject(excelApp)) Marshal.FinalReleaseComObject(excelApp);
         }
 
         private void ClearCells(Worksheet ws)
@@ -162,7 +162,7 @@ namespace UnknownProcessor.LineupExport
             }
             finally
             {
-                Marshal.FinalReleaseComObject(cells);
+                if (Marshal.IsComObject(cells)) Marshal.FinalReleaseComObject(cells);
             }
         }
 
@@ -184,7 +184,7 @@ namespace UnknownProcessor.LineupExport
             }
             finally
             {
-                Marshal.FinalReleaseComObject(sheets);
+                if (Marshal.IsComObject(sheets)) Marshal.FinalReleaseComObject(sheets);
             }
         }
     }
