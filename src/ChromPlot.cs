@@ -375,6 +375,8 @@ namespace UnknownProcessor
             _batch.PeakList.Current = peak;
             _batch.SetCurrentRt(this, rt);
             // The spectrum view follows: the clicked peak's spectrum, else the scan at the time.
+            // The selection is announced first, as it would reset the range when announced later.
+            _batch.PeakList.InvokeSelectionHandlers();
             _batch.SetCurrentXRange(new DataRange(rt, rt));
             Invalidate();
         }

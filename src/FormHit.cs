@@ -183,7 +183,7 @@ namespace UnknownProcessor
 
             if ( !string.IsNullOrWhiteSpace( url ) )
             {
-                Process.Start( url );
+                Explorer.Open( url );
             }
 
             Invalidate( true );

@@ -1774,7 +1774,7 @@ namespace UnknownProcessor
             }
             if (!string.IsNullOrWhiteSpace(url))
             {
-                Process.Start(url);
+                Explorer.Open(url);
             }
             grid.Invalidate();
         }

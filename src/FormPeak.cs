@@ -248,7 +248,7 @@ namespace UnknownProcessor
 
             if (col.Key == Hit.CasField) url = string.Format(AppSettings.Instance.Common.UrlTemplateSettings.Cas, peak.Cas);
 
-            if (!url.IsNullOrWhiteSpace()) Process.Start(url);
+            if (!url.IsNullOrWhiteSpace()) Explorer.Open(url);
 
             Invalidate(true);
         }
@@ -351,7 +351,7 @@ namespace UnknownProcessor
             var reportPath = Path.Combine(_batch.BatchPath, _batch.Name) + "_" + _batch.SampleList.Current.FileNameWithoutExtension + "_Peaks_" + DateTime.Now.ToNumbers() + ".xlsx";
             workbook.Save(reportPath);
 
-            Explorer.OpenFolder(_batch.BatchPath);
+            Explorer.Open(_batch.BatchPath);
         }
 
         private void SampleItemModified()

@@ -114,7 +114,7 @@ namespace UnknownProcessor {
                 return;
             }
 
-            Explorer.OpenFolder(path);
+            Explorer.Open(path);
         }
 
         private void btReport_Click(object sender, EventArgs e) {
@@ -150,13 +150,13 @@ namespace UnknownProcessor {
                 });
             }
 
-            Explorer.OpenFolder(dir);
+            Explorer.Open(dir);
         }
 
         private void btExploreReportFolder_Click(object sender, EventArgs e) {
             var dir = System.IO.Path.Combine(_batch.BatchPath, ProductNameService.ProductName + " Reports");
             System.IO.Directory.CreateDirectory(dir);
-            Explorer.OpenFolder(dir);
+            Explorer.Open(dir);
         }
     }
 }

@@ -233,7 +233,7 @@ namespace UnknownProcessor
             }
             var fileName = Path.Combine(_batch.BatchPath, _batch.Name) + "_Samples_" + DateTime.Now.ToNumbers() + ".xlsx";
             workbook.Save(fileName);
-            Explorer.OpenFolder(_batch.BatchPath);
+            Explorer.Open(_batch.BatchPath);
         }
 
         private void OnBatchChanged()
@@ -934,7 +934,7 @@ namespace UnknownProcessor
         {
             if (_batch.SampleList.Current == null)
                 return;
-            Explorer.OpenFolder(_batch.SampleList.Current.DataFile.FullPath);
+            Explorer.Open(_batch.SampleList.Current.DataFile.FullPath);
         }
 
         private void OpenMethodEditor()
@@ -1444,7 +1444,7 @@ namespace UnknownProcessor
 
         private void tsmiExploreBatch_Click(object sender, EventArgs e)
         {
-            Explorer.OpenFolder(AppSettings.Instance.User.DataPath);
+            Explorer.Open(AppSettings.Instance.User.DataPath);
         }
 
         private void tsmiSetAsReferenceSample_Click(object sender, EventArgs e)
@@ -1479,7 +1479,7 @@ namespace UnknownProcessor
 
         private void tsmiExploreMethodFolder_Click(object sender, EventArgs e)
         {
-            Explorer.OpenFolder(AppPaths.MethodPath);
+            Explorer.Open(AppPaths.MethodPath);
         }
 
         private void tsmiSaveMethod_Click(object sender, EventArgs e)

@@ -4,13 +4,13 @@ using System.Diagnostics;
 namespace UnknownProcessor.Utils
 {
     /// <summary>
-    /// Opens a folder in the desktop's file manager. Mono's shell execute does not hand folders to
-    /// the desktop, so outside Windows the folder goes to xdg-open. A folder that can't be opened is
+    /// Opens a folder in the desktop's file manager, or a URL in the browser. Mono's shell execute
+    /// hands neither to the desktop, so outside Windows they go to xdg-open. What can't be opened is
     /// logged, not thrown, since it comes from a menu click.
     /// </summary>
     public static class Explorer
     {
-        public static void OpenFolder(string path)
+        public static void Open(string path)
         {
             try
             {
