@@ -61,6 +61,7 @@ namespace UnknownProcessor
             _batch.PeakList.OnSelectionChanged += PeakSelectionChanged;
             _batch.PeakList.OnCurrentChanged += PeakCurrentChanged;
             _batch.PeakList.OnListModified += UpdatePeaks;
+            _batch.PeakList.OnItemModified += UpdatePeaks;
             _batch.SampleList.OnCurrentChanged += SampleCurrentChanged;
             _batch.SampleList.OnListModified += UpdateVisiblePanes;
             _batch.QuantResultsChanged += UpdatePeaks;
@@ -73,6 +74,7 @@ namespace UnknownProcessor
                 _batch.PeakList.OnSelectionChanged -= PeakSelectionChanged;
                 _batch.PeakList.OnCurrentChanged -= PeakCurrentChanged;
                 _batch.PeakList.OnListModified -= UpdatePeaks;
+                _batch.PeakList.OnItemModified -= UpdatePeaks;
                 _batch.SampleList.OnCurrentChanged -= SampleCurrentChanged;
                 _batch.SampleList.OnListModified -= UpdateVisiblePanes;
                 _batch.QuantResultsChanged -= UpdatePeaks;

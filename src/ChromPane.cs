@@ -226,7 +226,7 @@ namespace UnknownProcessor
                 var lineColor = peak.Lineup == null ? (Color?)null : peak.Color;
                 label.FontSpec.FontColor = peak.ReportCalculation == ReportCalculation.Exclude ? Color.Gray
                                            : lineColor == null ? color
-                                           : lineColor.Value.GetBrightness() < 0.45 ? Color.White : Color.Black;
+                                           : 0.299 * lineColor.Value.R + 0.587 * lineColor.Value.G + 0.114 * lineColor.Value.B < 140 ? Color.White : Color.Black;
                 label.FontSpec.IsBold = peak == peakList.Current;
                 label.FontSpec.IsUnderline = peak.ReportCalculation == ReportCalculation.Highlight;
                 label.FontSpec.Border.IsVisible = lineColor != null && color == Color.Red;

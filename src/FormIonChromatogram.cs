@@ -146,6 +146,7 @@ namespace UnknownProcessor
         {
             var pane = plot.GraphPane;
             var previous = grid.GetItems<IonChromatogramMass>().ToDictionary(r => r.Mass);
+            var hadReference = new HashSet<ushort>(_referenceLines.Keys.Select(r => r.Mass));
             pane.CurveList.Clear();
             _referenceLines.Clear();
 
@@ -189,12 +190,14 @@ namespace UnknownProcessor
                     line.Line.Style = System.Drawing.Drawing2D.DashStyle.Dash;
                     _referenceLines[row] = line;
                 }
-                // A mass that stays from the previous peak keeps its ticks.
+                // A mass that stays from the previous peak keeps its ticks; R only where that peak
+                // had a reference line to untick.
                 if (previous.TryGetValue(mass, out var old))
                 {
                     row.Display = old.Display;
                     row.Sample = old.Sample;
-                    row.Reference = old.Reference && referenceTrace != null;
+                    if (hadReference.Contains(mass))
+                        row.Reference = old.Reference && referenceTrace != null;
                 }
                 rows.Add(row);
             }
@@ -354,11 +357,11 @@ namespace UnknownProcessor
             panelLeft.Controls.Add(panelMass);
             panelLeft.Dock = DockStyle.Left;
             panelLeft.Name = "panelLeft";
-            panelLeft.Size = new Size(460, 500);
+            panelLeft.Size = new Size(540, 500);
             //
             // splitter
             //
-            splitter.Location = new Point(460, 0);
+            splitter.Location = new Point(540, 0);
             splitter.Name = "splitter";
             splitter.Size = new Size(3, 500);
             //
