@@ -315,7 +315,7 @@ namespace UnknownProcessor
 
                     if (!string.IsNullOrWhiteSpace(url))
                     {
-                        Process.Start(url);
+                        Explorer.Open(url);
                     }
 
                     Invalidate(true);
@@ -1042,7 +1042,7 @@ namespace UnknownProcessor
                         if (peaks.Any(p => !p.Chromatogram.Sample.IsReferenceSample))
                         {
                             var referencePeak = !cbShowReference.Checked ? null :
-                                peaks.First().Lineup.Peaks.FirstOrDefault(p => p.Chromatogram.Sample.IsReferenceSample && p.HasSpectrum);
+                                peaks.First().Lineup?.Peaks.FirstOrDefault(p => p.Chromatogram.Sample.IsReferenceSample && p.HasSpectrum);
                             if (referencePeak != null)
                             {
                                 peaks.Insert(0, referencePeak);
