@@ -17,8 +17,11 @@ namespace UnknownProcessor.Tests
         {
             Directory.CreateDirectory(DataPath);
             Environment.SetEnvironmentVariable("UNKNOWNPROCESSOR_DATA", DataPath);
-            // Folders the program opens for the user go to xdg-open, which starts no browser with this.
-            Environment.SetEnvironmentVariable("BROWSER", "true");
+            // Folders and URLs the program opens for the user go to xdg-open: a do-nothing one comes first on the PATH.
+            var bin = Directory.CreateDirectory(Path.Combine(DataPath, "bin")).FullName;
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nexit 0\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"")?.WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
         }
 
         public static void Init()
