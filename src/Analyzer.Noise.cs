@@ -122,7 +122,9 @@ namespace UnknownProcessor
             var ion = peak.Spectrum.SpectrumPoints.Points.OrderByDescending(p => p.Y).First();
             var mz = Math.Round(ion.X);
             var values = Surroundings(peak, times).Select(i => scans.GetSpectrum(i).Points.Where(p => Math.Round(p.X) == mz).Sum(p => p.Y)).ToList();
-            return values.Count >= 10 ? Noise(values) * peak.Height / ion.Y : PeakNoise(peak);
+            // An ion without measurable noise (e.g. hand-made data) would give no S/N: take the peak's noise.
+            var noise = values.Count >= 10 ? Noise(values) : 0;
+            return noise > 0 ? noise * peak.Height / ion.Y : PeakNoise(peak);
         }
 
         /// <summary>

@@ -256,6 +256,8 @@ namespace UnknownProcessor
         /// </summary>
         internal void AfterNewPeaks(List<Peak> peaks)
         {
+            // New peaks pair with the other detector's peak of their compound, as after an integration.
+            peaks.Select(p => p.Chromatogram.Sample).Distinct().ToList().ForEach(s => s.CorrelatePeaks());
             var extraction = AppSettings.Instance.CurrentMethod.SpectrumExtraction;
             var searchable = peaks.Where(p => p.HasSpectrum).ToArray();
             if (extraction.AutomaticLibrarySearch && searchable.Length > 0)

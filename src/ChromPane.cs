@@ -239,9 +239,13 @@ namespace UnknownProcessor
             // Quant's retention times are MS times, so its names go on the TIC only.
             if (!user.ChromatogramQuantNotFoundPeaks || Chromatogram.ChromatogramType != ChromatogramType.TotalIonChromatogram)
                 return;
+            var top = GetScaleRect().Y2;
             foreach (var compound in Chromatogram.Sample.Batch.QuantCompoundsOf(Chromatogram.Sample))
             {
-                var label = new TextObj(compound.Name, compound.Rt, ApexY(compound.Rt), CoordType.AxisXYScale, AlignH.Left, AlignV.Center)
+                // The upright name rises from the apex; over a peak in the upper half of the pane it
+                // hangs down from the apex instead, so that it is not cut off at the top.
+                var apex = ApexY(compound.Rt);
+                var label = new TextObj(compound.Name, compound.Rt, apex, CoordType.AxisXYScale, apex > top / 2 ? AlignH.Right : AlignH.Left, AlignV.Center)
                 {
                     Tag = compound,
                     IsClippedToChartRect = true

@@ -115,6 +115,12 @@ namespace UnknownProcessor
                 // The serializer is made for List<T>; a derived list type would be rejected.
                 Serializer.Serialize(stream, new List<T>(this));
             }
+            // Readers of the cache see the saved list next time (an editor's Deactivate, which
+            // also refreshes it, does not come on closing under Mono without a window manager).
+            lock (CacheLock)
+            {
+                _cache = null;
+            }
             Modified = false;
         }
 

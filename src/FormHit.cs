@@ -948,24 +948,28 @@ namespace UnknownProcessor
             // When both button panels plus a 10-pixel margin no longer fit the height, the flow
             // panel widens to two columns. Otherwise it shrinks to one. The width checks skip
             // relayout when the width is already correct.
+            // A column is a panel's width and margins (114 at 96 dpi), so the widths follow the
+            // form's font scaling (under Mono the panels are scaled, fixed widths would cut them).
+            var column = panelButtons.Width + panelButtons.Margin.Horizontal;
+
             if ( panelButtons.Height + panelAdditionalButtons.Height + 10 > flowPanel.ClientRectangle.Height )
             {
-                if ( flowPanel.Width == 228 )
+                if ( flowPanel.Width == 2 * column )
                 {
                     return;
                 }
 
-                flowPanel.Width = 228;
+                flowPanel.Width = 2 * column;
                 panelAdditionalButtons.BringToFront();
             }
             else
             {
-                if ( flowPanel.Width == 114 )
+                if ( flowPanel.Width == column )
                 {
                     return;
                 }
 
-                flowPanel.Width = 114;
+                flowPanel.Width = column;
                 panelButtons.BringToFront();
             }
         }

@@ -38,6 +38,8 @@ namespace UnknownProcessor
             _batch = batch;
             InitializeComponent();
             _batch.PeakList.OnCurrentChanged += PeakCurrentChanged;
+            // An undo or a deletion may drop the current peak without a current-changed event.
+            _batch.PeakList.OnListModified += PeakCurrentChanged;
             PeakCurrentChanged();
         }
 
@@ -61,6 +63,7 @@ namespace UnknownProcessor
         protected override void OnClosing(CancelEventArgs e)
         {
             _batch.PeakList.OnCurrentChanged -= PeakCurrentChanged;
+            _batch.PeakList.OnListModified -= PeakCurrentChanged;
             base.OnClosing(e);
         }
 

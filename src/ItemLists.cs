@@ -115,7 +115,10 @@ namespace UnknownProcessor
             lock (SyncRoot)
             {
                 base.Clear();
+                // The windows that follow the selection (spectrum view) must drop the old items,
+                // e.g. after an undo.
                 Selection = new List<T>();
+                _selectionChanged = true;
                 _current = null;
             }
             SetListModified();

@@ -86,7 +86,8 @@ namespace UnknownProcessor
         private static Lineup FindLineup(Peak lead, IEnumerable<Reference> references, List<LineupParameters> passes)
         {
             var sample = lead.Chromatogram.Sample;
-            var candidates = references.Where(r => r != null && !r.Samples.Contains(sample)).ToList();
+            // A manual lineup is kept as the user made it: no other peak joins it.
+            var candidates = references.Where(r => r != null && !r.Lineup.IsManual && !r.Samples.Contains(sample)).ToList();
             foreach (var pass in passes)
             {
                 var best = candidates.Select(r => new { r.Lineup, Score = r.Score(lead, pass) })

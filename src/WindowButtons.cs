@@ -91,7 +91,10 @@ namespace UnknownProcessor
             // Every open task window installs its own filter and filters are application-wide, so
             // without this check one Alt+letter would fire on every panel; only the panel whose
             // host form was last activated reacts.
-            if (_hostForm == null || _hostForm.IsDisposed || !ReferenceEquals(CurrentTaskWindow, _hostForm))
+            // When the last activated window has closed and no other was activated since (no
+            // window manager), the window holding the focus reacts.
+            if (_hostForm == null || _hostForm.IsDisposed ||
+                !(ReferenceEquals(CurrentTaskWindow, _hostForm) || ((CurrentTaskWindow == null || CurrentTaskWindow.IsDisposed) && _hostForm.ContainsFocus)))
             {
                 return false;
             }

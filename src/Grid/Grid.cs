@@ -147,8 +147,13 @@ namespace UnknownProcessor.Grid
 
         public void SetCurrentItem(object item)
         {
-            var row = item == null ? null : Rows.FirstOrDefault(r => r.Tag == item);
-            CurRow = row;
+            // No item leaves the current row as it is: the hit review clears its current hit
+            // right after making the accepted hit's row current.
+            if (item == null)
+            {
+                return;
+            }
+            CurRow = Rows.FirstOrDefault(r => r.Tag == item);
         }
 
         public void SetSelectedItems<T>(IEnumerable<T> items)

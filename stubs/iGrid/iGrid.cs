@@ -796,7 +796,7 @@ namespace TenTec.Windows.iGridLib
                 g.DrawRectangle(IsCellReadOnly(cell) ? SystemPens.GrayText : SystemPens.WindowText, box);
                 if (check)
                 {
-                    using (var pen = new Pen(fore, 2))
+                    using (var pen = new Pen(SystemColors.WindowText, 2))
                     {
                         g.DrawLines(pen, new[]
                         {
