@@ -385,6 +385,7 @@ namespace UnknownProcessor
             var libraryDefinitions = LibraryDefinitionList.FromCache().Where(ld => ld.AllowEdit).OrderBy(ld => ld.Priority).ToList();
 
             tsmiAddApprovedToLibrary.DropDownItems.Clear();
+            tsmiAddTentativeToLibrary.DropDownItems.Clear();
             tsmiAddUnknownToLibrary.DropDownItems.Clear();
 
             foreach (var libraryDefinition in libraryDefinitions)
