@@ -1,44 +1,16 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-using MoreLinq;
-using TenTec.Windows.iGridLib;
 using UnknownProcessor.Extensions;
-using UnknownProcessor.Grid;
-using UnknownProcessor.Utils;
 
 namespace UnknownProcessor
 {
     /// <summary>
-    /// Edits the library list (library files, their priority and whether hits may be added) in
-    /// memory, like FormWellKnownCompounds. It reaches the file only through OK or a Yes in the
-    /// save prompt.
+    /// Edits the library list: library files, their priority and whether hits may be added.
     /// </summary>
-    public class FormLibraryList : FormWithSettings
+    public class FormLibraryList : FormFileListEditor<LibraryDefinitionList, LibraryDefinition>
     {
         private static FormLibraryList _instance;
-        private readonly LibraryDefinitionList _list;
-        private bool _modified;
-        private bool _settingsLoaded;
 
-        private Button btAddRow;
-        private Button btDeleteRow;
-        private Button btReload;
-        private Button btOk;
-        private Button btCancel;
-        private Panel pnButtons;
-        private Grid.Grid grid;
-
-        public FormLibraryList()
+        public FormLibraryList() : base("Library list")
         {
-            InitializeComponent();
-
-            grid.SetupColumns<LibraryDefinition>(true);
-
-            _list = LibraryDefinitionList.FromFile();
-            Modified = _list.Modified;
-            _list.OnModified += (sender, args) => { Modified = _list.Modified; };
         }
 
         public static void ShowInstance(bool dialog = false)
@@ -56,144 +28,6 @@ namespace UnknownProcessor
                 _instance.Show();
                 _instance.RestoreIfMinimized();
             }
-        }
-
-        public bool Modified
-        {
-            get => _modified;
-            set
-            {
-                _modified = value;
-                btOk.Enabled = _modified;
-            }
-        }
-
-        protected override void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            _settingsLoaded = true;
-            grid.SetItems(_list);
-        }
-
-        protected override void OnDeactivate(EventArgs e)
-        {
-            if (_settingsLoaded)
-                LibraryDefinitionList.RefreshCache();
-            base.OnDeactivate(e);
-        }
-
-        private void btReload_Click(object sender, EventArgs e)
-        {
-            if (AskToSaveListIfDirty() == DialogResult.Cancel)
-                return;
-
-            _list.LoadFromFile();
-            grid.SetItems(_list);
-        }
-
-        private void btAddRow_Click(object sender, EventArgs e)
-        {
-            _list.AddDefaultItem();
-            grid.SetItems(_list);
-        }
-
-        private void btDeleteRow_Click(object sender, EventArgs e)
-        {
-            grid.GetSelectedItems<LibraryDefinition>().ForEach(l => _list.Remove(l));
-            grid.SetItems(_list);
-            _list.Modified = true;
-        }
-
-        private void btOk_Click(object sender, EventArgs e)
-        {
-            _list.WriteToFile();
-            Close();
-        }
-
-        private void btCancel_Click(object sender, EventArgs e)
-        {
-            Close();
-        }
-
-        private DialogResult AskToSaveListIfDirty()
-        {
-            if (!Modified)
-                return DialogResult.No;
-
-            switch (MessageBoxEx.Show(this, "List was modified, save?", Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
-            {
-                case DialogResult.Yes:
-                    _list.WriteToFile();
-                    return DialogResult.Yes;
-                case DialogResult.No:
-                    return DialogResult.No;
-                default:
-                    return DialogResult.Cancel;
-            }
-        }
-
-        private void FormLibraryList_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            e.Cancel = AskToSaveListIfDirty() == DialogResult.Cancel;
-        }
-
-        private static Button NewButton(string text, int top, EventHandler click)
-        {
-            var button = new Button
-                         {
-                             Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right,
-                             Location = new Point(3, top),
-                             Size = new Size(97, 23),
-                             Text = text,
-                             UseVisualStyleBackColor = true
-                         };
-            button.Click += click;
-            return button;
-        }
-
-        private void InitializeComponent()
-        {
-            btAddRow = NewButton("Add row", 3, btAddRow_Click);
-            btDeleteRow = NewButton("Delete row", 32, btDeleteRow_Click);
-            btReload = NewButton("Reload", 61, btReload_Click);
-            btOk = NewButton("OK", 90, btOk_Click);
-            btCancel = NewButton("Cancel", 119, btCancel_Click);
-            pnButtons = new Panel();
-            grid = new Grid.Grid();
-            pnButtons.SuspendLayout();
-            ((ISupportInitialize)grid).BeginInit();
-            SuspendLayout();
-            //
-            // pnButtons
-            //
-            pnButtons.Controls.AddRange(new Control[] { btAddRow, btDeleteRow, btReload, btOk, btCancel });
-            pnButtons.Dock = DockStyle.Right;
-            pnButtons.Name = "pnButtons";
-            pnButtons.Size = new Size(103, 267);
-            //
-            // grid
-            //
-            grid.Dock = DockStyle.Fill;
-            grid.Name = "grid";
-            grid.SelectionMode = iGSelectionMode.MultiExtended;
-            grid.TabIndex = 0;
-            //
-            // FormLibraryList
-            //
-            AcceptButton = btOk;
-            CancelButton = btCancel;
-            AutoScaleDimensions = new SizeF(6F, 13F);
-            AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(600, 267);
-            Controls.Add(grid);
-            Controls.Add(pnButtons);
-            Name = "FormLibraryList";
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "Library list";
-            FormClosing += FormLibraryList_FormClosing;
-            pnButtons.ResumeLayout(false);
-            ((ISupportInitialize)grid).EndInit();
-            ResumeLayout(false);
         }
     }
 }
