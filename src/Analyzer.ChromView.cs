@@ -55,18 +55,7 @@ namespace UnknownProcessor
                 return;
             var d = MethodDefinition(IntegratorDefinitionList.FromFile(), ChromatogramType.TotalIonChromatogram);
             d = d.Algorithm == IntegratorAlgorithm.Simple ? SimpleDefinition : d;
-            var traces = new Dictionary<int, double[]>();
-            for (var i = 0; i < times.Length; i++)
-            {
-                foreach (var point in Scans.GetSpectrum(i).Points)
-                {
-                    var mz = (int)Math.Round(point.X);
-                    if (!traces.TryGetValue(mz, out var trace))
-                        traces[mz] = trace = new double[times.Length];
-                    trace[i] += point.Y;
-                }
-            }
-            var ions = traces.Select(t => (Mz: t.Key, Signal: Smooth(t.Value, d.FilterWidth, d.FilterCycles), Limit: d.NoiseWeight * 3 * Noise(t.Value))).ToList();
+            var ions = IonTraces(times, d);
             var tolerance = Math.Max((times[times.Length - 1] - times[0]) / (times.Length - 1), d.PeakWidth / 5);
             foreach (var peak in peaks)
                 DeconvolutePeak(tic, peak, times, ions, tolerance, d.Threshold);

@@ -41,6 +41,20 @@ namespace UnknownProcessor
             var times = Scans.GetTimePoints();
             if (times.Length < 3)
                 return;
+            var d = definition.Algorithm == IntegratorAlgorithm.Simple ? SimpleDefinition : definition;
+            var ions = IonTraces(times, d);
+            var tolerance = Math.Max((times[times.Length - 1] - times[0]) / (times.Length - 1), d.PeakWidth / 5);
+            foreach (var peak in tic.Peaks.ToList())
+                DeconvolutePeak(tic, peak, times, ions, tolerance, d.Threshold);
+            tic.RereferencePreviousAndNext();
+        }
+
+        /// <summary>
+        /// The ion chromatogram of every whole m/z over the scans, smoothed as the definition says,
+        /// with its detection limit (NoiseWeight × 3 × its noise).
+        /// </summary>
+        private List<(int Mz, double[] Signal, double Limit)> IonTraces(double[] times, IntegratorDefinition d)
+        {
             var traces = new Dictionary<int, double[]>();
             for (var i = 0; i < times.Length; i++)
             {
@@ -52,12 +66,7 @@ namespace UnknownProcessor
                     trace[i] += point.Y;
                 }
             }
-            var d = definition.Algorithm == IntegratorAlgorithm.Simple ? SimpleDefinition : definition;
-            var ions = traces.Select(t => (Mz: t.Key, Signal: Smooth(t.Value, d.FilterWidth, d.FilterCycles), Limit: d.NoiseWeight * 3 * Noise(t.Value))).ToList();
-            var tolerance = Math.Max((times[times.Length - 1] - times[0]) / (times.Length - 1), d.PeakWidth / 5);
-            foreach (var peak in tic.Peaks.ToList())
-                DeconvolutePeak(tic, peak, times, ions, tolerance, d.Threshold);
-            tic.RereferencePreviousAndNext();
+            return traces.Select(t => (Mz: t.Key, Signal: Smooth(t.Value, d.FilterWidth, d.FilterCycles), Limit: d.NoiseWeight * 3 * Noise(t.Value))).ToList();
         }
 
         private void DeconvolutePeak(Chromatogram tic, Peak peak, double[] times, List<(int Mz, double[] Signal, double Limit)> ions, double tolerance, double threshold)
