@@ -29,11 +29,13 @@ namespace UnknownProcessor
 
         private AppSettings()
         {
+            var firstStart = !File.Exists(CommonFileName);
             Common = Read<CommonSettings>(CommonFileName);
             User = Read<UserSettings>(UserFileName);
             LoadMethod();
-            // The trial runs from the first start; a date set ahead counts as an expired trial (LicenseChecker).
-            if (Common.FirstUseDate == default(DateTime))
+            // The trial runs from the first start, when there is no settings file yet. A file without a valid date
+            // keeps it empty, and an empty date or one set ahead counts as an expired trial (LicenseChecker).
+            if (firstStart)
             {
                 Common.FirstUseDate = DateTime.Today;
                 Save();

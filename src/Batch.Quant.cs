@@ -86,9 +86,9 @@ namespace UnknownProcessor
                 var fields = line.Split('\t').Select(f => f.Trim()).ToArray();
                 if (fields[0].Equals("Sample", StringComparison.OrdinalIgnoreCase))
                     continue;
-                if (fields.Length < 3 || fields[0].Length == 0 || fields[1].Length == 0)
+                if (fields.Length < 2 || fields[0].Length == 0 || fields[1].Length == 0)
                     throw new FormatException($"{fileName} line {lineNumber}: expected data file, compound and retention time separated by tabs");
-                if (fields[2].Length == 0)
+                if (fields.Length < 3 || fields[2].Length == 0)
                     continue;
                 if (!double.TryParse(fields[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var rt))
                     throw new FormatException($"{fileName} line {lineNumber}: retention time '{fields[2]}' is not a number");

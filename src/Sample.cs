@@ -20,7 +20,8 @@ namespace UnknownProcessor
             set
             {
                 _display = value;
-                SetModified();
+                // The chromatogram view and the lineup table rebuild their panes and columns on a list change.
+                List?.SetListModified();
             }
         }
 

@@ -10,12 +10,7 @@ namespace AppSettingsCore
     /// </summary>
     public static class AppPaths
     {
-        /// <summary>
-        /// UNKNOWNPROCESSOR_DATA moves the whole data folder, so tests do not touch the user's one.
-        /// </summary>
-        public static string DataPath => CreatedFolder(Environment.GetEnvironmentVariable("UNKNOWNPROCESSOR_DATA") is string path && path.Trim().Length > 0
-                                                           ? path
-                                                           : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ProductNameService.ProductName));
+        public static string DataPath => CreatedFolder(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ProductNameService.ProductName));
 
         public static string MethodPath => DataPath;
 

@@ -44,8 +44,9 @@ namespace UnknownProcessor.Licensing
         public bool IsSerialNumberLicensed(string instrumentSerialNumber) => false;
 
         /// <summary>
-        /// Data acquired before the program was first used stays usable after the trial.
+        /// Data acquired before the program was first used stays usable after the trial. Data without an
+        /// acquisition date counts as recent.
         /// </summary>
-        public bool AllowedOlderData(DateTime acqDateTime) => FirstUseDateValid && acqDateTime < _firstUseDate;
+        public bool AllowedOlderData(DateTime acqDateTime) => FirstUseDateValid && acqDateTime != default(DateTime) && acqDateTime < _firstUseDate;
     }
 }

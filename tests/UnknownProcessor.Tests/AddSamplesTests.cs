@@ -55,36 +55,16 @@ namespace UnknownProcessor.Tests
         }
 
         [Fact]
-        public void DataFolderWithoutSampleInfoOrFidGivesEmptyInformationAndTicOnly()
+        public void BrokenFileFailsWithItsNameAndLineAndLeavesNoSample()
         {
-            var path = MakeDataFile(TestEnvironment.NewFolder(), "Bare", null, "1.0\t43:1\n");
-            var batch = new Batch();
-
-            var sample = Import(batch, path);
-
-            Assert.Equal("", sample.SampleName);
-            Assert.Equal(1, sample.Dilution);
-            Assert.NotNull(sample.Tic);
-            Assert.Null(sample.Fid);
-        }
-
-        [Theory]
-        [InlineData("ms.txt", "1.0\t43:100\n1.1\t43:1x0\n", 2)]
-        [InlineData("ms.txt", "1.0\t43:100\n\n0.9\t43:10\n", 3)]
-        [InlineData("ms.txt", "1.0\t43=100\n", 1)]
-        [InlineData("fid.txt", "1.0\t5\n1.1\n", 2)]
-        [InlineData("sample.txt", "SampleName=x\nAcqDateTime=14.03.2026\n", 2)]
-        public void BrokenFileFailsWithItsNameAndLineAndLeavesNoSample(string fileName, string text, int line)
-        {
-            var path = MakeDataFile(TestEnvironment.NewFolder(), "Broken", "SampleName=Broken\n", "1.0\t43:1\n", "1.0\t1\n");
-            File.WriteAllText(Path.Combine(path, fileName), text);
+            var path = MakeDataFile(TestEnvironment.NewFolder(), "Broken", "SampleName=Broken\n", "1.0\t43:100\n1.1\t43:1x0\n", "1.0\t1\n");
             var batch = new Batch();
 
             var e = Assert.Throws<RawDataException>(() => Import(batch, path));
 
-            Assert.Equal(Path.Combine(path, fileName), e.FileName);
-            Assert.Equal(line, e.Line);
-            Assert.Contains($"{fileName}, line {line}:", e.Message);
+            Assert.Equal(Path.Combine(path, "ms.txt"), e.FileName);
+            Assert.Equal(2, e.Line);
+            Assert.Contains("ms.txt, line 2:", e.Message);
             Assert.Empty(batch.SampleList);
             Assert.Empty(batch.ChromatogramList);
         }

@@ -216,14 +216,7 @@ namespace UnknownProcessor.Tests
                 BatchPersisterService.WriteToFile(NewBatch(dataPath), dataPath, "b1");
                 BatchPersisterService.ReadFromFile(batch, dataPath, "b1");
                 Private<Grid.Grid>(form, "grid").SetItems(batch.SampleList);
-                try
-                {
-                    Private<object>(form, "Export");
-                }
-                catch (TargetInvocationException e) when (e.InnerException is System.ComponentModel.Win32Exception)
-                {
-                    // The export then shows the folder, which fails where xdg-open is missing.
-                }
+                Private<object>(form, "Export");
             }
 
             var fileName = Directory.GetFiles(dataPath, "b1_Samples_*.xlsx").Single();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnknownProcessor.ChromTools;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace UnknownProcessor.Tests
 {
     public class ChromatogramViewTests : IDisposable
     {
-        private readonly Batch _batch = new Batch { BatchPath = TestEnvironment.NewFolder(), Name = "B" };
+        private Batch _batch = new Batch { BatchPath = TestEnvironment.NewFolder(), Name = "B" };
         private readonly ChromControl _view = new ChromControl { Width = 800, Height = 600 };
 
         public ChromatogramViewTests() => TestEnvironment.Init();
@@ -92,6 +93,27 @@ namespace UnknownProcessor.Tests
 
             _view.Plot.ShowAllSamples();
             Assert.Equal(new[] { s1, s2, s3 }, PaneSamples());
+        }
+
+        [Fact]
+        public void HidingASampleInTheSampleTableRemovesItsPaneFromTheOpenView()
+        {
+            using (var form = new FormSample())
+            {
+                Assert.NotEqual(IntPtr.Zero, form.Handle);
+                _batch = (Batch)typeof(FormSample).GetField("_batch", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                _batch.BatchPath = TestEnvironment.NewFolder();
+                var samples = new[] { NewSample("S1", 5.0), NewSample("S2", 5.0), NewSample("S3", 5.0) };
+                _view.Init(_batch);
+                _batch.SampleList.SetSelection(new[] { samples[2] });
+                // The main window's timer hands the batch's changes on to the windows.
+                _batch.InvokeChangeHandlers();
+
+                TestEnvironment.Click(form, "tsmiHideSelectedSamples_Click", dialog => null);
+                _batch.InvokeChangeHandlers();
+
+                Assert.Equal(samples.Take(2), PaneSamples());
+            }
         }
 
         [Fact]

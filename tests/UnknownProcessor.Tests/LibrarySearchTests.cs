@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace UnknownProcessor.Tests
@@ -145,6 +146,26 @@ Num Peaks: 3
 
             Assert.Equal("p-Xylene", peak.Name);
             Assert.Same(peak.AcceptedHit, peak.Hits.Single(h => h.Name == "p-Xylene"));
+        }
+
+        [Fact]
+        public void AcceptingAnotherHitInTheHitReviewNamesThePeakAfterIt()
+        {
+            ListLibraries(Library);
+            var peak = NewPeak(868, (91, 999), (106, 330), (51, 90));
+            var batch = peak.Batch;
+            new Analyzer(_sample).SearchLibraries();
+            var other = peak.Hits.First(h => h != peak.AcceptedHit);
+            using (var form = new FormHit(batch))
+            {
+                form.Show();
+                batch.PeakList.Current = peak;
+                form.Controls.Find("grid", true).OfType<Grid.Grid>().Single().SetCurrentItem(other);
+                form.Controls.Find("btAcceptAndSave", true).OfType<Button>().Single().PerformClick();
+            }
+
+            Assert.Equal("Ethylbenzene", peak.Name);
+            Assert.Same(other, peak.AcceptedHit);
         }
 
         /// <summary>

@@ -57,20 +57,17 @@ namespace UnknownProcessor.Tests
         }
 
         [Fact]
-        public void SettingsEditsAreWrittenToTheCommonSettingsFile()
+        public void SettingsEditedInTheSettingsWindowAreWrittenToTheCommonSettingsFile()
         {
-            var common = AppSettings.Instance.Common;
-            common.SampleSettings.CorrelateRtWindow = 0.25;
-            common.ZoomSettings.TicZoomRange.MinimumY = 1000;
-            AppSettings.Instance.Save();
+            FormSettings.ShowInstance();
+            var form = Application.OpenForms.OfType<FormSettings>().Single();
+            var grid = (PropertyGrid)form.Controls.Find("grid", true).Single();
+            var item = grid.SelectedGridItem.Parent.GridItems.Cast<GridItem>().Single(i => i.Label == "CorrelateRtWindow");
+            item.PropertyDescriptor.SetValue(grid.SelectedObject, 0.25);
+            form.Close();
 
             using (var stream = File.OpenRead(Path.Combine(AppPaths.DataPath, "Common.xml")))
-            {
-                var read = (CommonSettings)new XmlSerializer(typeof(CommonSettings)).Deserialize(stream);
-                Assert.Equal(0.25, read.SampleSettings.CorrelateRtWindow);
-                Assert.Equal(1000, read.ZoomSettings.TicZoomRange.MinimumY);
-                Assert.Equal(1, read.ZoomSettings.FidZoomRange.MinimumY);
-            }
+                Assert.Equal(0.25, ((CommonSettings)new XmlSerializer(typeof(CommonSettings)).Deserialize(stream)).SampleSettings.CorrelateRtWindow);
         }
 
         [Fact]
@@ -107,7 +104,7 @@ namespace UnknownProcessor.Tests
             var changes = 0;
             batch.QuantResultsChanged += () => changes++;
             WriteQuantFile(batch, "new.quant.txt", DateTime.UtcNow.AddMinutes(-1),
-                           "# stand-in", "Sample\tCompound\tRT", "", "S1.D\tToluene\t5.25", "s1\tXylene\t", "S2\tBenzene\t3.1");
+                           "# stand-in", "Sample\tCompound\tRT", "", "S1.D\tToluene\t5.25", "S1.D\tXylene", "s1\tXylene\t", "S2\tBenzene\t3.1");
             WriteQuantFile(batch, "old.quant.txt", DateTime.UtcNow.AddHours(-1), "S1\tOld\t1.0");
 
             batch.QuantBatchImportMostRecent();

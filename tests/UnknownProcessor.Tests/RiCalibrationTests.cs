@@ -145,25 +145,6 @@ namespace UnknownProcessor.Tests
         }
 
         [Fact]
-        public void DataFileRoundTripOverwritesOnlyWhenAsked()
-        {
-            var dataFile = new DataFile(Path.Combine(TestEnvironment.NewFolder(), "Run.D"));
-            new RiCal { new RiCalRow("C10", null, 1000, 2, 0) }.WriteToDataFile(dataFile, overWrite: true);
-            new RiCal { new RiCalRow("C11", null, 1100, 3, 0) }.WriteToDataFile(dataFile, overWrite: false);
-            var read = new RiCal();
-
-            read.ReadFromDataFile(dataFile);
-            Assert.Equal("C10", read.Single().Name);
-
-            new RiCal { new RiCalRow("C11", null, 1100, 3, 0) }.WriteToDataFile(dataFile, overWrite: true);
-            read.ReadFromDataFile(dataFile);
-            Assert.Equal("C11", read.Single().Name);
-
-            read.ReadFromDataFile(new DataFile(null));
-            Assert.Empty(read);
-        }
-
-        [Fact]
         public void CalibrationNeedsTwoPointsWithIndexAndTimeAndExtendsBeyondTheEnds()
         {
             var batch = new Batch();

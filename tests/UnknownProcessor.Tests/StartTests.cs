@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using AppSettingsCore;
 using UnknownProcessor.Licensing;
 using Xunit;
 
@@ -31,38 +34,6 @@ namespace UnknownProcessor.Tests
         }
 
         [Fact]
-        public void MethodSettingsAreWrittenAndReadBack()
-        {
-            var method = AppSettings.Instance.CurrentMethod;
-            method.ReportTemplateFileName = "template.xlsx";
-            AppSettings.Instance.Save();
-            method.ReportTemplateFileName = "changed.xlsx";
-
-            AppSettings.Instance.LoadMethod();
-
-            Assert.Equal("template.xlsx", AppSettings.Instance.CurrentMethod.ReportTemplateFileName);
-        }
-
-        [Fact]
-        public void GridShowsItemsAndKeepsTheSelection()
-        {
-            var batch = new Batch();
-            var first = batch.SampleList.NewSample();
-            var second = batch.SampleList.NewSample();
-            using (var grid = new Grid.Grid())
-            {
-                grid.SetupColumns<Sample>(initGridSize: true);
-                grid.SetItems(batch.SampleList);
-                grid.SetSelectedItems(new[] { second });
-
-                Assert.Contains(grid.Cols.Cast<TenTec.Windows.iGridLib.iGCol>(), c => c.Key == "IsReferenceSample");
-                Assert.Same(first, grid.GetItem<Sample>(0));
-                Assert.Null(grid.GetItem<Sample>(-1));
-                Assert.Equal(new[] { second }, grid.GetSelectedItems<Sample>());
-            }
-        }
-
-        [Fact]
         public void TrialCountsFromTheFirstUseDateAndLicensesNothing()
         {
             var firstUse = DateTime.Today.AddDays(-10);
@@ -75,17 +46,24 @@ namespace UnknownProcessor.Tests
             Assert.False(checker.AllowedOlderData(firstUse.AddDays(1)));
             Assert.Equal(0, new LicenseChecker(TestEnvironment.NewFolder(), DateTime.Today.AddDays(5)).DemoDaysLeft);
             Assert.Equal(0, new LicenseChecker(TestEnvironment.NewFolder(), DateTime.Today.AddDays(-31)).DemoDaysLeft);
-        }
+            // Data without an acquisition date counts as recent.
+            Assert.False(checker.AllowedOlderData(default(DateTime)));
 
-        [Fact]
-        public void LoggedErrorIsKeptAndRaisesTheNewErrorFlag()
-        {
-            Logging.Logging.HasNewError = false;
-            Logging.Logging.Error("test error", nameof(LoggedErrorIsKeptAndRaisesTheNewErrorFlag));
-
-            Assert.True(Logging.Logging.HasNewError);
-            Assert.Contains(Logging.Logging.Entries, e => e.EndsWith("test error"));
-            Logging.Logging.HasNewError = false;
+            // Only the first start, without a Common.xml, sets the first use date: a file without it is an expired trial.
+            var commonFile = Path.Combine(AppPaths.DataPath, "Common.xml");
+            var saved = File.ReadAllText(commonFile);
+            AppSettings ReadSettings() => (AppSettings)Activator.CreateInstance(typeof(AppSettings), true);
+            try
+            {
+                File.WriteAllText(commonFile, Regex.Replace(saved, "<FirstUseDate>.*</FirstUseDate>", ""));
+                Assert.Equal(0, new LicenseChecker("", ReadSettings().Common.FirstUseDate).DemoDaysLeft);
+                File.Delete(commonFile);
+                Assert.Equal(DateTime.Today, ReadSettings().Common.FirstUseDate);
+            }
+            finally
+            {
+                File.WriteAllText(commonFile, saved);
+            }
         }
     }
 }

@@ -7,7 +7,8 @@ using System.Windows.Forms;
 namespace UnknownProcessor.Tests
 {
     /// <summary>
-    /// Points the program's data folder at a fresh temporary folder before anything reads the settings.
+    /// Points the per-user folder (XDG_CONFIG_HOME, which Mono's ApplicationData follows), and so the program's data
+    /// folder, at a fresh temporary folder before anything reads the settings.
     /// </summary>
     public static class TestEnvironment
     {
@@ -16,7 +17,7 @@ namespace UnknownProcessor.Tests
         static TestEnvironment()
         {
             Directory.CreateDirectory(DataPath);
-            Environment.SetEnvironmentVariable("UNKNOWNPROCESSOR_DATA", DataPath);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", DataPath);
             // Folders and URLs the program opens for the user go to xdg-open: a do-nothing one comes first on the PATH.
             var bin = Directory.CreateDirectory(Path.Combine(DataPath, "bin")).FullName;
             File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nexit 0\n");
