@@ -202,6 +202,8 @@ namespace UnknownProcessor
             foreach (var pane in Panes)
                 pane.SetScaleRect(new DataRect(0, 0, 0, YTop(pane)), AxisSelection.Y);
             AxisChange();
+            // The quant names hang from their apex or rise from it by the pane's height, so a new pane gets them again.
+            Panes.ForEach(p => p.UpdatePeaks());
             Invalidate();
         }
 
