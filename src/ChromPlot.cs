@@ -106,6 +106,8 @@ namespace UnknownProcessor
             if (xRange.HasValue)
                 SetXRange(xRange.Value.X1, xRange.Value.X2);
             ZoomOutY();
+            // The quant names hang from their apex or rise from it by the pane's height, so new panes place them again.
+            Panes.ForEach(p => p.UpdatePeaks());
             ScrollToPane(_firstPane);
         }
 
@@ -202,8 +204,6 @@ namespace UnknownProcessor
             foreach (var pane in Panes)
                 pane.SetScaleRect(new DataRect(0, 0, 0, YTop(pane)), AxisSelection.Y);
             AxisChange();
-            // The quant names hang from their apex or rise from it by the pane's height, so a new pane gets them again.
-            Panes.ForEach(p => p.UpdatePeaks());
             Invalidate();
         }
 
