@@ -9,7 +9,8 @@ namespace UnknownProcessor {
     public partial class FormReport : FormWithSettings {
         /// <summary>
         /// Single shared instance. A modal call disposes it afterwards, so the next call builds a
-        /// new form for the batch it is given.
+        /// new form for the batch it is given; an open window is closed first when the call is
+        /// modal or for another batch.
         /// </summary>
         private static FormReport _instance;
         private readonly Batch _batch;
@@ -25,6 +26,9 @@ namespace UnknownProcessor {
         }
 
         public static void ShowInstance(Batch batch, bool dialog = false) {
+            if (_instance != null && !_instance.IsDisposed && (dialog || _instance._batch != batch)) {
+                _instance.Close();
+            }
             if (_instance == null || _instance.IsDisposed) {
                 _instance = new FormReport(batch);
             }

@@ -272,7 +272,7 @@ namespace UnknownProcessor
                 }
 
                 // The range runs from row 2 to row r in one-based rows; with 5 peaks r is 6, which
-                // gives $A$2:$A$6. With no peaks it becomes $A$2:$A$1.
+                // gives $A$2:$A$6. With no peaks it is the empty cell $A$2, not $A$2:$A$1 (rows 1-2).
                 SetNameForColumn(ws, r, c, name);
 
                 c++;
@@ -282,7 +282,7 @@ namespace UnknownProcessor
         private void SetNameForColumn(Worksheet ws, int r, int c, string name)
         {
             var col = (c + 1).GetExcelColumnName();
-            _workbook.NamedReferences.Add(name, string.Format(@"={0}!${1}${2}:${3}${4}", ws.Name, col, 2, col, r), CellReferenceMode.A1);
+            _workbook.NamedReferences.Add(name, string.Format(@"={0}!${1}${2}:${3}${4}", ws.Name, col, 2, col, Math.Max(r, 2)), CellReferenceMode.A1);
             ws.Rows[0].Cells[c].Value = name;
         }
     }

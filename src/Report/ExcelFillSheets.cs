@@ -296,13 +296,13 @@ namespace UnknownProcessor.Report
 		
 		/// <summary>
 		/// The range runs from row 2 to r; with three peaks r is 4, giving $A$2:$A$4. With no peaks
-		/// r is 1, so the range becomes $A$2:$A$1.
+		/// r is 1 and the range is the empty cell $A$2, as $A$2:$A$1 would take in the heading.
 		/// </summary>
 		private void SetNameForColumn(Worksheet ws, int r, int c, string name)
 		{
 			// set the named reference for this value
 			string c1 = Utils.GetExcelColumnName(c + 1);
-			_workbook.NamedReferences.Add(name, String.Format("={0}!${1}${2}:${3}${4}", ws.Name, c1, 2, c1, r));
+			_workbook.NamedReferences.Add(name, String.Format("={0}!${1}${2}:${3}${4}", ws.Name, c1, 2, c1, Math.Max(r, 2)));
 			
 			// set the worksheet heading
 			ws.Rows[0].Cells[c].Value = name;

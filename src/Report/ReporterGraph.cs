@@ -181,9 +181,9 @@ namespace UnknownProcessor.Report
 
 			// set the named reference for this value
 			_workbook.NamedReferences.Add(name, String.Format("={0}!${1}${2}", ws.Name, Utils.GetExcelColumnName(2), r + 1));
-			// Reuses the same name as the line above, pointing at column C of a sheet named "Ref"
-			// plus this sheet's name.
-			_workbook.NamedReferences.Add(name, String.Format("=Ref{0}!${1}${2}", ws.Name, Utils.GetExcelColumnName(3), r + 1));
+			// The "Ref" prefix turns "Sample.X" into "RefSample.X", pointing at column C of the
+			// same row.
+			_workbook.NamedReferences.Add("Ref" + name, String.Format("={0}!${1}${2}", ws.Name, Utils.GetExcelColumnName(3), r + 1));
 		}
 
 		private void SetCellValue(Worksheet ws, int r, int c, object value)
@@ -284,7 +284,8 @@ namespace UnknownProcessor.Report
 		{
 			// set the named reference for this value
 			var c1 = Utils.GetExcelColumnName(c + 1);
-			_workbook.NamedReferences.Add(name, String.Format("={0}!${1}${2}:${3}${4}", ws.Name, c1, 2, c1, r));
+			// With no peaks r is 1: the name is then the empty cell of row 2, not rows 1-2 with the heading.
+			_workbook.NamedReferences.Add(name, String.Format("={0}!${1}${2}:${3}${4}", ws.Name, c1, 2, c1, Math.Max(r, 2)));
 			
 			// set the worksheet heading
 			ws.Rows[0].Cells[c].Value = name;

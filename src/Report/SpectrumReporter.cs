@@ -65,9 +65,9 @@ namespace UnknownProcessor.Report
             _reportFile = Path.GetFileName(_filename);
             _reportTime = DateTime.Now;
 
-            // With no TIC data, return before the PdfWriter is created, so no file is written at
-            // all.
-            if (!_sample.Tic.HasData())
+            // With no TIC, or no TIC data, return before the PdfWriter is created, so no file is
+            // written at all.
+            if (_sample.Tic?.HasData() != true)
                 return;
 
             using (var filestream = new PdfWriter(_filename))
@@ -196,12 +196,14 @@ namespace UnknownProcessor.Report
 
                     // Aspect ratio 3.7:1; 1500 / 3.7 + 0.5 truncated gives 405 pixels.
                     var imageHeight = (int)(imageWidth / 3.7 + 0.5);
-                    var bitmap = pane.GetImage(imageWidth, imageHeight, 600, true);
-                    var coordinates = new System.Drawing.Rectangle(leftIgnore, 0, bitmap.Width - leftIgnore - rightIgnore, bitmap.Height);
+                    var original = pane.GetImage(imageWidth, imageHeight, 600, true);
+                    var coordinates = new System.Drawing.Rectangle(leftIgnore, 0, original.Width - leftIgnore - rightIgnore, original.Height);
                     // Crops 65 pixels from each side, leaving a 1370-pixel-wide image.
-                    bitmap = bitmap.Clone(coordinates, PixelFormat.Undefined);
+                    var bitmap = original.Clone(coordinates, PixelFormat.Undefined);
+                    original.Dispose();
 
                     var image = new Image(ImageDataFactory.Create(bitmap, null));
+                    bitmap.Dispose();
                     var cell = new Cell(1, n);
                     image.SetWidth(UnitValue.CreatePercentValue(100));
                     // Integer division: 100 * 405 / 1500 gives 27, not 27.0.

@@ -105,5 +105,23 @@ namespace UnknownProcessor.Tests
             Assert.Equal("UnknownProcessor;", dialogs);
             Assert.Empty(files);
         }
+
+        [Fact]
+        public void ReportWindowShownAgainTakesTheNewBatchAndGivesWayToTheReportMenu()
+        {
+            AppSettings.Instance.CurrentMethod.ReportTemplateFileName = NewTemplate();
+            AppSettings.Instance.CurrentMethod.IncludeSpectrumPdfReport = false;
+            _batch.SampleList.SetSelection(new[] { _batch.SampleList[1] });
+            FormReport.ShowInstance(new Batch { BatchPath = TestEnvironment.NewFolder(), Name = "b0" });
+            FormReport.ShowInstance(_batch);
+            TestEnvironment.Click(Application.OpenForms.OfType<FormReport>().Single(), "btReport_Click", d => DialogResult.OK);
+            Assert.True(Directory.Exists(Path.Combine(_folder, "UnknownProcessor Reports")));
+
+            // Report > Report asks for the window as a dialog while it is still open.
+            var shown = "";
+            TestEnvironment.Click(FormSample.Instance, "tsmiReport_Click", d => { shown += d.Text + ";"; return DialogResult.Cancel; });
+            Assert.Equal("Report;", shown);
+            Assert.Empty(Application.OpenForms.OfType<FormReport>());
+        }
     }
 }
