@@ -98,8 +98,8 @@ namespace UnknownProcessor
                                         Visible: name.Visible,
                                         MacroType: name.MacroType,
                                         NameLocal: name.NameLocal,
-                                        Category: name.RefersToLocal,
-                                        RefersToLocal: name.RefersToR1C1,
+                                        RefersToLocal: name.RefersToLocal,
+                                        RefersToR1C1: name.RefersToR1C1,
                                         RefersToR1C1Local: name.RefersToR1C1Local);
                                 }
                             }
@@ -120,13 +120,13 @@ namespace UnknownProcessor
                         wsT.Activate();
                         if (Marshal.IsComObject(wsT)) Marshal.FinalReleaseComObject(wsT);
                     }
+
+                    // Only after the copy succeeded, so a failed copy leaves the results file as
+                    // it was. The results workbook is closed first, so the path is free here.
+                    wbT.SaveAs(_filename);
                 }
                 finally
                 {
-                    // This runs even when copying failed, so the results file is always
-                    // overwritten by the template. The results workbook is closed first, so the
-                    // path is free when this runs.
-                    wbT.SaveAs(_filename);
                     wbT.Close(false);
                 }
             }

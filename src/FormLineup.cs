@@ -422,8 +422,8 @@ namespace UnknownProcessor
             }
             // Scrolls to the bottom-right corner first and then to the top-left, so that when the
             // selection is larger than the view its top-left part stays visible.
-            grid.Cells[rows.Last(), cols.Last()].EnsureVisible();
-            grid.Cells[rows.First(), cols.First()].EnsureVisible();
+            grid.Cells[rows.Last(), grid.Cols.FromOrder(cols.Last()).Index].EnsureVisible();
+            grid.Cells[rows.First(), grid.Cols.FromOrder(cols.First()).Index].EnsureVisible();
         }
 
         /// <summary>
@@ -574,7 +574,7 @@ namespace UnknownProcessor
             var hScrollBarValue = grid.HScrollBar.Value;
             // Peaks are captured before SetupData removes the sample columns, because removing
             // those columns removes the cells that hold them.
-            var peaks = grid.SelectedCells.Cast<iGCell>().Select(c => c.AuxValue as Peak).ToArray();
+            var peaks = grid.SelectedCells.Cast<iGCell>().Select(GetPeak).ToArray();
             grid.BeginUpdate();
             SetupData();
             grid.Sort();
@@ -1018,11 +1018,11 @@ namespace UnknownProcessor
                     }
                     else if (fd < -warningLimit)
                     {
-                        diffRect.X = center;
+                        diffRect.X = center - w;
                     }
                     else if (fd > warningLimit)
                     {
-                        diffRect.X = center - w;
+                        diffRect.X = center;
                     }
                     else if (fd > 0)
                     {
@@ -1496,7 +1496,10 @@ namespace UnknownProcessor
                 var color = Peak.GetBatchMatchColor(rowAndBatchMatch.M);
                 // Example: row 50 of 200 in a 400 px panel is drawn at y = 100.
                 r.Y = rowAndBatchMatch.R.Index * height / rowCount;
-                e.Graphics.FillRectangle(new SolidBrush(color), r);
+                using (var brush = new SolidBrush(color))
+                {
+                    e.Graphics.FillRectangle(brush, r);
+                }
             }
             int fVisibleRow = grid.Rows.FromY(grid.Header.Height, out _, out _)?.Index ?? 0;
             int lVisibleRow = (grid.Rows.FromY(grid.Height - grid.HScrollBar.Height - 1, out _, out _)?.Index ?? 0) + 1;
@@ -1512,7 +1515,7 @@ namespace UnknownProcessor
                 r.Height = 5;
             }
             _jumpBarViewRectangle = r;
-            e.Graphics.DrawRectangle(new Pen(Color.Red), r);
+            e.Graphics.DrawRectangle(Pens.Red, r);
         }
 
         private void GridOnVScrollBarValueChanged(object sender, EventArgs e)
@@ -1786,7 +1789,7 @@ namespace UnknownProcessor
 
         private void pnHeatMap1_Paint(object sender, PaintEventArgs e)
         {
-            var r = e.ClipRectangle;
+            var r = pnHeatMap.ClientRectangle;
             // Draws the legend gradient column by column from white through blue to red.
             for (int i = 0; i < r.Width; i++)
             {
@@ -1823,9 +1826,9 @@ namespace UnknownProcessor
                     peaks.Sort((l, r) => Math.Sign(r.MultipliedArea - l.MultipliedArea));
                     break;
                 case LineupHeatMapField.Amount:
-                    // Amount can be null, and a comparison with null is false, so a null Amount
-                    // sorts as smaller than any value.
-                    peaks.Sort((l, r) => r.Amount == l.Amount ? 0 : r.Amount > l.Amount ? 1 : -1);
+                    // Amount can be null; Nullable.Compare takes a null Amount as smaller than any
+                    // value, so those peaks come last.
+                    peaks.Sort((l, r) => Nullable.Compare(r.Amount, l.Amount));
                     break;
                 case LineupHeatMapField.Match:
                     peaks.Sort((l, r) => Math.Sign(r.Match - l.Match));

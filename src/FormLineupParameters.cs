@@ -25,8 +25,8 @@ namespace UnknownProcessor
             InitializeComponent();
             grid.SetupColumns<LineupParameters>(true);
             _list = LineupParametersList.FromFile();
-            // Separate snapshot of the file at construction. It is never reloaded and is written
-            // back to undo edits and test writes.
+            // Separate snapshot of the file, reloaded only when the list is saved on a question, and
+            // written back to undo edits and test writes.
             _original = LineupParametersList.FromFile();
             Modified = _list.Modified;
             // Keeps OK enabled only while the list has unsaved changes.
@@ -124,6 +124,8 @@ namespace UnknownProcessor
             {
                 case DialogResult.Yes:
                     _list.WriteToFile();
+                    // What is saved now is what Test and "No" put back later.
+                    _original.LoadFromFile();
                     return DialogResult.Yes;
                 case DialogResult.No:
                     // Writing the snapshot back undoes anything written by Test.

@@ -65,92 +65,99 @@ namespace UnknownProcessor.LineupExport
                 ScreenUpdating = false
             };
 
-            // UpdateLinks 2 opens the workbook without updating external links. Despite the
-            // variable names, this template workbook receives the sheets and is saved as the
-            // output.
-            var sourceWorkbook = excelApp.Workbooks.Open(_template, UpdateLinks: 2, ReadOnly: true);
-            Worksheet sourceWorkbookActiveSheet = sourceWorkbook.ActiveSheet;
-            var targetWorkbook = excelApp.Workbooks.Open(_filename, UpdateLinks: 2);
-
-            var targetWorksheets = sourceWorkbook.Worksheets;
-            // Clears the contents of the template's "Peaks" sheet so that no stale rows remain.
-            foreach (Worksheet targetWorksheet in targetWorksheets)
+            try
             {
-                if (string.Equals(SheetName, targetWorksheet.Name, StringComparison.OrdinalIgnoreCase))
+                // UpdateLinks 2 opens the workbook without updating external links. Despite the
+                // variable names, this template workbook receives the sheets and is saved as the
+                // output.
+                var sourceWorkbook = excelApp.Workbooks.Open(_template, UpdateLinks: 2, ReadOnly: true);
+                Worksheet sourceWorkbookActiveSheet = sourceWorkbook.ActiveSheet;
+                var targetWorkbook = excelApp.Workbooks.Open(_filename, UpdateLinks: 2);
+
+                var targetWorksheets = sourceWorkbook.Worksheets;
+                // Clears the contents of the template's "Peaks" sheet so that no stale rows remain.
+                foreach (Worksheet targetWorksheet in targetWorksheets)
                 {
+                    if (string.Equals(SheetName, targetWorksheet.Name, StringComparison.OrdinalIgnoreCase))
+                    {
+                        targetWorksheet.Unprotect();
+                        ClearCells(targetWorksheet);
+                    }
+
+                    if (Marshal.IsComObject(targetWorksheet)) Marshal.FinalReleaseComObject(targetWorksheet);
+                }
+
+                if (Marshal.IsComObject(targetWorksheets)) Marshal.FinalReleaseComObject(targetWorksheets);
+
+                var sourceWorksheets = targetWorkbook.Worksheets;
+                foreach (Worksheet sourceWorksheet in sourceWorksheets)
+                {
+                    var name = sourceWorksheet.Name;
+                    // Each sheet of the filled file is copied onto a hidden sheet with the same name
+                    // in the template, which is created if it does not exist.
+                    var targetWorksheet = FindOrCreateWorksheet(sourceWorkbook, name);
                     targetWorksheet.Unprotect();
-                    ClearCells(targetWorksheet);
+                    targetWorksheet.Visible = XlSheetVisibility.xlSheetHidden;
+                    CopySheetCellsValueAndFormat(sourceWorksheet, targetWorksheet);
+
+                    // Named ranges with the Sample., Lineup., Peak. or Peaks names are deleted first,
+                    // then re-added from the filled file, so they point at the copied data.
+                    var targetNames = sourceWorkbook.Names;
+                    foreach (Name targetName in targetNames)
+                    {
+                        if (targetName.Name.StartsWith("Sample.") || targetName.Name.StartsWith("Lineup.") ||
+                            targetName.Name.StartsWith("Peak.") || string.Equals(targetName.Name, SheetName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            targetName.Delete();
+                        }
+
+                        if (Marshal.IsComObject(targetName)) Marshal.FinalReleaseComObject(targetName);
+                    }
+
+                    var sourceNames = targetWorkbook.Names;
+                    foreach (Name sourceName in sourceNames)
+                    {
+                        if (sourceName.Name.StartsWith("Sample.") || sourceName.Name.StartsWith("Lineup.") ||
+                            sourceName.Name.StartsWith("Peak.") || string.Equals(sourceName.Name, SheetName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            sourceWorkbook.Names.Add(Name: sourceName.Name, RefersTo: sourceName.RefersTo, Visible: sourceName.Visible, MacroType: sourceName.MacroType,
+                                NameLocal: sourceName.NameLocal, RefersToLocal: sourceName.RefersToLocal, RefersToR1C1: sourceName.RefersToR1C1, RefersToR1C1Local: sourceName.RefersToR1C1Local);
+                        }
+                        if (Marshal.IsComObject(sourceName)) Marshal.FinalReleaseComObject(sourceName);
+                    }
+
+                    try
+                    {
+                        // Restores the sheet that was active when the template was opened; any failure
+                        // is ignored.
+                        sourceWorkbookActiveSheet.Activate();
+                    }
+                    catch { }
+
+                    if (Marshal.IsComObject(targetWorksheet)) Marshal.FinalReleaseComObject(targetWorksheet);
+                    if (Marshal.IsComObject(sourceNames)) Marshal.FinalReleaseComObject(sourceNames);
+                    if (Marshal.IsComObject(targetNames)) Marshal.FinalReleaseComObject(targetNames);
+                    if (Marshal.IsComObject(sourceWorksheet)) Marshal.FinalReleaseComObject(sourceWorksheet);
                 }
 
-                if (Marshal.IsComObject(targetWorksheet)) Marshal.FinalReleaseComObject(targetWorksheet);
+                targetWorkbook.Close(false);
+                // Saved under the output name with the template's extension; ExcelReporter opens this
+                // same path for the macros.
+                sourceWorkbook.SaveAs(Path.ChangeExtension(_filename, Path.GetExtension(_template)), ConflictResolution: XlSaveAsAccessMode.xlNoChange);
+                sourceWorkbook.Close(false);
+
+                System.Windows.Forms.Application.DoEvents();
+                if (Marshal.IsComObject(sourceWorkbookActiveSheet)) Marshal.FinalReleaseComObject(sourceWorkbookActiveSheet);
+                if (Marshal.IsComObject(sourceWorksheets)) Marshal.FinalReleaseComObject(sourceWorksheets);
+                if (Marshal.IsComObject(targetWorkbook)) Marshal.FinalReleaseComObject(targetWorkbook);
+                if (Marshal.IsComObject(sourceWorkbook)) Marshal.FinalReleaseComObject(sourceWorkbook);
             }
-
-            if (Marshal.IsComObject(targetWorksheets)) Marshal.FinalReleaseComObject(targetWorksheets);
-
-            var sourceWorksheets = targetWorkbook.Worksheets;
-            foreach (Worksheet sourceWorksheet in sourceWorksheets)
+            finally
             {
-                var name = sourceWorksheet.Name;
-                // Each sheet of the filled file is copied onto a hidden sheet with the same name
-                // in the template, which is created if it does not exist.
-                var targetWorksheet = FindOrCreateWorksheet(sourceWorkbook, name);
-                targetWorksheet.Unprotect();
-                targetWorksheet.Visible = XlSheetVisibility.xlSheetHidden;
-                CopySheetCellsValueAndFormat(sourceWorksheet, targetWorksheet);
-
-                // Named ranges with the Sample., Lineup., Peak. or Peaks names are deleted first,
-                // then re-added from the filled file, so they point at the copied data.
-                var targetNames = sourceWorkbook.Names;
-                foreach (Name targetName in targetNames)
-                {
-                    if (targetName.Name.StartsWith("Sample.") || targetName.Name.StartsWith("Lineup.") ||
-                        targetName.Name.StartsWith("Peak.") || string.Equals(targetName.Name, SheetName, StringComparison.OrdinalIgnoreCase))
-                    {
-                        targetName.Delete();
-                    }
-
-                    if (Marshal.IsComObject(targetName)) Marshal.FinalReleaseComObject(targetName);
-                }
-
-                var sourceNames = targetWorkbook.Names;
-                foreach (Name sourceName in sourceNames)
-                {
-                    if (sourceName.Name.StartsWith("Sample.") || sourceName.Name.StartsWith("Lineup.") ||
-                        sourceName.Name.StartsWith("Peak.") || string.Equals(sourceName.Name, SheetName, StringComparison.OrdinalIgnoreCase))
-                    {
-                        sourceWorkbook.Names.Add(Name: sourceName.Name, RefersTo: sourceName.RefersTo, Visible: sourceName.Visible, MacroType: sourceName.MacroType,
-                            NameLocal: sourceName.NameLocal, Category: sourceName.RefersToLocal, RefersToLocal: sourceName.RefersToR1C1, RefersToR1C1Local: sourceName.RefersToR1C1Local);
-                    }
-                    if (Marshal.IsComObject(sourceName)) Marshal.FinalReleaseComObject(sourceName);
-                }
-
-                try
-                {
-                    // Restores the sheet that was active when the template was opened; any failure
-                    // is ignored.
-                    sourceWorkbookActiveSheet.Activate();
-                }
-                catch { }
-
-                if (Marshal.IsComObject(targetWorksheet)) Marshal.FinalReleaseComObject(targetWorksheet);
-                if (Marshal.IsComObject(sourceNames)) Marshal.FinalReleaseComObject(sourceNames);
-                if (Marshal.IsComObject(targetNames)) Marshal.FinalReleaseComObject(targetNames);
-                if (Marshal.IsComObject(sourceWorksheet)) Marshal.FinalReleaseComObject(sourceWorksheet);
+                // Also after a failed open, copy or save, so that no hidden Excel is left running.
+                excelApp.Quit();
+                if (Marshal.IsComObject(excelApp)) Marshal.FinalReleaseComObject(excelApp);
             }
-
-            targetWorkbook.Close(false);
-            // Saved under the output name with the template's extension; ExcelReporter opens this
-            // same path for the macros.
-            sourceWorkbook.SaveAs(Path.ChangeExtension(_filename, Path.GetExtension(_template)), ConflictResolution: XlSaveAsAccessMode.xlNoChange);
-            sourceWorkbook.Close(false);
-            excelApp.Quit();
-
-            System.Windows.Forms.Application.DoEvents();
-            if (Marshal.IsComObject(sourceWorkbookActiveSheet)) Marshal.FinalReleaseComObject(sourceWorkbookActiveSheet);
-            if (Marshal.IsComObject(sourceWorksheets)) Marshal.FinalReleaseComObject(sourceWorksheets);
-            if (Marshal.IsComObject(targetWorkbook)) Marshal.FinalReleaseComObject(targetWorkbook);
-            if (Marshal.IsComObject(sourceWorkbook)) Marshal.FinalReleaseComObject(sourceWorkbook);
-            if (Marshal.IsComObject(excelApp)) Marshal.FinalReleaseComObject(excelApp);
         }
 
         private void ClearCells(Worksheet ws)

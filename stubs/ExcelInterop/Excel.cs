@@ -259,7 +259,7 @@ namespace Microsoft.Office.Interop.Excel
         /// other forms the callers pass along carry the same reference and are not read.
         /// </summary>
         public Name Add(object Name = null, object RefersTo = null, object Visible = null, object MacroType = null, object NameLocal = null,
-            object Category = null, object RefersToLocal = null, object RefersToR1C1Local = null)
+            object Category = null, object RefersToLocal = null, object RefersToR1C1 = null, object RefersToR1C1Local = null)
         {
             var name = (string)(Name ?? NameLocal);
             if (_workbook.DefinedNames.Contains(name))

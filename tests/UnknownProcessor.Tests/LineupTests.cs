@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using AppSettingsCore;
 using Xunit;
@@ -189,6 +190,84 @@ namespace UnknownProcessor.Tests
                 Assert.Equal(new[] { "Name", "RT" }, new[] { "Name", "RT" }.Intersect(headers));
                 Assert.Equal(1000, sheet.Cell(2, headers.Count).GetDouble());
                 Assert.True(workbook.DefinedNames.Contains("Lineup.Rt"));
+            }
+        }
+
+        [Fact]
+        public void ParametersSavedOnReloadStayAfterTestAndCancel()
+        {
+            WriteParameters(new LineupParameters { RtWindow = 0.05 });
+            using (var form = new FormLineupParameters(_batch))
+            {
+                form.Show();
+                var grid = form.Controls.Find("grid", true).OfType<Grid.Grid>().Single();
+                grid.GetItems<LineupParameters>().Single().RtWindow = 0.015;
+                TestEnvironment.Click(form, "btReload_Click", d => DialogResult.Yes);
+                grid.GetItems<LineupParameters>().Single().Name = "edited";
+                TestEnvironment.Click(form, "btTestEnabled_Click", d => null);
+
+                Assert.Equal(0.015, LineupParametersList.FromFile().Single().RtWindow);
+                TestEnvironment.Click(form, "btCancel_Click", d => DialogResult.No);
+            }
+            Assert.Equal(new[] { (0.015, (string)null) }, LineupParametersList.FromFile().Select(p => (p.RtWindow, p.Name)));
+        }
+
+        [Fact]
+        public void ReferenceFactorBarGrowsToTheSideOfItsSign()
+        {
+            var peaks = AddShiftedSamples();
+            _batch.SampleList.ForEach(s => { s.IstdResponse = 1000; s.IstdAmount = 1; s.CorrelatePeaks(); });
+            peaks[1].Response = 850;
+            peaks[2].Response = 1150;
+            _batch.ReferenceSample = peaks[0].Chromatogram.Sample;
+            Liner.Execute(null, _batch);
+            _batch.Calculate();
+            var display = AppSettings.Instance.CurrentMethod.LineupParameters;
+            (display.ShowUnidentified, display.ShowSampleGroupAmountAverage, display.ShowReferenceFactorDifference) = (true, false, true);
+
+            using (var form = new FormLineup(_batch))
+            using (var bitmap = new System.Drawing.Bitmap(240, 80))
+            {
+                form.Show();
+                form.UpdateGrid();
+                foreach (var (peak, side) in new[] { (peaks[1], 85), (peaks[2], 155) })
+                {
+                    var cell = form.GetCellFromPeak(peak);
+                    using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                    {
+                        g.Clear(System.Drawing.Color.White);
+                        var args = new TenTec.Windows.iGridLib.iGCustomDrawCellEventArgs(cell.RowIndex, cell.ColIndex, new System.Drawing.Rectangle(0, 0, 240, 80), g);
+                        typeof(FormLineup).GetMethod("GridOnCustomDrawCellForeground", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, args });
+                    }
+                    // -15 % and +15 % lie between the warning (10) and error (20) limits: orange, left and right of the centre.
+                    Assert.Equal(System.Drawing.Color.Orange.ToArgb(), bitmap.GetPixel(side, 68).ToArgb());
+                    Assert.Equal(System.Drawing.Color.White.ToArgb(), bitmap.GetPixel(240 - side, 68).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
+        public void HeatMapByAmountTakesSamplesWithoutAmounts()
+        {
+            var noAmount = AddSample(5.00, Hexane).Chromatogram;
+            var amount = AddSample(5.00, Hexane).Chromatogram;
+            amount.Sample.IstdResponse = 1000;
+            amount.Sample.IstdAmount = 1;
+            for (var i = 1; i < 10; i++)
+            {
+                if (i < 8)
+                    AddPeak(noAmount, 5 + i, Toluene);
+                AddPeak(amount, 5 + i, Toluene).Response = 1000 + i;
+            }
+            _batch.SampleList.ForEach(s => s.CorrelatePeaks());
+            _batch.PeakList.SetSelection(new[] { noAmount.Peaks[0], amount.Peaks[0] });
+
+            using (var form = new FormLineup(_batch))
+            {
+                form.Show();
+                form.Controls.Find("cbxHeatMapField", true).OfType<ComboBox>().Single().SelectedItem = LineupHeatMapField.Amount;
+
+                Assert.Same(amount.Peaks.Last(), typeof(FormLineup).GetField("_basePeak", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
             }
         }
 

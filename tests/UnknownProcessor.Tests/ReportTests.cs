@@ -98,6 +98,22 @@ namespace UnknownProcessor.Tests
         }
 
         [Fact]
+        public void FailedSheetCopyLeavesTheResultsFileAsItWas()
+        {
+            var results = Path.Combine(_folder, "results.xlsx");
+            using (var wb = new XLWorkbook())
+            {
+                wb.AddWorksheet("Sample").Cell("A1").Value = "Sample.SampleName";
+                wb.SaveAs(results);
+            }
+
+            Assert.ThrowsAny<Exception>(() => new ExcelCopySheets(NewTemplate(), results).Execute());
+
+            using (var wb = new XLWorkbook(results))
+                Assert.Equal("Sample.SampleName", wb.Worksheet("Sample").Cell("A1").GetString());
+        }
+
+        [Fact]
         public void MissingTemplateIsRefusedWithAMessageAndWritesNothing()
         {
             var files = RunReport(Path.Combine(_folder, "missing.xlsx"), true, out var dialogs);
