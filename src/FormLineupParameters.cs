@@ -35,6 +35,9 @@ namespace UnknownProcessor
 
         public static void ShowInstance(Batch batch, bool dialog = false)
         {
+            // An open window of another batch would Test on that batch.
+            if((_instance != null) && !_instance.IsDisposed && (_instance._batch != batch))
+                _instance.Close();
             if((_instance == null) || _instance.IsDisposed)
                 _instance = new FormLineupParameters(batch);
 
