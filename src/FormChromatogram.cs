@@ -41,8 +41,7 @@ namespace UnknownProcessor
             // text back with Enum.TryParse.
             cxPeakLabel.Items.AddRange(Enum.GetNames(typeof(PeakLabels)).Cast<object>().ToArray());
 
-            // This subscription is made in the constructor, not in OnLoad, and OnClosed does not
-            // remove it.
+            // This subscription is made in the constructor, not in OnLoad; OnClosed removes it.
             _batch.CurrentRtChanged += CurrentRtChanged;
         }
 
@@ -69,12 +68,12 @@ namespace UnknownProcessor
         }
 
         /// <summary>
-        /// Does nothing unless this window has focus. This stops other windows from scrolling the
-        /// plot while the user works elsewhere.
+        /// Does nothing unless this window or a control in it has focus. This stops other windows
+        /// from scrolling the plot while the user works elsewhere.
         /// </summary>
         public static void ScrollToRt(double rt)
         {
-            if (!(_instance?.Focused ?? false))
+            if (!(_instance?.ContainsFocus ?? false))
                 return;
 
             if (_instance?.IsDisposed ?? true)
@@ -147,13 +146,14 @@ namespace UnknownProcessor
         }
 
         /// <summary>
-        /// The handlers for list changes and undo changes are removed here, so a closed form no
-        /// longer reacts to the batch.
+        /// The handlers for list changes, undo changes and the current retention time are removed
+        /// here, so a closed form no longer reacts to the batch.
         /// </summary>
         protected override void OnClosed(EventArgs e)
         {
             _batch.SampleList.OnListModified -= OnListChanged;
             _batch.OnUndoStackChanged -= OnUndoStackChanged;
+            _batch.CurrentRtChanged -= CurrentRtChanged;
             base.OnClosed(e);
         }
 
@@ -817,15 +817,17 @@ namespace UnknownProcessor
         }
 
         /// <summary>
-        /// Runs a library search for every peak without hits. The progress dialog is modal, so the
-        /// steps below run after the search finishes. The maximum is the count plus one, with the
-        /// value starting at 1, so an empty list still gives a valid range.
+        /// When ticked, runs a library search for every peak without hits. The progress dialog is
+        /// modal, so the steps below run after the search finishes. The maximum is the count plus
+        /// one, with the value starting at 1, so an empty list still gives a valid range.
         /// </summary>
         private void cbAutoSearch_CheckedChanged(object sender, EventArgs e)
         {
             if (!_settingsLoaded)
                 return;
             SaveSettings();
+            if (!cbAutoSearch.Checked)
+                return;
 
             FormProgress form = new FormProgress();
             var peakList = this._batch.PeakList.Where(p => !p.Hits.Any()).ToList();
@@ -834,6 +836,7 @@ namespace UnknownProcessor
             form.Description = "Searching libraries";
             Analyzer.SearchPeaksAsync(form, peakList.ToArray());
             form.ShowDialog(FindForm());
+            form.Dispose();
             // Lineups flagged RequireLineup are dissolved, and a new lineup is made for each
             // distinct peak they held.
             var mod = _batch.LineupList

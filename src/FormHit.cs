@@ -240,8 +240,8 @@ namespace UnknownProcessor
                 return;
             }
 
-            // Only the current peak is appended. If it is null or has no spectrum, this throws
-            // instead of returning quietly.
+            // Only the current peak is appended. If it is null or has no spectrum, the error is
+            // logged and nothing is appended.
             var peaks = new[] { _batch.PeakList.Current }
                 .ToList();
 
@@ -249,7 +249,8 @@ namespace UnknownProcessor
 
             if ( peaks.Count == 0 )
             {
-                throw new Exception( "No valid spectra found in the selected peaks" );
+                Logging.Logging.Error( "No valid spectra found in the selected peaks", nameof( TsmiOnClick ) );
+                return;
             }
 
             AppendLibrary.Append( ld.FileName, peaks );
@@ -542,12 +543,11 @@ namespace UnknownProcessor
         {
             SaveSettings();
 
-            // This reads the value that SaveSettings just wrote. SaveSettings writes nothing until
-            // LoadSettings has run, so during form load this is still the old setting.
-            if ( AppSettings.Instance.User.SpectrumFixedScale )
-            {
-                plot.MasterPane.PaneList.ForEach( p => SetScale( p, plot.ScaleLimits[p] ) );
-            }
+            // The limits are computed again from the shown spectra with or without the fixed
+            // range, so ticking or unticking shows at once.
+            SetScaleLimits( _libraryPane );
+            SetScaleLimits( _samplePane );
+            ZoomOut();
         }
 
         private void btSearch_Click( object sender, EventArgs e )

@@ -444,9 +444,9 @@ namespace UnknownProcessor
 
         private void tsmiAppendTentativeToSelectedLibrary_Click(object sender, EventArgs e)
         {
-            // Tentative-to-library takes peaks strictly above Tentative, and unknown-to-library
-            // takes only Unknown peaks; both also require a spectrum.
-            var peaks = _batch.PeakList.Selection.Where(p => p.HasSpectrum && p.ReviewStatus > ReviewStatus.Tentative).ToArray();
+            // Tentative-to-library takes peaks from Tentative up, and unknown-to-library takes
+            // only Unknown peaks; both also require a spectrum.
+            var peaks = _batch.PeakList.Selection.Where(p => p.HasSpectrum && p.ReviewStatus >= ReviewStatus.Tentative).ToArray();
 
             if (!(sender is ToolStripMenuItem menuItem)) return;
             if (!(menuItem.Tag is LibraryDefinition libraryDefinition)) return;
@@ -510,12 +510,12 @@ namespace UnknownProcessor
         public void AddRange(IEnumerable<Peak> peaks)
         {
             // Keeps the scroll position across the reload so rebuilding the rows does not jump to
-            // the top. A null sequence (no current sample) reaches Where and SetItems as is.
+            // the top. A null sequence (no current sample) stays null and SetItems empties the grid.
             var value = grid.VScrollBar.Value;
 
             if (!AppSettings.Instance.Common.UserInterfaceSettings.PeakShowUnidentified)
             {
-                peaks = peaks.Where(p => !string.IsNullOrWhiteSpace(p.Name));
+                peaks = peaks?.Where(p => !string.IsNullOrWhiteSpace(p.Name));
             }
 
             grid.SetItems(peaks);
@@ -954,9 +954,9 @@ namespace UnknownProcessor
 
         private void tsmiAcceptHitInfoForAllInLine_Click(object sender, EventArgs e)
         {
-            // The peaks whose hit info is copied are the unselected ones in the grid; each copies
+            // The peaks whose hit info is copied are the selected ones in the grid; each copies
             // into every other peak of its lineup.
-            var peaks = grid.GetItems<Peak>().Except(grid.GetSelectedItems<Peak>()).ToList();
+            var peaks = grid.GetSelectedItems<Peak>().ToList();
 
             foreach (var peak in peaks)
             {

@@ -198,7 +198,8 @@ namespace UnknownProcessor
 
             spectrumPlot.InitPaneObjects();
 
-            // Create Grids
+            // Create Grids. The previous grids are disposed, shown or not.
+            _plotAndGrid.ForEach(p => p.Grid.Dispose());
             _plotAndGrid.Clear();
             foreach (PlotPane pane in spectrumPlot.MasterPane.PaneList.Cast<PlotPane>())
             {
@@ -255,185 +256,188 @@ namespace UnknownProcessor
                 plotAndGrid.Grid.Parent = tlLibraryResult;
                 plotAndGrid.Grid.Dock = DockStyle.Fill;
                 plotAndGrid.Grid.SetDoubleBuffered();
-                // These handlers are added every time this method runs, and the same grid objects
-                // are reused across scrolling and pane-count changes. A grid that is shown again
-                // therefore gets another copy of each handler.
-                plotAndGrid.Grid.CurCellChanged += (sender, e) =>
+                // Each grid gets these handlers once, when it is first shown: the same grid objects
+                // are shown again on scrolling and pane-count changes.
+                if (plotAndGrid.Grid.Tag == null)
                 {
-                    if (plotAndGrid.Rt > 0)
+                    plotAndGrid.Grid.Tag = plotAndGrid;
+                    plotAndGrid.Grid.CurCellChanged += (sender, e) =>
                     {
-                        _batch.SetCurrentRt(this, plotAndGrid.Rt);
-                    }
-
-                    var grid = plotAndGrid.Grid;
-                    // A null row or column index counts as 0, so later lookups still use a valid
-                    // index when the grid has rows.
-                    int r = e.NewRowIndex ?? 0, c = e.NewColIndex ?? 0;
-
-                    if (plotAndGrid.Peak != null && r >= 0 && r < grid.Rows.Count)
-                    {
-                        var hit = grid.GetItem<Hit>(r);
-                        if (hit != null)
+                        if (plotAndGrid.Rt > 0)
                         {
-                            UpdateLibrarySpectrum(hit);
+                            _batch.SetCurrentRt(this, plotAndGrid.Rt);
                         }
-                    }
-                    else if (plotAndGrid.Spectrum != null && r >= 0 && r < grid.Rows.Count)
-                    {
-                        var entry = grid.GetItem<LibEntryValues>(r);
-                        if (entry != null && !string.IsNullOrEmpty(entry.SpectrumBase64))
+
+                        var grid = plotAndGrid.Grid;
+                        // A null row or column index counts as 0, so later lookups still use a valid
+                        // index when the grid has rows.
+                        int r = e.NewRowIndex ?? 0, c = e.NewColIndex ?? 0;
+
+                        if (plotAndGrid.Peak != null && r >= 0 && r < grid.Rows.Count)
                         {
-                            UpdateLibrarySpectrumFromEntry(entry);
+                            var hit = grid.GetItem<Hit>(r);
+                            if (hit != null)
+                            {
+                                UpdateLibrarySpectrum(hit);
+                            }
                         }
-                    }
+                        else if (plotAndGrid.Spectrum != null && r >= 0 && r < grid.Rows.Count)
+                        {
+                            var entry = grid.GetItem<LibEntryValues>(r);
+                            if (entry != null && !string.IsNullOrEmpty(entry.SpectrumBase64))
+                            {
+                                UpdateLibrarySpectrumFromEntry(entry);
+                            }
+                        }
 
-                    // Only a Ctrl+click on a non-empty "Cas" cell opens the address built from the
-                    // configured template.
-                    if (!ModifierKeys.HasFlag(Keys.Control))
-                        return;
-
-                    if (string.IsNullOrWhiteSpace(grid.Cells[r, c].Text))
-                        return;
-
-                    string cas = null;
-                    if (plotAndGrid.Peak != null)
-                    {
-                        var hit = grid.GetItem<Hit>(r);
-                        cas = hit?.Cas;
-                    }
-                    if (plotAndGrid.Spectrum != null)
-                    {
-                        var hit = grid.GetItem<LibEntryValues>(r);
-                        cas = hit?.Cas;
-                    }
-                    var col = grid.Cols[c];
-                    var url = string.Empty;
-                    if (col.Key == "Cas")
-                    {
-                        url = string.Format(AppSettings.Instance.Common.UrlTemplateSettings.Cas, cas);
-                    }
-
-                    if (!string.IsNullOrWhiteSpace(url))
-                    {
-                        Explorer.Open(url);
-                    }
-
-                    Invalidate(true);
-                };
-                plotAndGrid.Grid.CellDynamicFormatting += (sender, e) =>
-                {
-                    var col = plotAndGrid.Grid.Cols[e.ColIndex];
-                    var row = plotAndGrid.Grid.Rows[e.RowIndex];
-
-                    if (plotAndGrid.Peak != null)
-                    {
-                        // create reference for tidy code
-                        var hit = plotAndGrid.Grid.GetItem<Hit>(e.RowIndex);
-                        if (hit == null)
+                        // Only a Ctrl+click on a non-empty "Cas" cell opens the address built from the
+                        // configured template.
+                        if (!ModifierKeys.HasFlag(Keys.Control))
                             return;
 
-                        // accepted hits should be already highlighted in the grid
-                        var backColor = e.BackColor;
+                        if (string.IsNullOrWhiteSpace(grid.Cells[r, c].Text))
+                            return;
 
-                        switch (col.Key)
+                        string cas = null;
+                        if (plotAndGrid.Peak != null)
                         {
-                            case "RiMatch":
-                            case "RiDelta":
-                            case "RiDeltaAbs":
-                            {
-                                // RI colouring is applied only when both library and peak
-                                // retention indices are above 1.1.
-                                if (hit.LibRi > 1.1 && hit.PeakRi > 1.1)
-                                {
-                                    backColor = backColor.Blend(Hit.GetRiDeltaColor((int) hit.RiDelta), 0.3);
-                                }
-                                break;
-                            }
-                            case "Match":
-                            {
-                                backColor = backColor.Blend(Hit.GetMatchColor(hit.Match), 0.3);
-                                break;
-                            }
+                            var hit = grid.GetItem<Hit>(r);
+                            cas = hit?.Cas;
                         }
-                        // The accepted hit is blended with yellow after the column colours, so it
-                        // stays marked in every column.
-                        if (hit.Peak.AcceptedHit == hit)
+                        if (plotAndGrid.Spectrum != null)
                         {
-                            backColor = backColor.Blend(Color.Yellow, 0.5);
+                            var hit = grid.GetItem<LibEntryValues>(r);
+                            cas = hit?.Cas;
                         }
-                        e.BackColor = backColor;
-                        e.ForeColor = backColor.ContrastColor();
-
-                        // because it is the same for all
-                        if (col.Key == "CorrelationRelation")
+                        var col = grid.Cols[c];
+                        var url = string.Empty;
+                        if (col.Key == "Cas")
                         {
-                            e.ForeColor = Color.Transparent;
+                            url = string.Format(AppSettings.Instance.Common.UrlTemplateSettings.Cas, cas);
                         }
 
-                        // text underlining
-                        if (col.Key == "Cas" && ModifierKeys.HasFlag(Keys.Control) && ContainsFocus)
+                        if (!string.IsNullOrWhiteSpace(url))
                         {
-                            // One underline font is created from the first cell font seen and then
-                            // reused for all grids.
-                            if (_underlineFont == null)
-                            {
-                                _underlineFont = new Font(e.Font, FontStyle.Underline);
-                            }
-                            e.Font = _underlineFont;
-                            e.ForeColor = Color.Blue;
+                            Explorer.Open(url);
                         }
 
-                    }
-
-                    if (plotAndGrid.Spectrum != null)
+                        Invalidate(true);
+                    };
+                    plotAndGrid.Grid.CellDynamicFormatting += (sender, e) =>
                     {
-                        // create reference for tidy code
-                        var spectrum = plotAndGrid.Spectrum;
-                        var backColor = e.BackColor;
-                        var entry = plotAndGrid.Grid.GetItem<LibEntryValues>(e.RowIndex);
+                        var col = plotAndGrid.Grid.Cols[e.ColIndex];
+                        var row = plotAndGrid.Grid.Rows[e.RowIndex];
 
-                        switch (col.Key)
+                        if (plotAndGrid.Peak != null)
                         {
-                            case "RiMatch":
-                            case "RiDelta":
-                            case "RiDeltaAbs":
+                            // create reference for tidy code
+                            var hit = plotAndGrid.Grid.GetItem<Hit>(e.RowIndex);
+                            if (hit == null)
+                                return;
+
+                            // accepted hits should be already highlighted in the grid
+                            var backColor = e.BackColor;
+
+                            switch (col.Key)
                             {
-                                if (entry.LibRi > 1.1 && entry.PeakRi > 1.1)
+                                case "RiMatch":
+                                case "RiDelta":
+                                case "RiDeltaAbs":
                                 {
-                                    // A missing RiDelta is treated as 1000 for choosing the
-                                    // colour.
-                                    backColor = backColor.Blend(Hit.GetRiDeltaColor((int) (entry.RiDelta ?? 1000)), 0.3);
+                                    // RI colouring is applied only when both library and peak
+                                    // retention indices are above 1.1.
+                                    if (hit.LibRi > 1.1 && hit.PeakRi > 1.1)
+                                    {
+                                        backColor = backColor.Blend(Hit.GetRiDeltaColor((int) hit.RiDelta), 0.3);
+                                    }
+                                    break;
                                 }
-                                break;
+                                case "Match":
+                                {
+                                    backColor = backColor.Blend(Hit.GetMatchColor(hit.Match), 0.3);
+                                    break;
+                                }
                             }
-                            case "Match":
+                            // The accepted hit is blended with yellow after the column colours, so it
+                            // stays marked in every column.
+                            if (hit.Peak.AcceptedHit == hit)
                             {
-                                backColor = backColor.Blend(Hit.GetMatchColor(entry.Match), 0.3);
-                                break;
+                                backColor = backColor.Blend(Color.Yellow, 0.5);
                             }
-                        }
+                            e.BackColor = backColor;
+                            e.ForeColor = backColor.ContrastColor();
 
-                        e.BackColor = backColor;
-                        e.ForeColor = backColor.ContrastColor();
-
-                        // because it is the same for all
-                        if (col.Key == "CorrelationRelation")
-                        {
-                            e.ForeColor = Color.Transparent;
-                        }
-
-                        // text underlining
-                        if (col.Key == "Cas" && ModifierKeys.HasFlag(Keys.Control) && ContainsFocus)
-                        {
-                            if (_underlineFont == null)
+                            // because it is the same for all
+                            if (col.Key == "CorrelationRelation")
                             {
-                                _underlineFont = new Font(e.Font, FontStyle.Underline);
+                                e.ForeColor = Color.Transparent;
                             }
-                            e.Font = _underlineFont;
-                            e.ForeColor = Color.Blue;
+
+                            // text underlining
+                            if (col.Key == "Cas" && ModifierKeys.HasFlag(Keys.Control) && ContainsFocus)
+                            {
+                                // One underline font is created from the first cell font seen and then
+                                // reused for all grids.
+                                if (_underlineFont == null)
+                                {
+                                    _underlineFont = new Font(e.Font, FontStyle.Underline);
+                                }
+                                e.Font = _underlineFont;
+                                e.ForeColor = Color.Blue;
+                            }
+
                         }
-                    }
-                };
+
+                        if (plotAndGrid.Spectrum != null)
+                        {
+                            // create reference for tidy code
+                            var spectrum = plotAndGrid.Spectrum;
+                            var backColor = e.BackColor;
+                            var entry = plotAndGrid.Grid.GetItem<LibEntryValues>(e.RowIndex);
+
+                            switch (col.Key)
+                            {
+                                case "RiMatch":
+                                case "RiDelta":
+                                case "RiDeltaAbs":
+                                {
+                                    if (entry.LibRi > 1.1 && entry.PeakRi > 1.1)
+                                    {
+                                        // A missing RiDelta is treated as 1000 for choosing the
+                                        // colour.
+                                        backColor = backColor.Blend(Hit.GetRiDeltaColor((int) (entry.RiDelta ?? 1000)), 0.3);
+                                    }
+                                    break;
+                                }
+                                case "Match":
+                                {
+                                    backColor = backColor.Blend(Hit.GetMatchColor(entry.Match), 0.3);
+                                    break;
+                                }
+                            }
+
+                            e.BackColor = backColor;
+                            e.ForeColor = backColor.ContrastColor();
+
+                            // because it is the same for all
+                            if (col.Key == "CorrelationRelation")
+                            {
+                                e.ForeColor = Color.Transparent;
+                            }
+
+                            // text underlining
+                            if (col.Key == "Cas" && ModifierKeys.HasFlag(Keys.Control) && ContainsFocus)
+                            {
+                                if (_underlineFont == null)
+                                {
+                                    _underlineFont = new Font(e.Font, FontStyle.Underline);
+                                }
+                                e.Font = _underlineFont;
+                                e.ForeColor = Color.Blue;
+                            }
+                        }
+                    };
+                }
 
                 // Despite its name, this takes the first shown peak grid that has rows. It selects
                 // the accepted hit, or else the first row. For range spectra only the center pane,
@@ -667,9 +671,10 @@ namespace UnknownProcessor
                 var yArray = peak.Spectrum.SpectrumPoints.NormPoints.Select(p => p.Y).ToArray();
 
                 plotAndGrid.Peak = peak;
-                // A new grid replaces the one made in AddPlotAndGrid, which was never parented.
-                // Hit grids get GridOnCurCellChanged in addition to the shared handlers that
-                // ShowPlotAndGrids attaches.
+                // A new grid replaces the one made in AddPlotAndGrid, which is disposed. Hit grids
+                // get GridOnCurCellChanged in addition to the shared handlers that ShowPlotAndGrids
+                // attaches.
+                plotAndGrid.Grid.Dispose();
                 plotAndGrid.Grid = new Grid.Grid();
                 plotAndGrid.Grid.Name = "Hit";
                 plotAndGrid.Grid.CurCellChanged += GridOnCurCellChanged;
@@ -1104,9 +1109,9 @@ namespace UnknownProcessor
             var visible = GetComboBoxVisiblePanesCount();
 
             scrollBar.Minimum = 1;
-            // The value is clamped before Maximum is lowered, so the scroll bar never rejects a
-            // value that is out of range.
-            scrollBar.Value = Math.Max(1, Math.Min(scrollBar.Value, visible));
+            // The value is clamped to the last valid position before Maximum is lowered, so the
+            // scroll bar never rejects a value that is out of range.
+            scrollBar.Value = Math.Max(1, Math.Min(scrollBar.Value, _plotAndGrid.Count - visible + 1));
             // Maximum is the last valid first-pane position, and with LargeChange 1 every position
             // can be reached. For example, 8 panes with 3 visible give Maximum 6.
             scrollBar.Maximum = Math.Max(1, _plotAndGrid.Count - visible + 1);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using UnknownProcessor.ChromTools;
 using Xunit;
 
@@ -133,6 +134,69 @@ namespace UnknownProcessor.Tests
             user.PeakLabel = PeakLabels.None;
             Assert.Equal("[T]", ChromPane.LabelText(peak, user));
         }
+
+        [Fact]
+        public void ClosedChromatogramWindowsNoLongerFollowTheCurrentRt()
+        {
+            for (var i = 0; i < 2; i++)
+            {
+                FormChromatogram.ShowInstance(_batch);
+                ChromatogramWindow().Close();
+            }
+
+            Assert.Null(typeof(Batch).GetField("CurrentRtChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_batch));
+        }
+
+        [Fact]
+        public void UntickingAutoSearchSearchesAndLinesUpNothing()
+        {
+            var peak = NewSample("S1", 5.0).Tic.Peaks.Single();
+            var extraction = AppSettings.Instance.CurrentMethod.SpectrumExtraction;
+            var auto = extraction.AutomaticLibrarySearch;
+            extraction.AutomaticLibrarySearch = true;
+            FormChromatogram.ShowInstance(_batch);
+            try
+            {
+                ChromatogramWindow().Controls.Find("cbAutoSearch", true).OfType<CheckBox>().Single().Checked = false;
+
+                Assert.False(extraction.AutomaticLibrarySearch);
+                Assert.Null(peak.Lineup);
+            }
+            finally
+            {
+                ChromatogramWindow().Close();
+                extraction.AutomaticLibrarySearch = auto;
+            }
+        }
+
+        [Fact]
+        public void ScrollToRtMovesTheViewWhileItsPlotHasTheFocus()
+        {
+            NewSample("S1", 3.0, 7.0);
+            var user = AppSettings.Instance.User;
+            var zoom = (user.ZoomXStart, user.ZoomXWidth);
+            (user.ZoomXStart, user.ZoomXWidth) = (2, 2);
+            FormChromatogram.ShowInstance(_batch);
+            var form = ChromatogramWindow();
+            try
+            {
+                var view = form.Controls.Find("plot", true).OfType<ChromControl>().Single();
+                form.Activate();
+                view.Plot.Focus();
+                Assert.True(TestEnvironment.WaitFor(() => form.ContainsFocus, 1000));
+
+                FormChromatogram.ScrollToRt(7);
+
+                Assert.Equal((6.0, 8.0), (view.Plot.Panes.First().GetScaleRect().X1, view.Plot.Panes.First().GetScaleRect().X2));
+            }
+            finally
+            {
+                form.Close();
+                (user.ZoomXStart, user.ZoomXWidth) = zoom;
+            }
+        }
+
+        private static FormChromatogram ChromatogramWindow() => (FormChromatogram)typeof(FormChromatogram).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 
         private Sample[] PaneSamples() => _view.Plot.Panes.Select(p => p.Chromatogram.Sample).ToArray();
 

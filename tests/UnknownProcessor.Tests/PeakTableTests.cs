@@ -171,6 +171,65 @@ namespace UnknownProcessor.Tests
             }
         }
 
+        [Fact]
+        public void HidingUnidentifiedPeaksWithoutACurrentSampleShowsAnEmptyTable()
+        {
+            var settings = AppSettings.Instance.Common.UserInterfaceSettings;
+            settings.PeakShowUnidentified = false;
+            try
+            {
+                using (var form = ShowPeakTable(NewSample("S1")))
+                {
+                    _batch.SampleList.Current = null;
+                    _batch.PeakList.SetListModified();
+                    _batch.InvokeChangeHandlers();
+                    Assert.Empty(Grid(form).GetItems<Peak>());
+                }
+            }
+            finally
+            {
+                settings.PeakShowUnidentified = true;
+            }
+        }
+
+        [Fact]
+        public void AcceptHitInfoForAllInLineCopiesFromTheSelectedPeak()
+        {
+            var sample = NewSample("S1");
+            var named = AddPeak(sample.Tic, 5.0, 100);
+            named.Name = "Hexane";
+            AddPeak(sample.Tic, 8.0, 100);
+            var other = AddPeak(NewSample("S2").Tic, 5.0, 100);
+            _batch.NewLineup(named).AddPeak(other);
+
+            using (var form = ShowPeakTable(sample))
+            {
+                Grid(form).SetSelectedItems(new[] { named });
+                Click(form, "tsmiAcceptHitInfoForAllInLine");
+            }
+
+            Assert.Equal("Hexane", other.Name);
+        }
+
+        [Fact]
+        public void AddSelectedTentativeToLibraryAppendsTentativePeaks()
+        {
+            var peak = AddPeak(NewSample("S1").Tic, 5.0, 100);
+            peak.Name = "Hexane";
+            peak.ReviewStatus = ReviewStatus.Tentative;
+            peak.Spectrum = new PeakSpectrum(new SpectrumPoints(new[] { new DataPoint(57, 999), new DataPoint(86, 200) }), "scan");
+            var library = Path.Combine(_batch.BatchPath, "own.msp");
+            Select(peak);
+
+            using (var form = ShowPeakTable(peak.Chromatogram.Sample))
+            {
+                var item = new ToolStripMenuItem { Tag = new LibraryDefinition { FileName = library } };
+                typeof(FormPeak).GetMethod("tsmiAppendTentativeToSelectedLibrary_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { item, EventArgs.Empty });
+            }
+
+            Assert.Equal("Hexane", SpectrumSearch.ReadMsp(library).Single().Item2.Name);
+        }
+
         private Sample NewSample(string name)
         {
             var sample = _batch.SampleList.NewSample();
