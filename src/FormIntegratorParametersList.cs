@@ -258,13 +258,22 @@ namespace UnknownProcessor
         {
             var samples = progress.Analyzers.Select(a => a.Sample).ToList();
 
-            await Task.Run(() =>
+            try
             {
-                // All FID integrations finish before any TIC integration starts; both run off the
-                // UI thread.
-                progress.Analyzers.ForEach(a => a.IntegrateFid(intDefs));
-                progress.Analyzers.ForEach(a => a.IntegrateTic(intDefs));
-            });
+                await Task.Run(() =>
+                {
+                    // All FID integrations finish before any TIC integration starts; both run off the
+                    // UI thread.
+                    progress.Analyzers.ForEach(a => a.IntegrateFid(intDefs));
+                    progress.Analyzers.ForEach(a => a.IntegrateTic(intDefs));
+                });
+            }
+            catch (Exception e)
+            {
+                // The caller does not await this task: the error is logged (the logbook opens) and
+                // the progress dialog is closed all the same.
+                Logging.Logging.Exception(e, nameof(IntegrateChromatogramAsync));
+            }
             progress.Close();
             UpdateBatch(samples.SelectMany(s => s.Chromatograms.Values).SelectMany(c => c.Peaks).ToList());
         }

@@ -50,6 +50,7 @@ namespace UnknownProcessor
 
         private void GridOnAfterCommitEdit(object sender, iGAfterCommitEditEventArgs e)
         {
+            Modified = true;
             UpdatePlot();
         }
 
@@ -262,6 +263,7 @@ namespace UnknownProcessor
             // and list stay in step.
             grid.GetSelectedItems<RiCalRow>().ForEach(c => _riCal.Remove(c));
             grid.SetItems(_riCal);
+            Modified = true;
             UpdatePlot();
         }
 
@@ -516,10 +518,10 @@ namespace UnknownProcessor
             grid.Invalidate(true);
 
             var msg = "RICal file saved";
-            // n counts every selected sample, so with 3 selected the message says copied to 3
+            // n counts every selected sample, so with 3 selected the message says copied to 2
             // other samples.
             if (n > 1)
-                msg += $" and copied to {n} other samples";
+                msg += $" and copied to {n - 1} other samples";
             Utils.MessageBoxEx.Show(this, msg, ProductName,
                 MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

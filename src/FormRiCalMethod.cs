@@ -101,8 +101,10 @@ namespace UnknownProcessor {
         }
 
         private void btCopyRiCalToMethod_Click(object sender, EventArgs e) {
-            if (!System.IO.Directory.Exists(AppSettings.Instance.CurrentMethod.AcqMethodWithRiCal)) {
+            if (!System.IO.Directory.Exists(tbMethodFolder.Text)) {
                 MessageBoxEx.Show(this, "Invalid Acq Method", ProductNameService.ProductName, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                // The button's DialogResult would otherwise close the dialog as if saved.
+                DialogResult = DialogResult.None;
                 return;
             }
 

@@ -276,7 +276,7 @@ namespace UnknownProcessor
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
-            _batch.OnChanged -= BatchChanged;
+            _batch.OnChanged -= OnBatchChanged;
             _batch.SampleList.OnItemModified -= SampleItemModified;
             _batch.SampleList.OnListModified -= ListChanged;
             _batch.SampleList.OnSelectionChanged -= SampleSelectionChanged;
@@ -576,8 +576,8 @@ namespace UnknownProcessor
         }
 
         /// <summary>
-        /// Returns Cancel only when the user cancels. Yes saves first, and No and an already saved
-        /// batch both let the caller continue.
+        /// Returns Cancel when the user cancels, here or in the save. Yes saves first, and No and
+        /// an already saved batch both let the caller continue.
         /// </summary>
         private DialogResult AskToSaveBatchIfDirty()
         {
@@ -590,7 +590,7 @@ namespace UnknownProcessor
             {
                 case DialogResult.Yes:
                     BatchSave();
-                    return DialogResult.Yes;
+                    return _batch.IsSavedToFile ? DialogResult.Yes : DialogResult.Cancel;
                 case DialogResult.No:
                     return DialogResult.No;
                 default:
@@ -870,10 +870,10 @@ namespace UnknownProcessor
                 _batch.Calculate();
                 _batch.InvokeChangeHandlers();
 
-                SelectFirstIfNoSelectedRow();
-                grid.SetSelectedItems(_batch.SampleList.Selection);
                 grid.SetItems(_batch.SampleList);
                 SetDisplayOrder();
+                SelectFirstIfNoSelectedRow();
+                grid.SetSelectedItems(_batch.SampleList.Selection);
 
                 _batch.QuantBatchImportMostRecent();
             }
@@ -1001,6 +1001,8 @@ namespace UnknownProcessor
                 Liner.Reset(this, _batch);
                 Liner.Execute(this, _batch);
             }
+            else
+                progress.Close();
         }
 
         /// <summary>
@@ -1072,8 +1074,8 @@ namespace UnknownProcessor
         }
 
         /// <summary>
-        /// Integrates the chosen chromatogram type for the selected samples. Library search runs
-        /// only for TIC, but TIC peaks are always re-lined.
+        /// Integrates the chosen chromatogram type for the selected samples and re-lines its
+        /// peaks. Library search runs only for TIC.
         /// </summary>
         private async Task IntegrateChromatogramAsync(FormAnalyzeProgress progress, ChromatogramType chromatogramType)
         {
@@ -1088,13 +1090,15 @@ namespace UnknownProcessor
                     var actions = progress.Analyzers.Select(a => new Action(a.SearchLibraries)).ToArray();
                     await Task.Run(() => actions.ForEach(a => a.Invoke()));
                 }
-                UpdateBatch(samples.SelectMany(s => s.Tic.Peaks).ToList());
+                UpdateBatch(samples.Select(s => s.GetChromatogram(chromatogramType)).Where(c => c != null).SelectMany(c => c.Peaks).ToList());
                 progress.Close();
                 Analyzer.ReduceDuplicateLibEntries(_batch);
                 Liner.Execute(this, _batch);
                 grid.Invalidate(true);
                 _batch.RecalculateLineupColor();
             }
+            else
+                progress.Close();
         }
 
         private void tsmiLineupParameters_Click(object sender, EventArgs e)

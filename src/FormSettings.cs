@@ -34,7 +34,8 @@ namespace UnknownProcessor
             if (_instance == null || _instance.IsDisposed)
                 _instance = new FormSettings();
 
-            if (dialog)
+            // A window already open modelessly cannot be shown modally: it is brought up instead.
+            if (dialog && !_instance.Visible)
             {
                 _instance.ShowDialog();
                 // ShowDialog does not dispose the form when it closes, so it is disposed here and

@@ -98,6 +98,13 @@ namespace UnknownProcessor
             {
                 return false;
             }
+            // A key aimed at a window without these buttons (a dialog, the settings) is left to
+            // that window, so its own Alt mnemonics work.
+            var target = Control.FromChildHandle(m.HWnd)?.FindForm();
+            if (target != null && target.Controls.Find(Name, true).Length == 0)
+            {
+                return false;
+            }
 
             const Keys modifiersToRequire = Keys.Alt;
             const Keys modifiersToDisallow = Keys.Shift | Keys.Control;

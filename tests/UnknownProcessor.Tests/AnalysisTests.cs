@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using Xunit;
 
 namespace UnknownProcessor.Tests
@@ -118,6 +119,44 @@ namespace UnknownProcessor.Tests
             Assert.Null(sample.Fid);
             Assert.Equal(5, sample.Tic.Peaks.Count);
             Assert.Empty(empty.Chromatograms);
+        }
+
+        [Fact]
+        public void IntegrateAndDeconvoluteWithNoSampleSelectedOpenNoProgressDialog()
+        {
+            var shown = new List<string>();
+            using (var form = new FormSample())
+            {
+                foreach (var item in new[] { "tsmiIntegrateTic_Click", "tsmiIntegrateFid_Click", "tsmiDeconvolute_Click" })
+                    TestEnvironment.Click(form, item, d =>
+                                                      {
+                                                          shown.Add(item);
+                                                          return DialogResult.Cancel;
+                                                      });
+            }
+            Assert.Empty(shown);
+        }
+
+        [Fact]
+        public void IntegrationWithSelectedParameterRowsThatFailsIsLoggedAndClosesTheProgress()
+        {
+            var sample = Analyze(LoadSampleActionsCalculationAction.None, false);
+            sample.Batch.SampleList.SetSelection(new[] { sample });
+            File.Delete(Path.Combine(sample.DataFile.FullDotDFileName, "ms.txt"));
+            var start = DateTime.Now;
+            var forced = false;
+            using (var form = new FormIntegratorParametersList(sample.Batch))
+            {
+                form.Show();
+                ((Button)form.Controls.Find("btAddRow", true).Single()).PerformClick();
+                form.Controls.Find("grid", true).OfType<Grid.Grid>().Single().SelectRow(0);
+                // A progress dialog still open after 10 s is closed by the test and counted as hanging.
+                TestEnvironment.Click(form, "btSelectedIntegrateSelectedSamples_Click",
+                                      d => (forced = DateTime.Now - start > TimeSpan.FromSeconds(10)) ? DialogResult.Cancel : (DialogResult?)null);
+            }
+            Assert.False(forced);
+            Assert.Contains(Logging.Logging.Entries, e => e.Contains("\tException\tIntegrateChromatogramAsync"));
+            Logging.Logging.HasNewError = false;
         }
 
         private static IEnumerable<int> Ions(Peak peak) => peak.Spectrum.SpectrumPoints.Points.OrderByDescending(p => p.Y).Select(p => (int)p.X);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -202,6 +203,29 @@ namespace UnknownProcessor.Tests
                 Assert.Equal(4, open.PeakList.Count(p => p.Batch == open));
                 Assert.All(open.LineupList, l => Assert.All(l.Peaks, p => Assert.Same(open.SampleList[1], p.Chromatogram.Sample)));
                 Assert.Empty(source.SampleList);
+            }
+        }
+
+        [Fact]
+        public void SaveAnsweredYesThenCommentCancelledStopsOpeningAnotherBatch()
+        {
+            using (var form = new FormSample())
+            {
+                Assert.NotEqual(IntPtr.Zero, form.Handle);
+                var batch = Private<Batch>(form, "_batch");
+                batch.BatchPath = TestEnvironment.NewFolder();
+                batch.Name = "b1";
+                batch.SetModified();
+                var shown = new List<Form>();
+                TestEnvironment.Click(form, "tsmiBatchOpen_Click", d =>
+                                                                   {
+                                                                       shown.Add(d);
+                                                                       return d is AddCommentDialog || d is SelectBatchDialog ? DialogResult.Cancel : DialogResult.Yes;
+                                                                   });
+
+                Assert.Contains(shown, d => d is AddCommentDialog);
+                Assert.DoesNotContain(shown, d => d is SelectBatchDialog);
+                Assert.False(batch.IsSavedToFile);
             }
         }
 

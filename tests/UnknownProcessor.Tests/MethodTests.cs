@@ -71,6 +71,14 @@ namespace UnknownProcessor.Tests
         }
 
         [Fact]
+        public void SettingsAskedForAsADialogWhileOpenAreBroughtUp()
+        {
+            FormSettings.ShowInstance();
+            FormSettings.ShowInstance(true);
+            Application.OpenForms.OfType<FormSettings>().Single().Close();
+        }
+
+        [Fact]
         public void LoggedErrorOpensTheLogbook()
         {
             var form = new FormSample();

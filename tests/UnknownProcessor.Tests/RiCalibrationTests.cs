@@ -114,6 +114,47 @@ namespace UnknownProcessor.Tests
         }
 
         [Fact]
+        public void DeletedRowsAreOfferedForSavingOnClose()
+        {
+            new RiCal { new RiCalRow("C10", null, 1000, 2, 0), new RiCalRow("C11", null, 1100, 2.5, 0) }.WriteToFile(AppSettingsCore.AppPaths.RiCalFileName);
+            using (var form = new FormRiCal(new Batch()))
+            {
+                form.Show();
+                form.Controls.Find("grid", true).OfType<Grid.Grid>().Single().SelectRow(0);
+                Click(form, "btDeleteRow");
+                Assert.Equal(1, AnswerMessageBoxes("Yes", form.Close));
+            }
+
+            var riCal = new RiCal();
+            riCal.ReadFromFile(AppSettingsCore.AppPaths.RiCalFileName);
+            Assert.Equal(new[] { "C11" }, riCal.Select(r => r.Name));
+        }
+
+        [Fact]
+        public void RiCalToMethodStaysOpenForAMethodFolderThatDoesNotExist()
+        {
+            AppSettings.Instance.CurrentMethod.AcqMethodWithRiCal = Path.Combine(TestEnvironment.NewFolder(), "missing.M");
+            var boxes = 0;
+            var afterClick = DialogResult.Abort;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                              {
+                                  timer.Stop();
+                                  var form = Application.OpenForms.OfType<FormRiCalMethod>().Single();
+                                  boxes = AnswerMessageBoxes("OK", () => Click(form, "btCopyRiCalToMethod"));
+                                  afterClick = form.DialogResult;
+                                  form.DialogResult = DialogResult.Cancel;
+                              };
+                timer.Start();
+                FormRiCalMethod.ShowInstance(true);
+            }
+
+            Assert.Equal(1, boxes);
+            Assert.Equal(DialogResult.None, afterClick);
+        }
+
+        [Fact]
         public void FileRoundTripKeepsRowsAndSourceFields()
         {
             var fileName = Path.Combine(TestEnvironment.NewFolder(), "RiCalibration.xml");
