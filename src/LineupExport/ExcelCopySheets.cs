@@ -67,14 +67,13 @@ namespace UnknownProcessor.LineupExport
 
             try
             {
-                // UpdateLinks 2 opens the workbook without updating external links. Despite the
-                // variable names, this template workbook receives the sheets and is saved as the
-                // output.
-                var sourceWorkbook = excelApp.Workbooks.Open(_template, UpdateLinks: 2, ReadOnly: true);
-                Worksheet sourceWorkbookActiveSheet = sourceWorkbook.ActiveSheet;
-                var targetWorkbook = excelApp.Workbooks.Open(_filename, UpdateLinks: 2);
+                // UpdateLinks 2 opens the workbook without updating external links. The template
+                // workbook receives the sheets and is saved as the output.
+                var targetWorkbook = excelApp.Workbooks.Open(_template, UpdateLinks: 2, ReadOnly: true);
+                Worksheet targetWorkbookActiveSheet = targetWorkbook.ActiveSheet;
+                var sourceWorkbook = excelApp.Workbooks.Open(_filename, UpdateLinks: 2);
 
-                var targetWorksheets = sourceWorkbook.Worksheets;
+                var targetWorksheets = targetWorkbook.Worksheets;
                 // Clears the contents of the template's "Peaks" sheet so that no stale rows remain.
                 foreach (Worksheet targetWorksheet in targetWorksheets)
                 {
@@ -89,20 +88,20 @@ namespace UnknownProcessor.LineupExport
 
                 if (Marshal.IsComObject(targetWorksheets)) Marshal.FinalReleaseComObject(targetWorksheets);
 
-                var sourceWorksheets = targetWorkbook.Worksheets;
+                var sourceWorksheets = sourceWorkbook.Worksheets;
                 foreach (Worksheet sourceWorksheet in sourceWorksheets)
                 {
                     var name = sourceWorksheet.Name;
                     // Each sheet of the filled file is copied onto a hidden sheet with the same name
                     // in the template, which is created if it does not exist.
-                    var targetWorksheet = FindOrCreateWorksheet(sourceWorkbook, name);
+                    var targetWorksheet = FindOrCreateWorksheet(targetWorkbook, name);
                     targetWorksheet.Unprotect();
                     targetWorksheet.Visible = XlSheetVisibility.xlSheetHidden;
                     CopySheetCellsValueAndFormat(sourceWorksheet, targetWorksheet);
 
                     // Named ranges with the Sample., Lineup., Peak. or Peaks names are deleted first,
                     // then re-added from the filled file, so they point at the copied data.
-                    var targetNames = sourceWorkbook.Names;
+                    var targetNames = targetWorkbook.Names;
                     foreach (Name targetName in targetNames)
                     {
                         if (targetName.Name.StartsWith("Sample.") || targetName.Name.StartsWith("Lineup.") ||
@@ -114,13 +113,13 @@ namespace UnknownProcessor.LineupExport
                         if (Marshal.IsComObject(targetName)) Marshal.FinalReleaseComObject(targetName);
                     }
 
-                    var sourceNames = targetWorkbook.Names;
+                    var sourceNames = sourceWorkbook.Names;
                     foreach (Name sourceName in sourceNames)
                     {
                         if (sourceName.Name.StartsWith("Sample.") || sourceName.Name.StartsWith("Lineup.") ||
                             sourceName.Name.StartsWith("Peak.") || string.Equals(sourceName.Name, SheetName, StringComparison.OrdinalIgnoreCase))
                         {
-                            sourceWorkbook.Names.Add(Name: sourceName.Name, RefersTo: sourceName.RefersTo, Visible: sourceName.Visible, MacroType: sourceName.MacroType,
+                            targetWorkbook.Names.Add(Name: sourceName.Name, RefersTo: sourceName.RefersTo, Visible: sourceName.Visible, MacroType: sourceName.MacroType,
                                 NameLocal: sourceName.NameLocal, RefersToLocal: sourceName.RefersToLocal, RefersToR1C1: sourceName.RefersToR1C1, RefersToR1C1Local: sourceName.RefersToR1C1Local);
                         }
                         if (Marshal.IsComObject(sourceName)) Marshal.FinalReleaseComObject(sourceName);
@@ -130,7 +129,7 @@ namespace UnknownProcessor.LineupExport
                     {
                         // Restores the sheet that was active when the template was opened; any failure
                         // is ignored.
-                        sourceWorkbookActiveSheet.Activate();
+                        targetWorkbookActiveSheet.Activate();
                     }
                     catch { }
 
@@ -140,17 +139,17 @@ namespace UnknownProcessor.LineupExport
                     if (Marshal.IsComObject(sourceWorksheet)) Marshal.FinalReleaseComObject(sourceWorksheet);
                 }
 
-                targetWorkbook.Close(false);
+                sourceWorkbook.Close(false);
                 // Saved under the output name with the template's extension; ExcelReporter opens this
                 // same path for the macros.
-                sourceWorkbook.SaveAs(Path.ChangeExtension(_filename, Path.GetExtension(_template)), ConflictResolution: XlSaveAsAccessMode.xlNoChange);
-                sourceWorkbook.Close(false);
+                targetWorkbook.SaveAs(Path.ChangeExtension(_filename, Path.GetExtension(_template)), ConflictResolution: XlSaveAsAccessMode.xlNoChange);
+                targetWorkbook.Close(false);
 
                 System.Windows.Forms.Application.DoEvents();
-                if (Marshal.IsComObject(sourceWorkbookActiveSheet)) Marshal.FinalReleaseComObject(sourceWorkbookActiveSheet);
+                if (Marshal.IsComObject(targetWorkbookActiveSheet)) Marshal.FinalReleaseComObject(targetWorkbookActiveSheet);
                 if (Marshal.IsComObject(sourceWorksheets)) Marshal.FinalReleaseComObject(sourceWorksheets);
-                if (Marshal.IsComObject(targetWorkbook)) Marshal.FinalReleaseComObject(targetWorkbook);
                 if (Marshal.IsComObject(sourceWorkbook)) Marshal.FinalReleaseComObject(sourceWorkbook);
+                if (Marshal.IsComObject(targetWorkbook)) Marshal.FinalReleaseComObject(targetWorkbook);
             }
             finally
             {
