@@ -23,10 +23,10 @@ namespace UnknownProcessor.LineupExport
         {
             // The Excel copy work can overwrite the clipboard, so the user's clipboard is saved
             // here and restored afterwards.
-            System.Windows.Forms.IDataObject ido = null;
+            System.Windows.Forms.IDataObject savedClipboard = null;
             try
             {
-                ido = System.Windows.Forms.Clipboard.GetDataObject();
+                savedClipboard = System.Windows.Forms.Clipboard.GetDataObject();
             }
             catch (Exception ex)
             {
@@ -35,16 +35,16 @@ namespace UnknownProcessor.LineupExport
 
             try
             {
-                Execute2();
+                CopySheets();
             }
             finally
             {
                 // If reading the clipboard failed or it was empty, it is cleared instead of being
                 // restored.
-                if (ido == null)
+                if (savedClipboard == null)
                     System.Windows.Forms.Clipboard.Clear();
                 else
-                    System.Windows.Forms.Clipboard.SetDataObject(ido);
+                    System.Windows.Forms.Clipboard.SetDataObject(savedClipboard);
             }
 
             // Collecting twice and waiting for finalizers releases lingering COM wrappers, so the
@@ -55,7 +55,7 @@ namespace UnknownProcessor.LineupExport
             GC.WaitForPendingFinalizers();
         }
 
-        private void Execute2()
+        private void CopySheets()
         {
             var excelApp = new Microsoft.Office.Interop.Excel.Application
             {
@@ -179,8 +179,7 @@ namespace UnknownProcessor.LineupExport
             {
                 // The indexer throws when no sheet has that name, which is how a missing sheet is
                 // detected.
-                var ws = (Worksheet)sheets[name];
-                return ws;
+                return (Worksheet)sheets[name];
             }
             catch
             {
