@@ -39,8 +39,8 @@ namespace UnknownProcessor
                         dynamic wb = app.Workbooks.Open(_filename, 2, true);
                         try
                         {
-                            dynamic Batch = wb.Worksheets["Sample"];
-                            dynamic wsSample = wb.Worksheets["Peak"];
+                            dynamic sampleSheet = wb.Worksheets["Sample"];
+                            dynamic peakSheet = wb.Worksheets["Peak"];
 
                             dynamic sampleTemplateSheet = FindOrCreateWorksheet(wbT, "Sample");
                             dynamic peakTemplateSheet = FindOrCreateWorksheet(wbT, "Peak");
@@ -57,8 +57,8 @@ namespace UnknownProcessor
                             var backup = Clipboard.GetDataObject();
                             try
                             {
-                                CopyUsedRange((object)Batch, (object)sampleTemplateSheet);
-                                CopyUsedRange((object)wsSample, (object)peakTemplateSheet);
+                                CopyUsedRange((object)sampleSheet, (object)sampleTemplateSheet);
+                                CopyUsedRange((object)peakSheet, (object)peakTemplateSheet);
                             }
                             finally
                             {
@@ -82,7 +82,7 @@ namespace UnknownProcessor
                             {
                                 // StartsWith is case-sensitive here, so differently cased prefixes
                                 // are not matched.
-                                if (namesToCopy.Any(p => ((dynamic)name).Name.StartsWith(p)))
+                                if (namesToCopy.Any(p => name.Name.StartsWith(p)))
                                 {
                                     name.Delete();
                                 }
@@ -90,7 +90,7 @@ namespace UnknownProcessor
 
                             foreach (dynamic name in ((System.Collections.IEnumerable)wb.Names))
                             {
-                                if (namesToCopy.Any(p => ((dynamic)name).Name.StartsWith(p)))
+                                if (namesToCopy.Any(p => name.Name.StartsWith(p)))
                                 {
                                     wbT.Names.Add(
                                         Name: name.Name,
