@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Microsoft.Office.Interop.Excel;
 
 namespace UnknownProcessor
 {
@@ -156,12 +157,12 @@ namespace UnknownProcessor
 
         /// <summary>
         /// Pastes at the same address the source used range has, so cell positions match the
-        /// source. 12 pastes values and number formats only.
+        /// source. Only values and number formats are pasted.
         /// </summary>
         internal static void CopyUsedRange(object src, object dst)
         {
             ((dynamic)src).UsedRange.Copy();
-            ((dynamic)dst).Range[((dynamic)src).UsedRange.AddressLocal].PasteSpecial(12);
+            ((dynamic)dst).Range[((dynamic)src).UsedRange.AddressLocal].PasteSpecial((int)XlPasteType.xlPasteValuesAndNumberFormats);
         }
     }
 }
