@@ -117,10 +117,10 @@ namespace UnknownProcessor
                                   .FirstOrDefault();
                 if (lineup == null)
                     continue;
-                var named = string.IsNullOrWhiteSpace(lineup.Name)
+                var nameable = string.IsNullOrWhiteSpace(lineup.Name)
                             || string.Equals(lineup.Name, compound.Name, StringComparison.OrdinalIgnoreCase)
                             || !string.IsNullOrWhiteSpace(compound.Cas) && string.Equals(lineup.Cas, compound.Cas, StringComparison.OrdinalIgnoreCase);
-                if (!named)
+                if (!nameable)
                     continue;
                 foreach (var peak in lineup.Peaks.Where(p => p.ReviewStatus < ReviewStatus.Approved))
                 {
