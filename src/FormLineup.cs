@@ -808,11 +808,11 @@ namespace UnknownProcessor
                     break;
                 case "ReportCalculation":
                     var reportCalculations = lineup.Peaks.Select(p => p.ReportCalculation).Distinct().ToArray();
-                    string memberName2 = reportCalculations.Length > 1 ? null : $"{reportCalculations.FirstOrDefault()}";
-                    GridEnumColorAttribute info2 = memberName2 == null ? null : typeof(ReportCalculation).GetMember(memberName2).First().GetCustomAttribute<GridEnumColorAttribute>();
-                    if (info2 != null)
+                    string calculationName = reportCalculations.Length > 1 ? null : $"{reportCalculations.FirstOrDefault()}";
+                    GridEnumColorAttribute calculationInfo = calculationName == null ? null : typeof(ReportCalculation).GetMember(calculationName).First().GetCustomAttribute<GridEnumColorAttribute>();
+                    if (calculationInfo != null)
                     {
-                        back = back.Blend(Color.FromName(info2.ColorName), 0.5);
+                        back = back.Blend(Color.FromName(calculationInfo.ColorName), 0.5);
                     }
                     break;
                 // Lime means the multiplied count equals the peak count minus one; yellow means it
@@ -853,16 +853,16 @@ namespace UnknownProcessor
         private void DrawCellCurveOfArea(object sender, iGCustomDrawCellEventArgs e)
         {
             var lineup = grid.GetItem<Lineup>(e.RowIndex);
-            var samples0 = GetSampleColumns.Select(c => c.Tag as Sample).ToArray();
+            var samples = GetSampleColumns.Select(c => c.Tag as Sample).ToArray();
 
-            PointF[] points = samples0
+            PointF[] points = samples
                 .Select(s => lineup.Peaks.FirstOrDefault(p => p.Chromatogram.Sample == s))
                 .Select((p, i) => new PointF(i, (float)(p?.MultipliedArea ?? 0)))
                 .ToArray();
 
             // This box is used only for scaling. Its Height is the largest area, so the tallest
             // bar fills the cell height.
-            var cell = new RectangleF
+            var dataBounds = new RectangleF
             {
                 X = points.Min(p => p.X),
                 Y = points.Min(p => p.Y),
@@ -874,9 +874,9 @@ namespace UnknownProcessor
 
             // With a single sample the max X is 0. This sets a nonzero width so the box is never
             // zero wide; the horizontal scale itself uses the sample count.
-            if (cell.Width < 0.1)
+            if (dataBounds.Width < 0.1)
             {
-                cell.Width = cellRect.Width;
+                dataBounds.Width = cellRect.Width;
             }
 
             int margin = 2;
@@ -885,17 +885,17 @@ namespace UnknownProcessor
             // Flips the Y axis and scales it, then moves the origin to the bottom of the cell.
             // Example: a 60 px wide, 40 px high cell with 3 samples gives a step of 20 px; an area
             // of half the maximum draws to the middle height.
-            var m = new Matrix();
-            m.Scale(cellRect.Width / samples0.Length, -cellRect.Height / cell.Height);
-            m.TransformPoints(points);
+            var scale = new Matrix();
+            scale.Scale(cellRect.Width / samples.Length, -cellRect.Height / dataBounds.Height);
+            scale.TransformPoints(points);
 
-            var m2 = new Matrix();
-            m2.Translate(cellRect.X, cellRect.Y + cellRect.Height);
-            m2.TransformPoints(points);
+            var offset = new Matrix();
+            offset.Translate(cellRect.X, cellRect.Y + cellRect.Height);
+            offset.TransformPoints(points);
 
             // Each bar fills its slot less a margin. Example: a 60 px cell with 3 samples gives
             // round(56 / 3) - 2 = 17 px.
-            int penWidth = (int)Math.Round((cellRect.Width - margin * 2f) / samples0.Length) - margin;
+            int penWidth = (int)Math.Round((cellRect.Width - margin * 2f) / samples.Length) - margin;
 
             using (var pen = new Pen(Color.Silver, penWidth))
             {
@@ -907,8 +907,8 @@ namespace UnknownProcessor
                     {
                         continue;
                     }
-                    pen.Color = samples0[i].IsReferenceSample ? Color.HotPink : Color.Silver;
-                    if (_batch.SampleList.Selection.Contains(samples0[i]))
+                    pen.Color = samples[i].IsReferenceSample ? Color.HotPink : Color.Silver;
+                    if (_batch.SampleList.Selection.Contains(samples[i]))
                     {
                         pen.Color = pen.Color.Blend(Color.SkyBlue, 0.5);
                     }
