@@ -173,7 +173,7 @@ namespace UnknownProcessor
             this.pnHeatMap.Size = new System.Drawing.Size(103, 21);
             this.pnHeatMap.TabIndex = 18;
             this.pnHeatMap.Visible = false;
-            this.pnHeatMap.Paint += new System.Windows.Forms.PaintEventHandler(this.pnHeatMap1_Paint);
+            this.pnHeatMap.Paint += new System.Windows.Forms.PaintEventHandler(this.pnHeatMap_Paint);
             // 
             // cbxHeatMapField
             // 

@@ -1103,7 +1103,7 @@ namespace UnknownProcessor
         /// An empty or blank format prints the value with its default ToString. A null value prints
         /// as an empty string.
         /// </summary>
-        private void DrawText(Graphics graphics, object value, string format, StringAlignment stringAlignment, Font font, Brush color, Rectangle rect)
+        private void DrawText(Graphics graphics, object value, string format, StringAlignment stringAlignment, Font font, Brush brush, Rectangle rect)
         {
             if (!string.IsNullOrWhiteSpace(format))
             {
@@ -1117,7 +1117,7 @@ namespace UnknownProcessor
             sf.LineAlignment = StringAlignment.Center;
             sf.FormatFlags = StringFormatFlags.NoWrap;
             sf.Trimming = StringTrimming.None;
-            graphics.DrawString(textToDraw, font, color, rect, sf);
+            graphics.DrawString(textToDraw, font, brush, rect, sf);
         }
 
         public void Clear()
@@ -1787,7 +1787,7 @@ namespace UnknownProcessor
             FormLineupParameters.ShowInstance(_batch);
         }
 
-        private void pnHeatMap1_Paint(object sender, PaintEventArgs e)
+        private void pnHeatMap_Paint(object sender, PaintEventArgs e)
         {
             var r = pnHeatMap.ClientRectangle;
             // Draws the legend gradient column by column from white through blue to red.
