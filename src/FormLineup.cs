@@ -259,9 +259,9 @@ namespace UnknownProcessor
                 return col;
             }
 
-            iGCol col2 = grid.Cols.Cast<iGCol>().FirstOrDefault(c => GetSample(c) == sample);
-            _prevGetColumnFromSample = col2?.Order ?? 0;
-            return col2;
+            iGCol scannedCol = grid.Cols.Cast<iGCol>().FirstOrDefault(c => GetSample(c) == sample);
+            _prevGetColumnFromSample = scannedCol?.Order ?? 0;
+            return scannedCol;
         }
 
         /// <summary>
@@ -283,9 +283,9 @@ namespace UnknownProcessor
                 return row;
             }
 
-            iGRow row2 = grid.Rows.Cast<iGRow>().FirstOrDefault(r => r.Tag == lineup);
-            _prevGetRowFromLineup = row2?.Index ?? 0;
-            return row2;
+            iGRow scannedRow = grid.Rows.Cast<iGRow>().FirstOrDefault(r => r.Tag == lineup);
+            _prevGetRowFromLineup = scannedRow?.Index ?? 0;
+            return scannedRow;
         }
 
         /// <summary>
@@ -1260,12 +1260,12 @@ namespace UnknownProcessor
         /// </summary>
         private void grid_ColHdrDragging(object sender, iGColHdrEndDragEventArgs e)
         {
-            int freezeCols = grid.Cols.Count - GetSampleColumns.Count;
-            if (e.ColIndex >= freezeCols && e.NewOrder < freezeCols)
+            int lineupCols = grid.Cols.Count - GetSampleColumns.Count;
+            if (e.ColIndex >= lineupCols && e.NewOrder < lineupCols)
             {
                 e.DoDefault = false;
             }
-            if (e.ColIndex < freezeCols && e.NewOrder > freezeCols - 1)
+            if (e.ColIndex < lineupCols && e.NewOrder > lineupCols - 1)
             {
                 e.DoDefault = false;
             }
@@ -1293,11 +1293,11 @@ namespace UnknownProcessor
                 // comparison has to see the list after the move.
                 List<Sample> allSamples = _batch.SampleList.OrderBy(s => s.DisplayOrder).ToList();
                 List<Sample> samples = allSamples.Where(s => s.Display || s.IsSelected).ToList();
-                int i1 = allSamples.IndexOf(sample);
-                int i2 = allSamples.IndexOf(samples[i]);
-                if (i1 != i2)
+                int oldIndex = allSamples.IndexOf(sample);
+                int newIndex = allSamples.IndexOf(samples[i]);
+                if (oldIndex != newIndex)
                 {
-                    FormSample.Instance.MoveRow(i1, i2);
+                    FormSample.Instance.MoveRow(oldIndex, newIndex);
                 }
             }
             FormSample.Instance.SetFrozenSampleCount(GetFrozenSampleCount());
