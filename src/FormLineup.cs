@@ -1208,9 +1208,7 @@ namespace UnknownProcessor
         public Sample GetSample(iGCol col)
         {
             if (col == null) return null;
-            var sample = col.Tag as Sample;
-            if (sample == null) return null;
-            return sample;
+            return col.Tag as Sample;
         }
 
         public Peak CurrentPeak
