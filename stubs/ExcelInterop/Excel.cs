@@ -47,7 +47,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public void Quit()
         {
-            foreach (var workbook in Workbooks.Open_.ToList())
+            foreach (var workbook in Workbooks.OpenWorkbooks.ToList())
             {
                 workbook.Close(false);
             }
@@ -56,7 +56,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Workbooks
     {
-        internal List<Workbook> Open_ { get; } = new List<Workbook>();
+        internal List<Workbook> OpenWorkbooks { get; } = new List<Workbook>();
 
         /// <summary>
         /// The file is read into memory, so it stays free for a SaveAs over it. External links are
@@ -65,7 +65,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null)
         {
             var workbook = new Workbook(new XLWorkbook(Filename), this);
-            Open_.Add(workbook);
+            OpenWorkbooks.Add(workbook);
             return workbook;
         }
     }
@@ -107,7 +107,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Closes without saving: the callers keep changes through SaveAs only.</summary>
         public void Close(object SaveChanges = null)
         {
-            _workbooks.Open_.Remove(this);
+            _workbooks.OpenWorkbooks.Remove(this);
             _workbook.Dispose();
         }
     }
