@@ -51,7 +51,6 @@ namespace UnknownProcessor
             grid.AfterCommitEdit += GridOnAfterCommitEdit;
             var buttons = WindowButtons.SetParent(panelButtons, _batch);
             buttons.ClickExportButton += ButtonsOnClickExportButton;
-            var version = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetEntryAssembly().Location);
             Text = ProductName + " - " + ProductVersion.Replace(".0.0", "");
 
             grid.MergeContextMenu(contextMenuSamples);
@@ -166,11 +165,10 @@ namespace UnknownProcessor
                 return;
             var sample = grid.GetCurrentItem<Sample>();
             _batch.SampleList.Current = sample;
-            var peakList = _batch.PeakList;
             var currentPeak = _batch.PeakList.Current;
             var peaks = currentPeak?.Lineup.Peaks?.Where(p => p.Chromatogram.Sample == sample);
             peaks ??= _batch.LineupList.Selection.SelectMany(l => l.Peaks).Where(p => p.Chromatogram.Sample == sample);
-            peakList.SetSelection(peaks);
+            _batch.PeakList.SetSelection(peaks);
             _batch.PeakList.Current = _batch.PeakList.Selection.FirstOrDefault();
             SelectPeak();
         }
@@ -1379,12 +1377,11 @@ namespace UnknownProcessor
 
         private void tsmiMergeBatch_Click(object sender, EventArgs e)
         {
-            var srcBatch = _batch;
             var dataPath = AppSettings.Instance.User.DataPath;
             var mergePath = AppSettings.Instance.User.MergePath;
             if (mergePath == null || !Directory.Exists(mergePath))
                 mergePath = AppSettings.Instance.User.DataPath;
-            using (var dialog = new MergeBatchDialog(dataPath, srcBatch.Name, mergePath))
+            using (var dialog = new MergeBatchDialog(dataPath, _batch.Name, mergePath))
             {
                 dialog.FocusBatchFileGrid();
                 if (dialog.ShowDialog(this, _batch.Name) != DialogResult.OK)
