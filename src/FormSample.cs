@@ -410,16 +410,16 @@ namespace UnknownProcessor
 
             // The saved data path is cleared while the dialog is open and restored only when the
             // dialog is cancelled or returns no file name.
-            var temp = AppSettings.Instance.User.DataPath;
+            var savedDataPath = AppSettings.Instance.User.DataPath;
             AppSettings.Instance.User.DataPath = null;
             AppSettings.Instance.Save();
 
-            using (var dialog = new SelectBatchDialog(temp, AppSettings.Instance.User.BatchName))
+            using (var dialog = new SelectBatchDialog(savedDataPath, AppSettings.Instance.User.BatchName))
             {
                 dialog.FocusFileTextBox();
                 if (dialog.ShowDialog(this) != DialogResult.OK || string.IsNullOrWhiteSpace(dialog.FileName))
                 {
-                    AppSettings.Instance.User.DataPath = temp;
+                    AppSettings.Instance.User.DataPath = savedDataPath;
                     AppSettings.Instance.Save();
                     return;
                 }
@@ -693,10 +693,10 @@ namespace UnknownProcessor
         /// Files already in the batch are excluded from the result. Null means the dialog was
         /// cancelled.
         /// </summary>
-        private List<UnknownProcessor.DataFileInfo> SelectDataFilesDialog(string dataPath)
+        private List<DataFileInfo> SelectDataFilesDialog(string dataPath)
         {
-            var dataFiles = _batch.SampleList.Select(s => s.FullFileName).ToArray();
-            var dialog = new AddSamplesDialog(dataPath, dataFiles);
+            var fullFileNamesInBatch = _batch.SampleList.Select(s => s.FullFileName).ToArray();
+            var dialog = new AddSamplesDialog(dataPath, fullFileNamesInBatch);
             Analyzer.SpectrumSearch = null;
             if (dialog.ShowDialog(this) != DialogResult.OK)
                 return null;
@@ -1041,9 +1041,9 @@ namespace UnknownProcessor
 
             // Peaks are collected before the lineups are removed. Distinct means a peak found in
             // several flagged lineups gets only one new lineup.
-            var reLineups = _batch.LineupList.Where(l => l.RequireLineup).SelectMany(l => l.Peaks).Distinct().ToArray();
+            var relinePeaks = _batch.LineupList.Where(l => l.RequireLineup).SelectMany(l => l.Peaks).Distinct().ToArray();
             _batch.LineupList.RemoveAll(l => l.RequireLineup);
-            reLineups.ForEach(p => _batch.NewLineup(p));
+            relinePeaks.ForEach(p => _batch.NewLineup(p));
             
             var chromatograms = peaks.Select(p => p.Chromatogram).Distinct().ToList();
             // Chromatogram links are rebuilt before correlation, and correlation is done once per
