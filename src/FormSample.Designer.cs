@@ -296,7 +296,7 @@ namespace UnknownProcessor
             tsmiRiCalibration.Name = "tsmiRiCalibration";
             tsmiRiCalibration.Size = new Size(203, 22);
             tsmiRiCalibration.Text = "RI calibration";
-            tsmiRiCalibration.Click += tsmiRiCalibration_Click_1;
+            tsmiRiCalibration.Click += tsmiRiCalibration_Click;
             // 
             // tsmiIntegratorParametersList
             // 
@@ -593,7 +593,7 @@ namespace UnknownProcessor
             tsmiShowAllSamples.ShortcutKeyDisplayString = "Shift+Ctrl+G";
             tsmiShowAllSamples.Size = new Size(261, 22);
             tsmiShowAllSamples.Text = "Show all samples";
-            tsmiShowAllSamples.Click += tsmitsmiShowAllSamples_Click;
+            tsmiShowAllSamples.Click += tsmiShowAllSamples_Click;
             // 
             // tsmiSep2
             // 

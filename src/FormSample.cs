@@ -1126,7 +1126,7 @@ namespace UnknownProcessor
             grid.Invalidate(true);
         }
 
-        private void tsmitsmiShowAllSamples_Click(object sender, EventArgs e)
+        private void tsmiShowAllSamples_Click(object sender, EventArgs e)
         {
             _batch.SampleList.ForEach(s => s.Display = true);
             grid.Invalidate(true);
@@ -1566,7 +1566,7 @@ namespace UnknownProcessor
             MessageBoxEx.Show(this, "Method loaded: " + method, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void tsmiRiCalibration_Click_1(object sender, EventArgs e)
+        private void tsmiRiCalibration_Click(object sender, EventArgs e)
         {
             OpenRiCal();
         }
