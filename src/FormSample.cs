@@ -1187,11 +1187,11 @@ namespace UnknownProcessor
             switch (col.Key)
             {
                 case "FidRiCalValid":
-                    if (sample?.Fid != null)
+                    if (sample.Fid != null)
                         e.BackColor = e.BackColor.Blend(sample.FidRiCalValid ? Color.Lime : Color.Red, 0.3);
                     break;
                 case "TicRiCalValid":
-                    if (sample?.Tic != null)
+                    if (sample.Tic != null)
                         e.BackColor = e.BackColor.Blend(sample.TicRiCalValid ? Color.Lime : Color.Red, 0.3);
                     break;
                 case "IsReferenceSample":
