@@ -136,12 +136,12 @@ namespace UnknownProcessor
         /// Marks every item for the next write; FormLineup calls it on each rebuild, so it raises
         /// no change.
         /// </summary>
-        public void SetItemsSaveFlag(bool flag = true)
+        public void SetItemsSaveFlag(bool saveFlag = true)
         {
             foreach (var list in MasterLists)
             {
                 foreach (Item item in list)
-                    item.SaveFlag = flag;
+                    item.SaveFlag = saveFlag;
             }
         }
 
