@@ -1383,7 +1383,7 @@ namespace UnknownProcessor
                 mergePath = AppSettings.Instance.User.DataPath;
             using (var dialog = new MergeBatchDialog(dataPath, _batch.Name, mergePath))
             {
-                dialog.FocusBatchFileGrid();
+                dialog.FocusBatchFileList();
                 if (dialog.ShowDialog(this, _batch.Name) != DialogResult.OK)
                     return;
                 if (string.IsNullOrWhiteSpace(dialog.FileName)) return;

@@ -19,7 +19,7 @@ namespace UnknownProcessor
             _openBatchFileName = string.IsNullOrWhiteSpace(dataPath) || string.IsNullOrWhiteSpace(batchName) ? "" : Path.GetFullPath(BatchInfo.GetFullBatchFileName(dataPath, batchName));
         }
 
-        public void FocusBatchFileGrid()
+        public void FocusBatchFileList()
         {
             FocusBatchList();
         }
