@@ -304,13 +304,13 @@ namespace UnknownProcessor
         {
             if (source == null || source == this)
                 return;
-            var name = source.NamePeak;
-            AcceptedHit = _hits.FirstOrDefault(h => h.LibEntry != null && h.LibEntry == name.AcceptedHit?.LibEntry)
-                          ?? _hits.FirstOrDefault(h => !string.IsNullOrWhiteSpace(h.Name) && string.Equals(h.Name, name.Name, StringComparison.OrdinalIgnoreCase));
-            Name = name.Name;
-            Cas = name.Cas;
-            LibRi = name.LibRi;
-            Library = name.Library;
+            var namePeak = source.NamePeak;
+            AcceptedHit = _hits.FirstOrDefault(h => h.LibEntry != null && h.LibEntry == namePeak.AcceptedHit?.LibEntry)
+                          ?? _hits.FirstOrDefault(h => !string.IsNullOrWhiteSpace(h.Name) && string.Equals(h.Name, namePeak.Name, StringComparison.OrdinalIgnoreCase));
+            Name = namePeak.Name;
+            Cas = namePeak.Cas;
+            LibRi = namePeak.LibRi;
+            Library = namePeak.Library;
             Match = AcceptedHit?.Match ?? 0;
             _reviewStatus = source.ReviewStatus;
             SetModified();
