@@ -668,16 +668,16 @@ namespace UnknownProcessor
                     return;
                 }
 
-                var chromos = peak.Chromatogram.Sample.Correlates;
+                var correlates = peak.Chromatogram.Sample.Correlates;
 
                 // The search is strictly greater or less than the current DisplayOrder, so peaks
                 // that share a DisplayOrder with the current one are skipped.
                 peak = goNext
-                    ? chromos
+                    ? correlates
                         .SelectMany( c => c.Peaks )
                         .OrderBy( p => p.DisplayOrder )
                         .FirstOrDefault( p => p.DisplayOrder > ( peak?.DisplayOrder ?? -1 ) )
-                    : chromos
+                    : correlates
                         .SelectMany( c => c.Peaks )
                         .OrderByDescending( p => p.DisplayOrder )
                         .FirstOrDefault( p => p.DisplayOrder < ( peak?.DisplayOrder ?? int.MaxValue ) );
