@@ -758,14 +758,12 @@ namespace UnknownProcessor
         /// </summary>
         private void AcceptForLineup(Peak master)
         {
-            var peak = master;
-
-            if ( peak == null )
+            if ( master == null )
             {
                 return;
             }
 
-            peak.Lineup.Peaks
+            master.Lineup.Peaks
                 .Where( p => p != master )
                 .ForEach( p => p.CopyHitInfoFrom( master ) );
         }
