@@ -807,9 +807,9 @@ namespace UnknownProcessor
                     break;
                 case "Bp":
                 case "Mp":
-                    // A value of -300 in these columns is shown blank. The comparison uses a
+                    // A value of Hit.Missing in these columns is shown blank. The comparison uses a
                     // tolerance because the value is a double.
-                    if ( Math.Abs( (double) value + 300.0 ) < 0.000001 )
+                    if ( Math.Abs( (double) value - Hit.Missing ) < 0.000001 )
                     {
                         e.Text = null;
                     }
