@@ -321,7 +321,7 @@ namespace UnknownProcessor
 
             foreach (var item in grid.GetItems<Peak>())
             {
-                var ewr = ws.Rows[row++];
+                var sheetRow = ws.Rows[row++];
                 var col = 0;
                 // The list of exported properties is rebuilt on every row; the header is written
                 // only while handling the first item, and that item's values then go on the next
@@ -332,16 +332,16 @@ namespace UnknownProcessor
                 {
                     foreach (var property in properties)
                     {
-                        ExcelHelper.SetExcelHeaderAndFormat(ewr.Cells[col++], property);
+                        ExcelHelper.SetExcelHeaderAndFormat(sheetRow.Cells[col++], property);
                     }
 
-                    ewr = ws.Rows[row++];
+                    sheetRow = ws.Rows[row++];
                 }
 
                 col = 0;
                 foreach (var property in properties)
                 {
-                    ExcelHelper.SetExcelValueAndFormat(ewr.Cells[col++], property, item);
+                    ExcelHelper.SetExcelValueAndFormat(sheetRow.Cells[col++], property, item);
                 }
             }
 
@@ -511,7 +511,7 @@ namespace UnknownProcessor
         {
             // Keeps the scroll position across the reload so rebuilding the rows does not jump to
             // the top. A null sequence (no current sample) stays null and SetItems empties the grid.
-            var value = grid.VScrollBar.Value;
+            var scrollValue = grid.VScrollBar.Value;
 
             if (!AppSettings.Instance.Common.UserInterfaceSettings.PeakShowUnidentified)
             {
@@ -520,7 +520,7 @@ namespace UnknownProcessor
 
             grid.SetItems(peaks);
             SetDisplayOrder();
-            grid.VScrollBar.Value = value;
+            grid.VScrollBar.Value = scrollValue;
         }
 
         private void GridOnCurCellChanged(object sender, EventArgs e)
@@ -741,11 +741,11 @@ namespace UnknownProcessor
                     // The cut-off is the latest retention time among the selected peaks of each
                     // chromatogram type; only peaks strictly later are deleted, never the selected
                     // ones.
-                    var farest = grid.GetSelectedItems<Peak>().Where(p => p.ChromatogramType == c.ChromatogramType).
+                    var latest = grid.GetSelectedItems<Peak>().Where(p => p.ChromatogramType == c.ChromatogramType).
                         OrderByDescending(p => p.Rt).FirstOrDefault();
-                    if (farest == null) continue;
+                    if (latest == null) continue;
 
-                    peaks.AddRange(c.Peaks.Where(p => p.Rt > farest.Rt));
+                    peaks.AddRange(c.Peaks.Where(p => p.Rt > latest.Rt));
                 }
 
                 peaks.ForEach(p => p.SetRequireLineup());
