@@ -54,7 +54,7 @@ namespace UnknownProcessor
         {          
             plot.Plot.Panes.ForEach(p =>
             {
-                if (!((XYBoxXLineXYLine)p.SpectrumSelectedTool).IsVisible)
+                if (!p.SpectrumSelectedTool.IsVisible)
                     return;
                 var dp = new DataPoint(_batch.CurrentRt, 0);
                 p.ActiveTool?.SetDataPoints(dp, dp);
@@ -474,7 +474,7 @@ namespace UnknownProcessor
             plot.Plot.Panes.ForEach(p =>
             {
                 p.RemoveGraphPointObjects();
-                ((XYBoxXLineXYLine)p.SpectrumSelectedTool).IsVisible = false;
+                p.SpectrumSelectedTool.IsVisible = false;
             });
 
             switch (cbxTool.SelectedIndex)
