@@ -616,7 +616,7 @@ namespace UnknownProcessor
             this.KeyPreview = true;
             this.Name = "FormChromatogram";
             this.Text = "Chromatogram";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormSample_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormChromatogram_FormClosing);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormChromatogram_KeyDown);
             this.Resize += new System.EventHandler(this.FormChromatogram_Resize);
             this.panelSignal.ResumeLayout(false);

@@ -194,7 +194,7 @@ namespace UnknownProcessor
         /// Besides the settings, this also stores the window bounds keyed by total screen pixels,
         /// so layouts differ per monitor setup.
         /// </summary>
-        public void FormSample_FormClosing(object sender, FormClosingEventArgs e)
+        public void FormChromatogram_FormClosing(object sender, FormClosingEventArgs e)
         {
             SaveSettings();
             AppSettings.Instance.User.FormRectangles.Set(TotalScreenPixels, GetType(), this.SaveBounds());
