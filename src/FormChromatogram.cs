@@ -380,10 +380,10 @@ namespace UnknownProcessor
                 // When a box is unchecked, another checked signal box is chosen, or the same box
                 // is re-checked if none is left. cbFidAlign is excluded because it is an option,
                 // not a signal. The resulting Checked change re-enters this handler.
-                var chb2 = panelSignal.Controls.OfType<CheckBox>().Except(new[] {cb, cbFidAlign}).Where(c => c.Checked)
+                var otherChecked = panelSignal.Controls.OfType<CheckBox>().Except(new[] {cb, cbFidAlign}).Where(c => c.Checked)
                     .ToArray().FirstOrDefault();
-                if (chb2 != null)
-                    chb2.Checked = true;
+                if (otherChecked != null)
+                    otherChecked.Checked = true;
                 else
                     cb.Checked = true;
             }
@@ -469,7 +469,7 @@ namespace UnknownProcessor
 
             // The drag rectangle and the in-selection state are captured before the per-pane
             // objects are removed, so the new tool can take over the same rectangle.
-            var dr = plot.GetDragRectangle();
+            var dragRect = plot.GetDragRectangle();
             var isInSelection = plot.IsMouseInSelection();
             plot.Plot.Panes.ForEach(p =>
             {
@@ -511,7 +511,7 @@ namespace UnknownProcessor
             {
                 if (p.ActiveTool == null)
                     return;
-                p.ActiveTool.DataRect = dr;
+                p.ActiveTool.DataRect = dragRect;
                 // A pane's tool starts visible only if that pane shows a selection and the mouse
                 // is inside it. The plot's own active tool is then always made visible.
                 p.ActiveTool.IsVisible = p.SelectionTool.IsVisible && isInSelection && plot.Plot.ActiveTool != null;
@@ -839,20 +839,20 @@ namespace UnknownProcessor
             form.Dispose();
             // Lineups flagged RequireLineup are dissolved, and a new lineup is made for each
             // distinct peak they held.
-            var mod = _batch.LineupList
+            var lineupPeaks = _batch.LineupList
                 .Where(l => l.RequireLineup)
                 .SelectMany(l => l.Peaks)
                 .Distinct().ToArray();
             this._batch.LineupList.RemoveAll(l => l.RequireLineup);
-            mod.ForEach(p => _batch.NewLineup(p));
+            lineupPeaks.ForEach(p => _batch.NewLineup(p));
 
             // The previous/next references are rebuilt only for chromatograms and samples that
             // contained searched peaks, before the batch is recalculated.
-            var w = peakList
+            var chromatograms = peakList
                 .Select(p => p.Chromatogram).Distinct().ToList();
-            w           
+            chromatograms           
                 .ForEach(c => c.RereferencePreviousAndNext());
-            w
+            chromatograms
                 .Select(c => c.Sample).Distinct().ToList()
                 .ForEach(s => s.CorrelatePeaks());
             this._batch.Calculate();
