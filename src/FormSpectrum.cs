@@ -82,8 +82,8 @@ namespace UnknownProcessor
             }
 
             KeyPreview = true;
-            KeyUp += FormIonChromatogram_KeyUp;
-            KeyDown += FormIonChromatogram_KeyDown;
+            KeyUp += FormSpectrum_KeyUp;
+            KeyDown += FormSpectrum_KeyDown;
             _batch.PeakList.OnSelectionChanged += PeakSelectionChanged;
             _batch.CurrentXRangeChanged += CurrentXRangeChanged;
             WindowButtons.SetParent(panelButtons, batch).HideExport();
@@ -768,12 +768,12 @@ namespace UnknownProcessor
             spectrumPlot.SetScaleLimits(pane, dr);
         }
 
-        private void FormIonChromatogram_KeyDown(object sender, KeyEventArgs e)
+        private void FormSpectrum_KeyDown(object sender, KeyEventArgs e)
         {
             Invalidate(true);
         }
 
-        private void FormIonChromatogram_KeyUp(object sender, KeyEventArgs e)
+        private void FormSpectrum_KeyUp(object sender, KeyEventArgs e)
         {
             Invalidate(true);
         }
