@@ -108,13 +108,13 @@ namespace UnknownProcessor
             
             panelLibrary.Controls.Add(_librarySpectrumPlot);
             
-            var paneChrom = _librarySpectrumPlot.GraphPane;
-            paneChrom.YAxis.IsVisible = true;
+            var libraryPane = _librarySpectrumPlot.GraphPane;
+            libraryPane.YAxis.IsVisible = true;
             _librarySpectrumPlot.InitPaneObjects();
-            var t = _librarySpectrumPlot.InfoObjs[paneChrom];
-            t.FontSpec.Border.Color = Color.Black;
-            t.FontSpec.FontColor = Color.Black;
-            t.IsVisible = true;
+            var info = _librarySpectrumPlot.InfoObjs[libraryPane];
+            info.FontSpec.Border.Color = Color.Black;
+            info.FontSpec.FontColor = Color.Black;
+            info.IsVisible = true;
         }
 
         /// <summary>
@@ -306,8 +306,8 @@ namespace UnknownProcessor
                         }
                         if (plotAndGrid.Spectrum != null)
                         {
-                            var hit = grid.GetItem<LibEntryValues>(r);
-                            cas = hit?.Cas;
+                            var entry = grid.GetItem<LibEntryValues>(r);
+                            cas = entry?.Cas;
                         }
                         var col = grid.Cols[c];
                         var url = string.Empty;
@@ -439,21 +439,21 @@ namespace UnknownProcessor
                     };
                 }
 
-                // Despite its name, this takes the first shown peak grid that has rows. It selects
+                // This takes the first shown peak grid that has rows. It selects
                 // the accepted hit, or else the first row. For range spectra only the center pane,
                 // with DCenter 0, qualifies. Setting the current cell fires CurCellChanged, which
                 // fills the library plot.
-                var lastValidPeakGrid = plotAndGrids.FirstOrDefault(p => p.Peak != null && p.Grid.Rows.Count > 0);
-                if (lastValidPeakGrid == null)
+                var firstFilledGrid = plotAndGrids.FirstOrDefault(p => p.Peak != null && p.Grid.Rows.Count > 0);
+                if (firstFilledGrid == null)
                 {
-                    lastValidPeakGrid = plotAndGrids.FirstOrDefault(p => p.Peak == null && p.Grid.Rows.Count > 0 && p.DCenter == 0);
+                    firstFilledGrid = plotAndGrids.FirstOrDefault(p => p.Peak == null && p.Grid.Rows.Count > 0 && p.DCenter == 0);
                 }
-                if (lastValidPeakGrid != null)
+                if (firstFilledGrid != null)
                 {
-                    var row = lastValidPeakGrid.Grid.Rows.FirstOrDefault(r => r.Tag is Hit hit && hit.Peak.AcceptedHit == hit) ?? lastValidPeakGrid.Grid.Rows.FirstOrDefault();
+                    var row = firstFilledGrid.Grid.Rows.FirstOrDefault(r => r.Tag is Hit hit && hit.Peak.AcceptedHit == hit) ?? firstFilledGrid.Grid.Rows.FirstOrDefault();
                     if (row != null)
                     {
-                        lastValidPeakGrid.Grid.SetCurCell(row.Index, 0);
+                        firstFilledGrid.Grid.SetCurCell(row.Index, 0);
                     }
                 }
 
@@ -578,32 +578,32 @@ namespace UnknownProcessor
 
                 SpectrumSearch search = cbAutoSearch.Checked || searchByButton ? new SpectrumSearch() : null;
 
-                // iEnd is moved to the end of the sampled span, so d2 below is visible * step. For
+                // iEnd is moved to the end of the sampled span, so span below is visible * step. For
                 // example 8 * 3 = 24.
                 iEnd = iStart + visible * step;
 
-                int ii = iStart;
+                int scanIndex = iStart;
                 for (int i = 0; i < visible; i++)
                 {
                     // d is the scan offset from the middle pane, so the middle one is 0 and has a
                     // bold title. With 8 panes and step 3, pane 0 gets -12 and pane 7 gets +9.
                     int d = (i - visible / 2) * step;
-                    int d2 = (iEnd - iStart);
+                    int span = (iEnd - iStart);
 
-                    SpectrumPoints p = da.GetSpectrum(ii);
-                    double[] xArray = p.NormPoints.Select(point => point.X).ToArray();
-                    double[] yArray = p.NormPoints.Select(point => point.Y).ToArray();
+                    SpectrumPoints spectrum = da.GetSpectrum(scanIndex);
+                    double[] xArray = spectrum.NormPoints.Select(point => point.X).ToArray();
+                    double[] yArray = spectrum.NormPoints.Select(point => point.Y).ToArray();
 
                     var paneGrid = _plotAndGrid[i];
-                    paneGrid.Spectrum = p;
+                    paneGrid.Spectrum = spectrum;
                     paneGrid.Grid.Clear();
                     paneGrid.Grid.SetupColumns<LibEntryValues>(true);
                     // The retention index for the search comes from sample.RiCal.CalPointsMs,
                     // while the one given to CalculateMatch comes from sample.Tic.RiCalPoints.
                     // Without a search the grid gets an empty list.
-                    var hits = search?.DoSearch(sample.ColumnPhase, p, sample.RiCal.CalPointsMs.GetRiFromRt(times[ii]))
+                    var hits = search?.DoSearch(sample.ColumnPhase, spectrum, sample.RiCal.CalPointsMs.GetRiFromRt(times[scanIndex]))
                         ?? new List<LibEntryValues>();
-                    var rt = times[ii];
+                    var rt = times[scanIndex];
                     var ri = sample.Tic.RiCalPoints.GetRiFromRt(rt);
                     paneGrid.Rt = rt;
                     foreach (var hit in hits)
@@ -614,15 +614,15 @@ namespace UnknownProcessor
                     paneGrid.Pane.AddStick(string.Empty, xArray, yArray, Color.Black);
                     spectrumPlot.AddCurvePointLabels(paneGrid.Pane, 0);
 
-                    SetTitle(sample, paneGrid.Pane, $"Center {d:+#;-#;0} RT {times[ii]:F3}");
+                    SetTitle(sample, paneGrid.Pane, $"Center {d:+#;-#;0} RT {times[scanIndex]:F3}");
                     paneGrid.Pane.Title.FontSpec.IsBold = d == 0;
                     paneGrid.Pane.Title.FontSpec.Fill.IsVisible = true;
 
                     paneGrid.DCenter = d;
                     // Panes fade toward white as they move away from the center, at 1.5 times
-                    // their share of the span. With d = -12 and d2 = 24 the blend is 0.75. When d2
+                    // their share of the span. With d = -12 and span = 24 the blend is 0.75. When span
                     // is zero the result is NaN, so the blend below is skipped.
-                    var colorDeviation = (double) Math.Abs(d) / d2 * 1.5;
+                    var colorDeviation = (double) Math.Abs(d) / span * 1.5;
                     var borderColor = Color.LightGreen;
                     if (d < 0)
                         borderColor = Color.LightBlue;
@@ -641,7 +641,7 @@ namespace UnknownProcessor
                         paneGrid.Pane.Title.FontSpec.FontColor = Color.Red;
                     }
 
-                    ii += step;
+                    scanIndex += step;
                 }
             }
 
@@ -727,12 +727,12 @@ namespace UnknownProcessor
         {
             var dr = DataRect.Empty;
 
-            void UpdateDataBounds(DataRect dr2)
+            void UpdateDataBounds(DataRect rect)
             {
-                dr.X1 = Math.Min(dr2.Left, dr.Left);
-                dr.X2 = Math.Max(dr2.Right, dr.Right);
-                dr.Y1 = Math.Min(dr2.Bottom, dr.Bottom);
-                dr.Y2 = Math.Max(dr2.Top, dr.Top);
+                dr.X1 = Math.Min(rect.Left, dr.Left);
+                dr.X2 = Math.Max(rect.Right, dr.Right);
+                dr.Y1 = Math.Min(rect.Bottom, dr.Bottom);
+                dr.Y2 = Math.Max(rect.Top, dr.Top);
             }
 
             foreach (var p in _plotAndGrid)
