@@ -191,7 +191,7 @@ namespace UnknownProcessor
                 pane.YAxis.Title.Text = null;
                 
                 pane.Title.IsVisible = true;
-                pane.Title.Text = ' '.ToString();
+                pane.Title.Text = " ";
 
                 pane.Margin.Top = 6;
             } 
@@ -201,7 +201,7 @@ namespace UnknownProcessor
             // Create Grids. The previous grids are disposed, shown or not.
             _plotAndGrid.ForEach(p => p.Grid.Dispose());
             _plotAndGrid.Clear();
-            foreach (PlotPane pane in spectrumPlot.MasterPane.PaneList.Cast<PlotPane>())
+            foreach (PlotPane pane in spectrumPlot.MasterPane.PaneList)
             {
                 var plotAndGrid = new PlotAndGrid(pane, new Grid.Grid());
                 plotAndGrid.Grid.Name = "LibraryEntryValues";
