@@ -9,8 +9,8 @@ namespace UnknownProcessor
     public class PlotPane : GraphPane
     {
         /// <param name="batch">The batch the spectrum comes from; drawing does not need it.</param>
-        /// <param name="n">How many sticks get an m/z label, as given to SpectrumPlot.InitPane.</param>
-        public PlotPane(Batch batch, int n)
+        /// <param name="labelCount">How many sticks get an m/z label, as given to SpectrumPlot.InitPane.</param>
+        public PlotPane(Batch batch, int labelCount)
         {
         }
 

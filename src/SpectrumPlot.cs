@@ -19,11 +19,11 @@ namespace UnknownProcessor
         {
         }
 
-        /// <param name="n">How many of the highest sticks of a curve get an m/z label.</param>
-        public SpectrumPlot(int n)
+        /// <param name="labelCount">How many of the highest sticks of a curve get an m/z label.</param>
+        public SpectrumPlot(int labelCount)
         {
-            _labelCount = n;
-            InitPane(GraphPane, n);
+            _labelCount = labelCount;
+            InitPane(GraphPane, labelCount);
         }
 
         /// <summary>
@@ -43,9 +43,9 @@ namespace UnknownProcessor
         /// </summary>
         public GraphPane MouseDownPane { get; private set; }
 
-        public void InitPane(GraphPane pane, int n)
+        public void InitPane(GraphPane pane, int labelCount)
         {
-            _labelCounts[pane] = n;
+            _labelCounts[pane] = labelCount;
             pane.Legend.IsVisible = false;
             pane.Border.IsVisible = false;
             pane.Title.IsVisible = false;
