@@ -57,26 +57,23 @@ namespace UnknownProcessor
         private void PlotOnClick(object sender, EventArgs args)
         {
             var pos = plot.PointToClient(Control.MousePosition);
-            plot.GraphPane.FindNearestPoint(pos, out var sender1, out var index1);
-            if ((sender1 == null) || (index1 < 0))
+            plot.GraphPane.FindNearestPoint(pos, out var curve, out var index);
+            if ((curve == null) || (index < 0))
                 return;
-            var lineItem = (sender1 is CurveItem curveItem) ? curveItem : null;
-            if (lineItem == null)
-                return;
-            if (!(lineItem.Points[index1].Tag is RiCalRow hmm))
+            if (!(curve.Points[index].Tag is RiCalRow clicked))
                 return;
 
             // sloppy matching!!!
-            hmm = _riCal.FirstOrDefault(r => Math.Abs(r.Ri - hmm.Ri) < 0.1);
+            clicked = _riCal.FirstOrDefault(r => Math.Abs(r.Ri - clicked.Ri) < 0.1);
 
             // select in gridview
             for (int i = 0; i < grid.Rows.Count; i++)
             {
                 if (!(grid.Rows[i].Tag is RiCalRow r))
                     continue;
-                // Rows are matched by their string form; when hmm is null no row has a null
+                // Rows are matched by their string form; when clicked is null no row has a null
                 // string, so nothing is selected.
-                if (r.ToString() != hmm?.ToString())
+                if (r.ToString() != clicked?.ToString())
                     continue;
                 grid.PerformAction(iGActions.ClearSelections);
                 grid.CurRow = grid.Rows[i];
