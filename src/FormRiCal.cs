@@ -132,8 +132,7 @@ namespace UnknownProcessor
         {
             plot.GraphPane.CurveList.Clear();
 
-            var msType = ChromatogramType.TotalIonChromatogram;
-            var lineItemMs = new LineItem($"{msType}");
+            var lineItemMs = new LineItem($"{ChromatogramType.TotalIonChromatogram}");
             lineItemMs.Line.Color = Color.Black;
             lineItemMs.Symbol = new Symbol(SymbolType.Circle, Color.Black);
             // Rows without an RI or an MS time are left out, and points are ordered by RI so the
@@ -150,8 +149,7 @@ namespace UnknownProcessor
             }
             plot.GraphPane.CurveList.Add(lineItemMs);
 
-            var fidType = ChromatogramType.FlameIonizationDetector;
-            var lineItemFid = new LineItem($"{fidType}");
+            var lineItemFid = new LineItem($"{ChromatogramType.FlameIonizationDetector}");
             lineItemFid.Line.Color = Color.Blue;
             lineItemFid.Symbol = new Symbol(SymbolType.Circle, Color.Blue);
             foreach (var point in grid.GetItems<RiCalRow>().Where(c => c.Ri > 0 && c.RtFid > 0).OrderBy(c => c.Ri))
@@ -304,9 +302,6 @@ namespace UnknownProcessor
             var sample = _batch.SampleList.Current;
             if (sample == null)
                 return;
-
-            // The current sample is read a second time; it is the same value as above.
-            sample = _batch.SampleList.Current;
 
             UpdateHeader(sample, _riCal);
 
