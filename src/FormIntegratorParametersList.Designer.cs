@@ -131,7 +131,7 @@ namespace UnknownProcessor
             this.btSelectedIntegrateSelectedChromatograms.TabIndex = 10;
             this.btSelectedIntegrateSelectedChromatograms.Text = "Integrate selected chromatograms with selected parameter rows";
             this.btSelectedIntegrateSelectedChromatograms.UseVisualStyleBackColor = true;
-            this.btSelectedIntegrateSelectedChromatograms.Click += new System.EventHandler(this.btSelectedIntegrateSelectedSamples_Click);
+            this.btSelectedIntegrateSelectedChromatograms.Click += new System.EventHandler(this.btSelectedIntegrateSelectedChromatograms_Click);
             // 
             // btApply
             // 

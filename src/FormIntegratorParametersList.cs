@@ -229,7 +229,7 @@ namespace UnknownProcessor
             _list.WriteToFile();
         }
 
-        private void btSelectedIntegrateSelectedSamples_Click(object sender, EventArgs e)
+        private void btSelectedIntegrateSelectedChromatograms_Click(object sender, EventArgs e)
         {
             var progress = new FormAnalyzeProgress();
             _batch.SampleList.Selection.ForEach(progress.AddAnalyzer);

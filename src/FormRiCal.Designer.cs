@@ -91,7 +91,7 @@ namespace UnknownProcessor
             this.btSaveToMethod.TabIndex = 12;
             this.btSaveToMethod.Text = "Save to current method";
             this.btSaveToMethod.UseVisualStyleBackColor = true;
-            this.btSaveToMethod.Click += new System.EventHandler(this.btSaveToMethod_Click_1);
+            this.btSaveToMethod.Click += new System.EventHandler(this.btSaveToMethod_Click);
             // 
             // btReloadFromMethod
             // 

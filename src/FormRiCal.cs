@@ -528,7 +528,7 @@ namespace UnknownProcessor
             UpdatePlot();
         }
 
-        private void btSaveToMethod_Click_1(object sender, EventArgs e)
+        private void btSaveToMethod_Click(object sender, EventArgs e)
         {
             _riCal.WriteToFile(AppSettingsCore.AppPaths.RiCalFileName);
         }

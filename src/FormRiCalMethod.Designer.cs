@@ -41,7 +41,7 @@ namespace UnknownProcessor {
             this.btSelectMethodFolder.TabIndex = 2;
             this.btSelectMethodFolder.Text = "...";
             this.btSelectMethodFolder.UseVisualStyleBackColor = true;
-            this.btSelectMethodFolder.Click += new System.EventHandler(this.btSelectTemplate_Click);
+            this.btSelectMethodFolder.Click += new System.EventHandler(this.btSelectMethodFolder_Click);
             // 
             // labelMethod
             // 

@@ -66,7 +66,7 @@ namespace UnknownProcessor {
             Close();
         }
 
-        private void btSelectTemplate_Click(object sender, EventArgs e) {
+        private void btSelectMethodFolder_Click(object sender, EventArgs e) {
             if (System.IO.Directory.Exists(tbMethodFolder.Text)) {
                 fbdMethod.SelectedPath = tbMethodFolder.Text;
             }

@@ -151,7 +151,7 @@ namespace UnknownProcessor.Tests
                 ((Button)form.Controls.Find("btAddRow", true).Single()).PerformClick();
                 form.Controls.Find("grid", true).OfType<Grid.Grid>().Single().SelectRow(0);
                 // A progress dialog still open after 10 s is closed by the test and counted as hanging.
-                TestEnvironment.Click(form, "btSelectedIntegrateSelectedSamples_Click",
+                TestEnvironment.Click(form, "btSelectedIntegrateSelectedChromatograms_Click",
                                       d => (forced = DateTime.Now - start > TimeSpan.FromSeconds(10)) ? DialogResult.Cancel : (DialogResult?)null);
             }
             Assert.False(forced);
