@@ -80,7 +80,6 @@ namespace UnknownProcessor
 
         private void GridOnAfterCommitEdit(object sender, iGAfterCommitEditEventArgs e)
         {
-            grid.GetItem<IntegratorDefinition>(e.RowIndex);
             EnableDisable();
         }
 
@@ -94,14 +93,14 @@ namespace UnknownProcessor
             };
             // Runs over every row after any edit, add or reload, because a changed Algorithm cell
             // changes which cells are enabled.
-            foreach (iGRow iGRow in grid.Rows)
+            foreach (iGRow row in grid.Rows)
             {
-                var item = grid.GetItem<IntegratorDefinition>(iGRow.Index);
+                var item = grid.GetItem<IntegratorDefinition>(row.Index);
                 foreach (var disableName in disableNames)
                 {
                     // These cells are editable only for the Mhql algorithm; for any other
                     // algorithm they are disabled and drawn greyed.
-                    iGRow.Cells[disableName].Enabled = item.Algorithm == IntegratorAlgorithm.Mhql
+                    row.Cells[disableName].Enabled = item.Algorithm == IntegratorAlgorithm.Mhql
                         ? iGBool.True
                         : iGBool.False;
                 }
