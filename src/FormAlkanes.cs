@@ -144,11 +144,11 @@ namespace UnknownProcessor
             _list.AddNAlkanes();
             // DistinctBy keeps the first row for each Name, so duplicate names collapse to
             // whichever entry comes first in the list.
-            var list = _list.DistinctBy(w => w.Name).ToList();
+            var distinct = _list.DistinctBy(w => w.Name).ToList();
             // The list is refilled in place rather than replaced, because _list is readonly and
             // carries the OnModified handler.
             _list.Clear();
-            _list.AddRange(list);
+            _list.AddRange(distinct);
             Modified = true;
             grid.SetItems(_list);
         }
