@@ -57,11 +57,11 @@ namespace UnknownProcessor
                                    if (doDeconvolute)
                                    {
                                        progress.Description = "Deconvoluted peak noise";
-                                       foreach (var sample in deconvoluted.GroupBy(p => p.Chromatogram.Sample).TakeWhile(p => !progress.Cancelled))
+                                       foreach (var samplePeaks in deconvoluted.GroupBy(p => p.Chromatogram.Sample).TakeWhile(p => !progress.Cancelled))
                                        {
-                                           var scans = new DataAccess(sample.Key.DataFile);
+                                           var scans = new DataAccess(samplePeaks.Key.DataFile);
                                            var times = scans.GetTimePoints();
-                                           foreach (var peak in sample)
+                                           foreach (var peak in samplePeaks)
                                            {
                                                SetNoise(peak, DeconvolutedPeakNoise(peak, scans, times));
                                                progress.Value++;
