@@ -11,11 +11,11 @@ namespace UnknownProcessor
         /// where the file has one, the FID. The whole file is read before the sample is touched; if
         /// it cannot be read the sample is removed from the batch again and the error is thrown on.
         /// </summary>
-        public static void ImportFileInfo(Sample sample, DataFileInfo dataFile)
+        public static void ImportFileInfo(Sample sample, DataFileInfo dataFileInfo)
         {
             try
             {
-                var file = dataFile.DataFile;
+                var file = dataFileInfo.DataFile;
                 var info = file.ReadSampleInformation();
                 var tic = file.ReadChromatogramPoints(ChromatogramType.TotalIonChromatogram);
                 var fid = file.ReadChromatogramPoints(ChromatogramType.FlameIonizationDetector);
