@@ -97,17 +97,17 @@ namespace UnknownProcessor
 
         public new int RemoveAll(Predicate<T> match)
         {
-            int n;
+            int removed;
             lock (SyncRoot)
             {
-                n = base.RemoveAll(match);
+                removed = base.RemoveAll(match);
                 Selection.RemoveAll(i => !Contains(i));
                 if (_current != null && !Contains(_current))
                     _current = null;
             }
-            if (n > 0)
+            if (removed > 0)
                 SetListModified();
-            return n;
+            return removed;
         }
 
         public new void Clear()
