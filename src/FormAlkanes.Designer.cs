@@ -139,7 +139,7 @@ namespace UnknownProcessor
             // 
             // grid
             // 
-            this.grid.BorderStyle = ((TenTec.Windows.iGridLib.iGBorderStyle)(4));
+            this.grid.BorderStyle = TenTec.Windows.iGridLib.iGBorderStyle.System;
             this.grid.DefaultCol.CellStyle = this.grid1DefaultCellStyle;
             this.grid.DefaultCol.ColHdrStyle = this.grid1DefaultColHdrStyle;
             this.grid.Dock = System.Windows.Forms.DockStyle.Fill;
