@@ -19,12 +19,12 @@ namespace UnknownProcessor
     {
         private const string PrefixSeparator = @".";
 
-        private readonly string _filename = default(string);
-        private readonly string _template = default(string);
-        private Workbook _workbook = default(Workbook);
+        private readonly string _filename;
+        private readonly string _template;
+        private Workbook _workbook;
 
-        private readonly Sample _sample = default(Sample);
-        private readonly Batch _batch = default(Batch);
+        private readonly Sample _sample;
+        private readonly Batch _batch;
 
         /// <summary>
         /// Any failure is logged and swallowed, so callers get no signal that the report was not
@@ -99,8 +99,8 @@ namespace UnknownProcessor
             // The separator is part of the match, so "Sample" removes "Sample.X" but not
             // "SampleX". "RefSample." names are removed separately because they do not start with
             // "Sample.".
-            var rn = _workbook.NamedReferences.Where(n => n.Name.StartsWith(prefix + PrefixSeparator, StringComparison.OrdinalIgnoreCase)).ToArray();
-            foreach (var n in rn) { _workbook.NamedReferences.Remove(n); }
+            var names = _workbook.NamedReferences.Where(n => n.Name.StartsWith(prefix + PrefixSeparator, StringComparison.OrdinalIgnoreCase)).ToArray();
+            foreach (var n in names) { _workbook.NamedReferences.Remove(n); }
         }
 
         private Worksheet CreateOrFindDataWorksheet(string name)
