@@ -70,8 +70,8 @@ namespace UnknownProcessor.Report
             if (_sample.Tic?.HasData() != true)
                 return;
 
-            using (var filestream = new PdfWriter(_filename))
-            using (var pdf = new PdfDocument(filestream))
+            using (var writer = new PdfWriter(_filename))
+            using (var pdf = new PdfDocument(writer))
             using (var doc = new Document(pdf))
             {
                 // Captured here for the footer handler, which places the footer text relative to
@@ -107,7 +107,6 @@ namespace UnknownProcessor.Report
                 };
 
                 var pane = spectrumPlot.GraphPane;
-                pane = spectrumPlot.GraphPane;
                 pane.YAxis.IsVisible = true;
 
                 // InfoObjs is only populated after InitPaneObjects, so the title lookup must come
@@ -158,23 +157,23 @@ namespace UnknownProcessor.Report
                     spectrumPlot.Clear();
                     if (peak.HasSpectrum)
                     {
-                        var xyzPoints = peak.Spectrum.SpectrumPoints.NormPoints;
-                        var mz = xyzPoints.Select(p => p.X).ToArray();
+                        var points = peak.Spectrum.SpectrumPoints.NormPoints;
+                        var mz = points.Select(p => p.X).ToArray();
                         xMin = Math.Min(xMin, mz.Min());
                         xMax = Math.Min(xMax, mz.Max());
 
-                        var intens = xyzPoints.Select(p => p.Y).ToArray();
+                        var intens = points.Select(p => p.Y).ToArray();
                         pane.AddStick(string.Empty, mz, intens, Color.Black);
                         spectrumPlot.AddCurvePointLabels(pane, 0);
                     }
 
                     if (acceptedSpectrum)
                     {
-                        var yzPoints = peak.AcceptedHit.SpectrumPoints.NormPoints;
-                        var hitMz = yzPoints.Select(p => p.X).ToArray();
+                        var hitPoints = peak.AcceptedHit.SpectrumPoints.NormPoints;
+                        var hitMz = hitPoints.Select(p => p.X).ToArray();
                         // Library intensities are negated so the hit draws downward, mirrored
                         // under the measured spectrum; the Y scale of ±1200 covers both halves.
-                        var hitIntens = yzPoints.Select(p => -(double)p.Y).ToArray();
+                        var hitIntens = hitPoints.Select(p => -p.Y).ToArray();
                         xMin = Math.Min(xMin, hitMz.Min());
                         xMax = Math.Min(xMax, hitMz.Max());
                         pane.AddStick(string.Empty, hitMz, hitIntens, Color.Red);
@@ -218,7 +217,7 @@ namespace UnknownProcessor.Report
                 // out on close.
                 handler.WriteTotal(pdf);
                 doc.Flush();
-                filestream.Flush();
+                writer.Flush();
             }
         }
 
@@ -248,15 +247,15 @@ namespace UnknownProcessor.Report
 
             public void HandleEvent(Event e)
             {
-                var autoevent = (PdfDocumentEvent)e;
-                var pdfDoc = autoevent.GetDocument();
+                var documentEvent = (PdfDocumentEvent)e;
+                var pdfDoc = documentEvent.GetDocument();
                 var pageCount = pdfDoc.GetNumberOfPages();
                 // At the moment a page ends, the count includes that page, so the footer is
                 // skipped while only the first page exists.
                 if (pageCount <= 1)
                     return;
 
-                var page = autoevent.GetPage();
+                var page = documentEvent.GetPage();
                 var pageNum = pdfDoc.GetPageNumber(page);
                 var pageSize = page.GetPageSize();
                 var canvas = new PdfCanvas(page);
