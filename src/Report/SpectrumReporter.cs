@@ -119,7 +119,7 @@ namespace UnknownProcessor.Report
 
                 // Only peaks with ReportCalculation > 0 are reported, in ReportIndex order; an
                 // empty list gives a PDF with just the property table.
-                foreach (var peak in _sample.Tic.Peaks.Where(p => p.ReportCalculation > 0).OrderBy(p => p.ReportIndex).ToList())
+                foreach (var peak in _sample.Tic.Peaks.Where(p => p.ReportCalculation > ReportCalculation.Exclude).OrderBy(p => p.ReportIndex).ToList())
                 {
 
                     var table = new Table(UnitValue.CreatePercentArray(new[] { 60f, 40f })).UseAllAvailableWidth();
