@@ -29,14 +29,14 @@ namespace UnknownProcessor
             }
          }
 
-         var gca = propInfo.GetCustomAttribute<GridContentAlignAttribute>();
-         if( gca != null ) cell.CellFormat.Alignment = gca.GetHorizontalCellAlignment() ;
+         var contentAlign = propInfo.GetCustomAttribute<GridContentAlignAttribute>();
+         if( contentAlign != null ) cell.CellFormat.Alignment = contentAlign.GetHorizontalCellAlignment() ;
 
-         var gf = propInfo.GetCustomAttribute<GridFormatAttribute>();
+         var format = propInfo.GetCustomAttribute<GridFormatAttribute>();
          // "G" is treated as no format, so the cell keeps whatever format it already has.
-         if (gf != null && gf.Value != "G")
+         if (format != null && format.Value != "G")
          {
-            cell.CellFormat.FormatString = gf.Value;
+            cell.CellFormat.FormatString = format.Value;
          }
       }
 
@@ -65,7 +65,7 @@ namespace UnknownProcessor
             case DateTime dt:
                // MinValue and MaxValue mark an unset time and become empty, though the date format
                // is still applied to the cell.
-               cell.Value = dt == DateTime.MinValue || dt == DateTime.MaxValue ? string.Empty : (object)value;
+               cell.Value = dt == DateTime.MinValue || dt == DateTime.MaxValue ? string.Empty : value;
                cell.CellFormat.FormatString = @"yyyy-MM-dd HH:mm:ss";
                break;
 
@@ -82,9 +82,9 @@ namespace UnknownProcessor
 
       public static void SetExcelHeaderAndFormat(WorksheetCell cell, PropertyInfo propertyInfo)
       {
-         var gca = propertyInfo.GetCustomAttribute<GridColumnAttribute>();
+         var column = propertyInfo.GetCustomAttribute<GridColumnAttribute>();
          // The GridColumn caption is used as the header when present, otherwise the property name.
-         SetExcelValueAndFormat(cell, gca != null ? gca.Value : propertyInfo.Name);
+         SetExcelValueAndFormat(cell, column != null ? column.Value : propertyInfo.Name);
       }
    }
 }
