@@ -143,13 +143,13 @@ namespace UnknownProcessor {
                 _batch.SampleList.Selection.ForEach(s => {
                     // For batch "B1" and sample "S01" this gives "<dir>\B1_S01_<timestamp>.xlsm".
                     // The extension follows the template, and the time is taken per sample.
-                    var newfn = System.IO.Path.Combine(dir, _batch.Name) + "_" + s.FileNameWithoutExtension + "_" + DateTime.Now.ToNumbers() + System.IO.Path.GetExtension(AppSettings.Instance.CurrentMethod.ReportTemplateFileName);
-                    ReporterGraph.Report(s, template, newfn);
+                    var reportFileName = System.IO.Path.Combine(dir, _batch.Name) + "_" + s.FileNameWithoutExtension + "_" + DateTime.Now.ToNumbers() + System.IO.Path.GetExtension(AppSettings.Instance.CurrentMethod.ReportTemplateFileName);
+                    ReporterGraph.Report(s, template, reportFileName);
                     // also create a pdf spectrum report
                     if (cbIncludeSpectrumReport.Checked) {
                         // The PDF shares the spreadsheet's base name, so both files for a sample
                         // sort together.
-                        SpectrumReporter.Report(s, System.IO.Path.ChangeExtension(newfn, ".pdf"));
+                        SpectrumReporter.Report(s, System.IO.Path.ChangeExtension(reportFileName, ".pdf"));
                     }
                 });
             }
