@@ -79,7 +79,7 @@ namespace UnknownProcessor.Report
 
 		private void FillSampleSheet()
 		{
-			var pn = ExcelFillSheets.PrefixNames[1];
+			var pn = PrefixNames[1];
 
 			var ws = CreateOrFindDataWorksheet(pn);
 	
@@ -90,7 +90,7 @@ namespace UnknownProcessor.Report
 		
 		private void FillSampleSheetWithSampleValues(Worksheet ws, ref int r)
 		{
-			var pn = ExcelFillSheets.PrefixNames[1];
+			var pn = PrefixNames[1];
 
 			// iterate all the public properties of the item to find
 			// the ones that are flagged with the ReportAttribute
@@ -115,7 +115,7 @@ namespace UnknownProcessor.Report
 		/// </summary>
 		private void FillSampleSheetWithBatchValues(Worksheet ws, ref int r)
 		{
-			var pn = ExcelFillSheets.PrefixNames[0];
+			var pn = PrefixNames[0];
 			
 			SetSampleWorksheetCell(ws, pn + PrefixSeparator + "BatchPath", _batch.BatchPath ?? "", r++);
 			SetSampleWorksheetCell(ws, pn + PrefixSeparator + "Name", _batch.Name ?? "", r++);
@@ -259,7 +259,7 @@ namespace UnknownProcessor.Report
 
 		private void FillPeakSheet()
 		{
-			var pn = ExcelFillSheets.PrefixNames[2];
+			var pn = PrefixNames[2];
 			var ws = CreateOrFindDataWorksheet("Peak");
 			
 			var peaks = new List<Peak>();
