@@ -15,7 +15,7 @@ namespace UnknownProcessor.Report
 				.ToArray();
 			
 			var lineups = sample.Batch.LineupList
-				.Where(l => l.Peaks.Any(p => samples.Contains(p.Chromatogram.Sample) && p.ReportCalculation > 0))
+				.Where(l => l.Peaks.Any(p => samples.Contains(p.Chromatogram.Sample) && p.ReportCalculation > ReportCalculation.Exclude))
 				.OrderBy(l => l.RetentionTime(ColumnPhaseType.Rtx1660, ChromatogramType.MassSpectrum))
 				.ThenBy(l => l.RetentionTime(ColumnPhaseType.Rtx1660, ChromatogramType.Fid))
 				.ThenBy(l => l.RetentionTime(ColumnPhaseType.Column2, ChromatogramType.MassSpectrum))
