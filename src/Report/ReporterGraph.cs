@@ -43,9 +43,9 @@ namespace UnknownProcessor.Report
 				var copy = new ExcelCopySheets(template, filename);
 				copy.Execute();
 			}
-			catch (Exception o)
+			catch (Exception ex)
 			{
-				Logging.Logging.Exception(o, nameof(Report));
+				Logging.Logging.Exception(ex, nameof(Report));
 			}
 		}
 
@@ -169,7 +169,7 @@ namespace UnknownProcessor.Report
 			SetCellValue(ws, r, 1, value);
 
 			// set the named reference for this value
-			_workbook.NamedReferences.Add(name, String.Format("={0}!${1}${2}", ws.Name, Utils.GetExcelColumnName(2), r + 1).ToString());
+			_workbook.NamedReferences.Add(name, String.Format("={0}!${1}${2}", ws.Name, Utils.GetExcelColumnName(2), r + 1));
 		}
 
 		private void SetSampleWorksheetCell(Worksheet ws, string name, object value, object valueRef, int r)
@@ -255,7 +255,7 @@ namespace UnknownProcessor.Report
 
 			// Keeps only peaks with a positive ReportCalculation, independent of the lineup
 			// filtering.
-			peaks.RemoveAll(p => p.ReportCalculation <= 0);
+			peaks.RemoveAll(p => p.ReportCalculation <= ReportCalculation.Exclude);
 			// Orders by retention index when it is above 1, otherwise by retention time, so peaks
 			// lacking an index still sort by time.
 			peaks = peaks.OrderBy(p => p.Ri > 1 ? p.Ri : p.Rt).ToList();
