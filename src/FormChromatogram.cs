@@ -140,7 +140,7 @@ namespace UnknownProcessor
             var cursor = plot.MouseAtContextMenuOpening;
             var dlg = new FormSetKnownCompound(_batch);
             dlg.StartPosition = FormStartPosition.Manual;
-            dlg.Show(this); // визуализация 1 раз необходима, чтобы понять какой размер он имеет и куда его нужно поставить
+            dlg.Show(this); // shown once first, to know its size and where it has to be placed
             dlg.Location = cursor.EnsureLocation(dlg.Size);
             dlg.TopMost = true;
         }

@@ -449,7 +449,7 @@ namespace UnknownProcessor
             // 
             // grid
             // 
-            grid.BorderStyle = (iGBorderStyle)4;
+            grid.BorderStyle = iGBorderStyle.System;
             grid.DefaultCol.CellStyle = grid1DefaultCellStyle;
             grid.DefaultCol.ColHdrStyle = grid1DefaultColHdrStyle;
             grid.DisableOnSelectionChanged = false;

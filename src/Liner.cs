@@ -118,8 +118,8 @@ namespace UnknownProcessor
                 if (lineup == null)
                     continue;
                 var nameable = string.IsNullOrWhiteSpace(lineup.Name)
-                            || string.Equals(lineup.Name, compound.Name, StringComparison.OrdinalIgnoreCase)
-                            || !string.IsNullOrWhiteSpace(compound.Cas) && string.Equals(lineup.Cas, compound.Cas, StringComparison.OrdinalIgnoreCase);
+                               || string.Equals(lineup.Name, compound.Name, StringComparison.OrdinalIgnoreCase)
+                               || !string.IsNullOrWhiteSpace(compound.Cas) && string.Equals(lineup.Cas, compound.Cas, StringComparison.OrdinalIgnoreCase);
                 if (!nameable)
                     continue;
                 foreach (var peak in lineup.Peaks.Where(p => p.ReviewStatus < ReviewStatus.Approved))

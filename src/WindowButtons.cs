@@ -296,7 +296,7 @@ namespace UnknownProcessor
         {
             if (ClickExportButton != null)
             {
-                ClickExportButton?.Invoke(sender, e);
+                ClickExportButton(sender, e);
             }
             else
             {
